@@ -1,4 +1,3 @@
-using Assets.RestClient;
 using UnityEngine;
 
 /// <summary>

@@ -49,7 +49,7 @@ public class LanguagePackageComponent : MonoBehaviour {
 
     }
 
-    public void setTextWithKey(TitleTextComponent textComponent, string key,string[] parameters)
+    public void setTextWithKey(TitleTextComponent textComponent, string key,params string[] parameters)
     {
         titleComponent.setTitleTextWithKey(textComponent, key,parameters);
 

@@ -312,7 +312,7 @@ public class MenuManager : MonoBehaviour
     /// Only one confirm menu exists at a time. While one is open, further calls return at once and
     /// their listener and method are never registered.
     /// </summary>
-    public void showConfirmMenu(MonoBehaviour confirmListener, string confirmMeth, string key, string[] parms)
+    public void showConfirmMenu(MonoBehaviour confirmListener, string confirmMeth, string key, string[] parms = null)
     {
         if (GameObject.Find(MenuManager.ConfrimMenuName) != null)
         {
@@ -343,7 +343,7 @@ public class MenuManager : MonoBehaviour
     /// Overload that also registers a cancel callback. It follows the same single-instance rule as
     /// the one above.
     /// </summary>
-    public void showConfirmMenu(MonoBehaviour confirmListener, string confirmMeth, MonoBehaviour cancelListener, string cancelMeth, string key, string[] parms)
+    public void showConfirmMenu(MonoBehaviour confirmListener, string confirmMeth, MonoBehaviour cancelListener, string cancelMeth, string key, string[] parms = null)
     {
         if (GameObject.Find(MenuManager.ConfrimMenuName) != null)
         {

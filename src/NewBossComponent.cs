@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using FSMEVENTDATA;
+using FSMEventData = FSMEVENTDATA.FSMEventData;
 
 public class NewBossComponent : SoldierCompontent
 {

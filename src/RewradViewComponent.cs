@@ -84,7 +84,7 @@ public class RewradViewComponent : MonoBehaviour {
 	
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
 
-		MenuManager.getMenuManager().hideRewardView();
+		MenuManager.getMenuManager().hideRewardsView();
 	}
 
 	private IEnumerator startGetReward() {
@@ -113,7 +113,7 @@ public class RewradViewComponent : MonoBehaviour {
 
 			AudioManager.getAudioManager().playSoundEffect(AudioManager.UIBuyAudio);
 
-			MenuManager.getMenuManager().hideRewardView();
+			MenuManager.getMenuManager().hideRewardsView();
 		}else{
 
 			MenuManager.getMenuManager().showConfirmMenu(null, string.Empty, "network.connect.faild", null);

@@ -92,15 +92,15 @@ public class SkillItemListener : MonoBehaviour {
 	}
 	
 	private void OnEZDragDrop( EZDragDropParams parms ){
-		if( parms.evt == EZDragDropEvent.DragBegin ){
+		if( parms.evt == EZDragDropEvent.Begin ){
 			iconObj = null;
 			addDragIcon();
 		}
-		if( parms.evt == EZDragDropEvent.DragCancel){
+		if( parms.evt == EZDragDropEvent.CancelDone){
 			Destroy(parms.dragObj.transform.gameObject);
 		}
 		// Drop
-		if( parms.evt == EZDragDropEvent.Drop ){
+		if( parms.evt == EZDragDropEvent.Dropped ){
 			SkillViewComponent skillViewComponent = FindObjectOfType(typeof(SkillViewComponent)) as SkillViewComponent;
 			Vector3 dragpos = parms.dragObj.transform.position;
 			dragpos.z = 0;

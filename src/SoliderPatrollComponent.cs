@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using JsonFx.Json;   
-using FSMEVENTDATA;
+using FSMEventData = FSMEVENTDATA.FSMEventData;
 /// <summary>
 /// <Soldier patroll component,adds the patroll and skill states to the soldier fsm >
 /// </summary>

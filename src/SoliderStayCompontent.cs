@@ -1,5 +1,5 @@
 using UnityEngine; 
-using FSMEVENTDATA;
+using FSMEventData = FSMEVENTDATA.FSMEventData;
 /// <summary>
 /// <Soldier stay state ,this state is stay state for the soldier > 
 /// </summary>

@@ -107,7 +107,7 @@ public class TalkViewComponent : MonoBehaviour {
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
 
 		if(index >= talks.Count){
-			if(SceneManager.getSceneManager().state == SceneManager.GameState.NULL){
+			if(SceneManager.getSceneManager().state == SceneManager.GameState.PREPARE){
 				SceneManager.getSceneManager().showHero();
 				if(!Constrant.localData.talkDataBefore.Contains(Constrant.CurrentMap.mapid)){
 					Constrant.localData.talkDataBefore.Add(Constrant.CurrentMap.mapid);

@@ -1,0 +1,31 @@
+// Unity engine stand-in: UnityEngine.Application (data folders from the host, level loading, platform).
+namespace UnityEngine
+{
+	public static class Application
+	{
+		public static string persistentDataPath { get; internal set; } = "";
+
+		public static string streamingAssetsPath { get; internal set; } = "";
+
+		public static string loadedLevelName { get; internal set; } = "";
+
+		public static bool isEditor { get { return false; } }
+
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
+		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
+
+		public static int targetFrameRate { get; set; } = 30;
+
+		// The scene is swapped at the end of the frame.
+		public static void LoadLevel(string name) { Engine.pendingLevel = name; }
+
+		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
+
+		public static void Quit()
+		{
+			Debug.Log("Application.Quit");
+			Host.QuitRequested = true;
+		}
+	}
+}

@@ -1,0 +1,72 @@
+// Unity engine stand-in: the host's side of the engine (stand-in only, no Unity API): data folders, scenes, frames, log output.
+//   Host.SetDataFolders(persistentDataPath, streamingAssetsPath);   // before the first scene
+//   Host.LoadScene("LoadingScene");   // Views/LoadingScene.json under ContentFolder, at once
+//   Host.Step();                      // one frame: 1/30 s of game time times Time.timeScale
+//   Host.Run(2f);                     // frames for 2 s at 30 frames a second
+// ContentFolder holds Resources/ and Views/ (the build output by default). A coroutine waiting on a WWW
+// gets up to NetworkWaitMilliseconds of real time at each frame, so downloads finish within game frames.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		public static string ContentFolder { get; set; } = AppContext.BaseDirectory;
+
+		public static int NetworkWaitMilliseconds { get; set; } = 10000;
+
+		// Where Debug lines go; by default standard output ("Error: ...", "Warning: ..." for those kinds).
+		public static Action<LogType, string> LogHandler { get; set; } = (type, text) =>
+			Console.WriteLine(type == LogType.Log ? text : type + ": " + text);
+
+		// Set by Application.Quit.
+		public static bool QuitRequested { get; internal set; }
+
+		public static void SetDataFolders(string persistentDataPath, string streamingAssetsPath)
+		{
+			Directory.CreateDirectory(persistentDataPath);
+			Application.persistentDataPath = Path.GetFullPath(persistentDataPath);
+			Application.streamingAssetsPath = Path.GetFullPath(streamingAssetsPath);
+		}
+
+		// Swaps the scene now, as Application.LoadLevel does at the end of a frame.
+		public static void LoadScene(string name)
+		{
+			Engine.pendingLevel = name;
+			Engine.LoadLevel();
+		}
+
+		public static void Step() { Engine.Step(); }
+
+		public static void Run(float seconds)
+		{
+			int frames = Math.Max(1, (int)Math.Round(seconds / Time.frameLength));
+			for (int i = 0; i < frames; i++)
+				Engine.Step();
+		}
+
+		// Destroys every object (DontDestroyOnLoad ones too) and sets time back to zero.
+		public static void Reset()
+		{
+			Engine.Reset();
+			QuitRequested = false;
+		}
+
+		public static void SendApplicationPause(bool pause) { SendToAll("OnApplicationPause", pause); }
+
+		public static void SendApplicationFocus(bool focus) { SendToAll("OnApplicationFocus", focus); }
+
+		static void SendToAll(string message, object value)
+		{
+			foreach (GameObject go in Engine.SceneObjects().ToArray())
+				if (go.activeInHierarchy)
+					Engine.Send(go, message, value);
+		}
+
+		internal static void WriteLog(LogType type, object message)
+		{
+			LogHandler?.Invoke(type, message == null ? "Null" : message.ToString());
+		}
+	}
+}

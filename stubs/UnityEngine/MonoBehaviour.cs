@@ -1,0 +1,44 @@
+// Unity engine stand-in: UnityEngine.MonoBehaviour (script messages, coroutines, Invoke).
+using System.Collections;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool started;
+		internal bool enableCalled;
+
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			object result = Engine.CallByName(this, methodName, value, true, out bool found);
+			if (!found)
+			{
+				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+				return null;
+			}
+			return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
+		}
+
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
+
+		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
+
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+
+		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+
+		public static void print(object message) { Debug.Log(message); }
+	}
+}

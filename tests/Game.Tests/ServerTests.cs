@@ -1,0 +1,66 @@
+// Tests of the game-server stand-in: the game's own GameAPIComponent calls answered by it on a free loopback port.
+using System;
+using System.Collections;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class ServerTests
+{
+	[Fact]
+	public void VersionsAndUserComeFromTheStandIn()
+	{
+		int port = FreePort();
+		var server = new GameServer(AppContext.BaseDirectory, "returning", null);
+		server.Start(port);
+		try
+		{
+			string data = Path.Combine(Path.GetTempPath(), "server-tests");
+			Host.SetDataFolders(data, data);
+			Constrant.SERVERAPI = "http://127.0.0.1:" + port + "/open_api";
+			Constrant.localData = new LocalUserData();
+			Constrant.localData.uid = "";
+			var api = new GameAPIComponent();
+
+			Run(api.getVersionsData());
+			Assert.True(api.isSuccess);
+			Assert.Equal(Constrant.Version, ((Versions)api.result).version);
+			Assert.NotNull(((Versions)api.result).basic);
+
+			Run(api.getUserData());
+			Assert.True(api.isSuccess);
+			var user = (UserData)api.result;
+			Assert.Equal("player-returning", user.uid);
+			Assert.True(user.hero.map_stars.ContainsKey(Constrant.GUIDMAP));
+		}
+		finally
+		{
+			server.Stop();
+		}
+	}
+
+	// Steps the call's coroutine as a frame loop would, waiting while it yields a WWW in flight.
+	static void Run(IEnumerator routine)
+	{
+		var clock = Stopwatch.StartNew();
+		while (routine.MoveNext())
+		{
+			var www = routine.Current as WWW;
+			while (www != null && !www.isDone && clock.Elapsed.TotalSeconds < 10)
+				Thread.Sleep(10);
+		}
+	}
+
+	static int FreePort()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+}
