@@ -55,10 +55,10 @@ public class LoadingViewComponent : MonoBehaviour {
 			assetsPrefab.name = "AssetsManager";
 		}
 		//加载游戏版本信息
-		oldVersions = Utility.loadVersions();
-
 		TextAsset keyTxt = (TextAsset)Resources.Load("Text/keys");
 		Constrant.SecKey = keyTxt.text;
+
+		oldVersions = Utility.loadVersions();
 
 		downloadingText.Text = string.Empty;
 		steps.Add("downloadBasicData");
@@ -154,12 +154,14 @@ public class LoadingViewComponent : MonoBehaviour {
 			}
 
 			if(newVersions ==null || newVersions.basic == null){
+				yield return StartCoroutine(loadLanguage());
 				MenuManager.getMenuManager().showConfirmMenu(this,"loadDatas",this,"cancel","download.text.versionfaild");
 				yield break;
 			}
 			// A version mismatch only blocks startup when forcUpgrade is set; otherwise the old
 			// client keeps loading.
 			if(newVersions.version !=null && !Constrant.Version.Equals(newVersions.version) && newVersions.forcUpgrade){
+				yield return StartCoroutine(loadLanguage());
 				MenuManager.getMenuManager().showConfirmMenu(this,"goToUpgrade",this,"cancelUpgrade","upgrade.text.must");
 				yield break;
 			}

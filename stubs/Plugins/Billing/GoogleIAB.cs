@@ -2,6 +2,9 @@
 using System;
 using System.Collections.Generic;
 
+// Events that only a real store answer would raise are declared for the game to subscribe to.
+#pragma warning disable CS0067
+
 public static class GoogleIAB
 {
 	/// <summary>

@@ -2,6 +2,9 @@
 using System;
 using UnityEngine;
 
+// Events that only a real store answer would raise are declared for the game to subscribe to.
+#pragma warning disable CS0067
+
 public class StoreKitManager : MonoBehaviour
 {
 	public static event Action<string, string, int> purchaseSuccessful;

@@ -2,6 +2,9 @@
 using System;
 using UnityEngine;
 
+// Events that only the real Tapjoy service would raise are declared for the game to subscribe to.
+#pragma warning disable CS0067
+
 public enum TapjoyViewType
 {
 }

@@ -22,7 +22,7 @@ namespace JsonFx.Json
 		/// </summary>
 		public T Deserialize<T>()
 		{
-			using (JsonTextReader reader = new JsonTextReader(new StringReader(input ?? string.Empty)))
+			using (JsonTextReader reader = new JsonTextReader(new StringReader(input)))
 			{
 				return JsonMapping.CreateSerializer().Deserialize<T>(reader);
 			}

@@ -1,0 +1,56 @@
+// Tests of the menu scene's views: every object field that the menu code dereferences is wired.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[Collection("Engine")]
+public class MenuViewsTests
+{
+	// Views the menu code loads from Resources, beside the scene itself.
+	static readonly string[] Prefabs = {
+		"UI/Map/ArtView", "UI/Map/MapBg1", "UI/Map/MapItem", "UI/Map/MapStartView", "UI/Hero/WeaponItem",
+		"UI/Hero/ArmorItem", "UI/Hero/DecorationItem", "UI/Hero/StoneItem", "UI/Skill/SkillItem",
+		"UI/Talent/TalentItem", "UI/Common/PriceIcon", "UI/Assist/AssistHand", "UI/DailyBonus/DailyBonusView",
+		"UI/DailyBonus/gold", "UI/Reward/RewardsView", "UI/Reward/TaskItem", "UI/Reward/GiftItem",
+		"UI/Reward/OtherItem", "UI/Setting/SettingView", "UI/Shop/ShopItem", "UI/Common/ExtraShopView",
+		"UI/GiftPack/GiftPackView", "UI/GiftPack/GiftTabButton", "UI/Ads/BigAdsView", "UI/Ads/ListAdsView",
+		"UI/Ads/AdsItem", "UI/Icons/Skills/flame" };
+
+	// Fields no code reads (or only null-checks).
+	static readonly string[] Unread = {
+		"HomeViewComponent.rightView", "GiftPackComponent.buyButton", "GiftPackComponent.ownedText",
+		"GiftPackComponent.buyText", "GiftPackTabComponent.imageSprite", "RewardsViewComponent.taskObj",
+		"RewardsViewComponent.giftObj", "RewardsViewComponent.otherObj", "UISkillButtonComponent.activeTexture",
+		"UISkillButtonComponent.inactiveTexture" };
+
+	[Fact]
+	public void MenuSceneAndItsPrefabsWireEveryField()
+	{
+		Host.Reset();
+		Host.LoadScene("MenuScene");
+		var roots = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList();
+		foreach (string path in Prefabs)
+			roots.Add((GameObject)Resources.Load(path));
+
+		var unwired = new List<string>();
+		foreach (GameObject root in roots)
+			foreach (MonoBehaviour c in root.GetComponentsInChildren<MonoBehaviour>(true))
+				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+				{
+					string name = c.GetType().Name + "." + f.Name;
+					if (f.DeclaringType.Assembly.GetName().Name != "Game" || Unread.Contains(name))
+						continue;
+					object v = f.GetValue(c);
+					if (typeof(Object).IsAssignableFrom(f.FieldType) && (Object)v == null)
+						unwired.Add(root.name + ": " + name);
+					else if (v is Object[] items && (items.Length == 0 || items.Any(x => x == null)))
+						unwired.Add(root.name + ": " + name + "[]");
+				}
+		Host.Reset();
+
+		Assert.Empty(unwired);
+	}
+}
