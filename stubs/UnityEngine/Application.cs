@@ -13,7 +13,7 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
-		public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
+		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
 		public static int targetFrameRate { get; set; } = 30;
 

@@ -12,6 +12,8 @@ namespace UnityEngine
 
 		internal static Object Instantiate(Object original)
 		{
+			if (original == null)
+				throw new ArgumentException("The thing you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
 			if (source == null)
 			{

@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 
-		public bool CompareTag(string tag) { return go.tag == tag; }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -32,19 +30,11 @@ namespace UnityEngine
 
 		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 
-		public Component[] GetComponents(Type type) { return go.GetComponents(type); }
-
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-
-		public Component GetComponentInChildren(Type type) { return go.GetComponentInChildren(type); }
 
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : Component { return go.GetComponentsInChildren<T>(includeInactive); }
-
-		public Component[] GetComponentsInChildren(Type type) { return go.GetComponentsInChildren(type); }
-
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { return go.GetComponentsInChildren(type, includeInactive); }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 
@@ -55,9 +45,6 @@ namespace UnityEngine
 		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 
 		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { go.BroadcastMessage(methodName, parameter, options); }
-
 		// Per-frame engine work of the engine's own component kinds; called after LateUpdate on enabled
 		// components of active objects.
 		internal virtual void EngineUpdate(float deltaTime) { }

@@ -16,15 +16,9 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Host.WriteLog(LogType.Log, message); }
 
-		public static void Log(object message, Object context) { Log(message); }
-
 		public static void LogWarning(object message) { Host.WriteLog(LogType.Warning, message); }
 
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
-
 		public static void LogError(object message) { Host.WriteLog(LogType.Error, message); }
-
-		public static void LogError(object message, Object context) { LogError(message); }
 
 		public static void LogException(Exception exception) { Host.WriteLog(LogType.Exception, exception); }
 

@@ -11,6 +11,7 @@ namespace UnityEngine
 	internal static class Engine
 	{
 		const float Epsilon = 1e-4f;
+		const int NetworkWait = 10000;
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<Invocation> invokes = new List<Invocation>();
@@ -348,10 +349,19 @@ namespace UnityEngine
 				Debug.LogError("Level '" + name + "' couldn't be loaded (no " + file + ")");
 				return;
 			}
+			List<GameObject> roots;
+			try
+			{
+				roots = ViewLoader.LoadScene(File.ReadAllText(file));
+			}
+			catch (Exception e)
+			{
+				Debug.LogError("Level '" + name + "' couldn't be loaded: " + e.Message);
+				return;
+			}
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.transform.parent == null && !go.keepOnLoad)
 					DestroyObject(go);
-			List<GameObject> roots = ViewLoader.LoadScene(File.ReadAllText(file));
 			Application.loadedLevelName = name;
 			Adopt(roots);
 		}
@@ -451,7 +461,7 @@ namespace UnityEngine
 				else if (w is AsyncOperation op)
 					ready = op.isDone;
 				else if (w is WWW www)
-					ready = www.isDone || SpinWait.SpinUntil(() => www.isDone, Host.NetworkWaitMilliseconds);
+					ready = www.isDone || SpinWait.SpinUntil(() => www.isDone, NetworkWait);
 				else
 					ready = Time.frameCount > co.waitFrame;
 				if (ready)

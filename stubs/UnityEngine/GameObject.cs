@@ -19,12 +19,6 @@ namespace UnityEngine
 
 		public GameObject(string name) : this(name, false) { }
 
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			foreach (Type t in components)
-				AddComponent(t);
-		}
-
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -56,24 +50,11 @@ namespace UnityEngine
 			}
 		}
 
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (value != selfActive)
 				Engine.ChangeActivity(this, () => selfActive = value);
 		}
-
-		public void SetActiveRecursively(bool state)
-		{
-			Engine.ChangeActivity(this, () =>
-			{
-				foreach (Transform t in GetComponentsInChildren<Transform>(true))
-					t.go.selfActive = state;
-			});
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 
@@ -193,16 +174,14 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
 
-		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, object parameter)
 		{
 			bool received = false;
 			foreach (Transform t in GetComponentsInChildren<Transform>())
 				received |= Engine.Send(t.go, methodName, parameter);
-			if (!received && options == SendMessageOptions.RequireReceiver)
+			if (!received)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 

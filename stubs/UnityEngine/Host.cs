@@ -3,8 +3,8 @@
 //   Host.LoadScene("LoadingScene");   // Views/LoadingScene.json under ContentFolder, at once
 //   Host.Step();                      // one frame: 1/30 s of game time times Time.timeScale
 //   Host.Run(2f);                     // frames for 2 s at 30 frames a second
-// ContentFolder holds Resources/ and Views/ (the build output by default). A coroutine waiting on a WWW
-// gets up to NetworkWaitMilliseconds of real time at each frame, so downloads finish within game frames.
+// ContentFolder holds Resources/ and Views/ (the build output by default). A frame waits up to 10 s of real
+// time for a WWW that a coroutine yields, so game time does not run ahead of a download.
 using System;
 using System.IO;
 
@@ -13,8 +13,6 @@ namespace UnityEngine
 	public static class Host
 	{
 		public static string ContentFolder { get; set; } = AppContext.BaseDirectory;
-
-		public static int NetworkWaitMilliseconds { get; set; } = 10000;
 
 		// Where Debug lines go; by default standard output ("Error: ...", "Warning: ..." for those kinds).
 		public static Action<LogType, string> LogHandler { get; set; } = (type, text) =>

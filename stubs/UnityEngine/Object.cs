@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
 		public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
@@ -63,12 +61,6 @@ namespace UnityEngine
 		{
 			if ((object)obj != null)
 				Engine.ScheduleDestroy(obj, t);
-		}
-
-		public static void DestroyImmediate(Object obj)
-		{
-			if ((object)obj != null)
-				Engine.DestroyNow(obj);
 		}
 
 		public static void DontDestroyOnLoad(Object target)

@@ -1,5 +1,4 @@
-// Unity engine stand-in: UnityEngine.Resources, reading the Resources folder next to the build output
-// (<path>.json a view kept as an inactive template, <path>.txt/.bytes a TextAsset, <path>.png/.jpg a placeholder texture).
+// Unity engine stand-in: UnityEngine.Resources, reading the Resources folder next to the build output.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,12 +25,21 @@ namespace UnityEngine
 			return asset is GameObject go && typeof(Component).IsAssignableFrom(systemTypeInstance) ? go.GetComponent(systemTypeInstance) : null;
 		}
 
+		// <path>.json a view kept as an inactive template, <path>.txt/.bytes a TextAsset, <path>.png/.jpg a placeholder texture.
 		static Object Read(string path)
 		{
 			string file = Path.Combine(Host.ContentFolder, "Resources", path);
 			string name = Path.GetFileName(path);
 			if (File.Exists(file + ".json"))
-				return ViewLoader.LoadView(File.ReadAllText(file + ".json"));
+				try
+				{
+					return ViewLoader.LoadView(File.ReadAllText(file + ".json"));
+				}
+				catch (Exception e)
+				{
+					Debug.LogError("Resources.Load: view " + path + " is broken: " + e.Message);
+					return null;
+				}
 			foreach (string ext in new[] { ".txt", ".bytes" })
 				if (File.Exists(file + ext))
 					return new TextAsset(name, File.ReadAllBytes(file + ext));

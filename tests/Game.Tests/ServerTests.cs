@@ -3,25 +3,23 @@ using System;
 using System.Collections;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class ServerTests
 {
 	[Fact]
 	public void VersionsAndUserComeFromTheStandIn()
 	{
-		int port = FreePort();
 		var server = new GameServer(AppContext.BaseDirectory, "returning", null);
-		server.Start(port);
+		server.Start(GameRun.Port);
 		try
 		{
 			string data = Path.Combine(Path.GetTempPath(), "server-tests");
 			Host.SetDataFolders(data, data);
-			Constrant.SERVERAPI = "http://127.0.0.1:" + port + "/open_api";
+			Constrant.SERVERAPI = GameRun.Server + "open_api";
 			Constrant.localData = new LocalUserData();
 			Constrant.localData.uid = "";
 			var api = new GameAPIComponent();
@@ -53,14 +51,5 @@ public class ServerTests
 			while (www != null && !www.isDone && clock.Elapsed.TotalSeconds < 10)
 				Thread.Sleep(10);
 		}
-	}
-
-	static int FreePort()
-	{
-		var probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop();
-		return port;
 	}
 }
