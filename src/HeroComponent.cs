@@ -363,7 +363,7 @@ public class HeroComponent : MilitaryObject {
 		
 		skillComponent.showHeroSkilled(skill);
 		
-		Utility.sendMessageToObject(typeof(PlayingViewComponent),"reduceSkillCD",item.d_itemvalue);
+		Utility.sendMessageToObject(typeof(PlayingViewComponent),"fullAllSkill",item.d_itemvalue);
 
 	}
 	

@@ -92,7 +92,7 @@ public class MapStartViewComponent : MonoBehaviour {
 				if (Constrant.CurrentMap.mapid.Equals (map.mapid)) {
 					var assets = Utility.getArtResource (art);
 					if (assets != null && assets.Count > 0) {
-						MenuManager.getMenuManager().showAssetDownView ("download.text.artasset", new string[]{ (index_art + 1).ToString () } , this, "loadPlayingScene",string.Empty, assets);
+						MenuManager.getMenuManager().showAssetDownView ("download.text.artasset", new string[]{ index_art.ToString () } , this, "loadPlayingScene",string.Empty, assets);
 						return;
 					}
 				}

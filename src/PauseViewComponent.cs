@@ -47,6 +47,7 @@ public class PauseViewComponent : MonoBehaviour {
 	}
 	private void quit(){
 		MenuManager.getMenuManager().hideConfirmMenu();
+		SceneManager.getSceneManager().resume();
 		Application.LoadLevel(Constrant.MenuSceneName);
 		Resources.UnloadUnusedAssets();
 	}

@@ -74,9 +74,38 @@ namespace Player
 
 		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
+		// An object path; a segment "Name#N" is the Nth active child of that name (from 1), for rows that share a name.
+		static GameObject Lookup(string path)
+		{
+			int mark = path.IndexOf('#');
+			if (mark < 0)
+				return GameObject.Find(path);
+			int slash = path.LastIndexOf('/', mark);
+			GameObject go = slash < 0 ? null : GameObject.Find(path.Substring(0, slash));
+			if (go == null)
+				return null;
+			Transform t = go.transform;
+			foreach (string part in path.Substring(slash + 1).Split('/'))
+			{
+				string[] p = part.Split('#');
+				int n = p.Length > 1 ? int.Parse(p[1]) : 1;
+				Transform found = null;
+				foreach (Transform child in t)
+					if (child.name == p[0] && child.gameObject.activeInHierarchy && --n == 0)
+					{
+						found = child;
+						break;
+					}
+				if (found == null)
+					return null;
+				t = found;
+			}
+			return t.gameObject;
+		}
+
 		GameObject Control(string path)
 		{
-			GameObject go = GameObject.Find(path);
+			GameObject go = Lookup(path);
 			if (go == null)
 				output.WriteLine("no active object at " + path);
 			return go;
@@ -121,7 +150,7 @@ namespace Player
 			GameObject go = Control(path);
 			if (go == null)
 				return;
-			GameObject target = GameObject.Find(toPath);
+			GameObject target = Lookup(toPath);
 			if (!Send(() => UIKitHost.Drag(go, target)))
 				output.WriteLine(path + " is no draggable control");
 			Host.Step();

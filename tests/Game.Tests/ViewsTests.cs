@@ -1,4 +1,4 @@
-// Tests of the menu scene's views: every object field that the menu code dereferences is wired.
+// Tests of the scenes' views: every object field that the menu and the battle code dereference is wired.
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -7,10 +7,10 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 [Collection("Engine")]
-public class MenuViewsTests
+public class ViewsTests
 {
 	// Views the menu code loads from Resources, beside the scene itself.
-	static readonly string[] Prefabs = {
+	static readonly string[] MenuPrefabs = {
 		"UI/Map/ArtView", "UI/Map/MapBg1", "UI/Map/MapItem", "UI/Map/MapStartView", "UI/Hero/WeaponItem",
 		"UI/Hero/ArmorItem", "UI/Hero/DecorationItem", "UI/Hero/StoneItem", "UI/Skill/SkillItem",
 		"UI/Talent/TalentItem", "UI/Common/PriceIcon", "UI/Assist/AssistHand", "UI/DailyBonus/DailyBonusView",
@@ -20,19 +20,46 @@ public class MenuViewsTests
 		"UI/Ads/AdsItem", "UI/Icons/Skills/flame" };
 
 	// Fields no code reads (or only null-checks).
-	static readonly string[] Unread = {
+	static readonly string[] MenuUnread = {
 		"HomeViewComponent.rightView", "GiftPackComponent.buyButton", "GiftPackComponent.ownedText",
 		"GiftPackComponent.buyText", "GiftPackTabComponent.imageSprite", "RewardsViewComponent.taskObj",
 		"RewardsViewComponent.giftObj", "RewardsViewComponent.otherObj", "UISkillButtonComponent.activeTexture",
 		"UISkillButtonComponent.inactiveTexture" };
 
+	// Views the battle code loads from Resources, beside the scene itself.
+	static readonly string[] BattlePrefabs = {
+		"UI/Buffer/BufferView", "UI/Buffer/BufferItem", "UI/Guide/GuideView", "UI/PlayingScene/TalkView",
+		"UI/PlayingScene/Wave", "UI/PlayingScene/BattleResultView", "UI/PlayingScene/GameOverMenu",
+		"UI/PlayingScene/PauseView", "UI/PlayingScene/EnemyBlood", "UI/PlayingScene/SoldierBlood",
+		"UI/Common/AttackedText", "UI/Common/CritText", "UI/Common/MissText", "UI/Common/AddBloodText",
+		"Effects/Prefabs/Spark" };
+
+	// Fields no code reads, or that the code itself fills at run time.
+	static readonly string[] BattleUnread = {
+		"PlayingViewComponent.flashButton", "HeroCameraComponent.PivotTransform", "SceneManager.BossObject",
+		"SceneManager.guideMarkObj", "SceneManager.localHero", "BattleResultComponent.bigBgButton",
+		"BattleResultComponent.lotteryObj" };
+
 	[Fact]
 	public void MenuSceneAndItsPrefabsWireEveryField()
 	{
+		Assert.Empty(Unwired("MenuScene", MenuPrefabs, MenuUnread));
+	}
+
+	[Fact]
+	public void PlayingSceneAndItsPrefabsWireEveryField()
+	{
+		Assert.Empty(Unwired("PlayingScene", BattlePrefabs, BattleUnread));
+		Assert.NotNull(((GameObject)Resources.Load("Effects/Prefabs/Spark")).animation.clip);
+	}
+
+	// The game's public object fields (and arrays of them) left empty in the scene's roots and the prefabs.
+	static List<string> Unwired(string scene, string[] prefabs, string[] unread)
+	{
 		Host.Reset();
-		Host.LoadScene("MenuScene");
+		Host.LoadScene(scene);
 		var roots = Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Where(t => t.parent == null).Select(t => t.gameObject).ToList();
-		foreach (string path in Prefabs)
+		foreach (string path in prefabs)
 			roots.Add((GameObject)Resources.Load(path));
 
 		var unwired = new List<string>();
@@ -41,7 +68,7 @@ public class MenuViewsTests
 				foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				{
 					string name = c.GetType().Name + "." + f.Name;
-					if (f.DeclaringType.Assembly.GetName().Name != "Game" || Unread.Contains(name))
+					if (f.DeclaringType.Assembly.GetName().Name != "Game" || unread.Contains(name))
 						continue;
 					object v = f.GetValue(c);
 					if (typeof(Object).IsAssignableFrom(f.FieldType) && (Object)v == null)
@@ -50,7 +77,6 @@ public class MenuViewsTests
 						unwired.Add(root.name + ": " + name + "[]");
 				}
 		Host.Reset();
-
-		Assert.Empty(unwired);
+		return unwired;
 	}
 }
