@@ -1,4 +1,4 @@
-// Game-server stand-in: answers the game's open_api methods and file downloads on 127.0.0.1 from its Data, Assets and Images folders.
+// Game-server stand-in: answers the game's open_api methods, file downloads and ad click reports on 127.0.0.1 from its Data, Assets and Images folders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,6 +38,10 @@ public class GameServer
 	readonly byte[] key;
 	// Maps with a star: those of the starting player and those won since the start.
 	readonly HashSet<string> starred = new HashSet<string>();
+	// Today's login prize once claimed (the player's conLoginPid).
+	string claimedPrize = "";
+	// This server's own address, for the ads' click reports.
+	string self;
 	HttpListener listener;
 
 	public GameServer(string root, string user, string version)
@@ -52,8 +56,9 @@ public class GameServer
 
 	public void Start(int port)
 	{
+		self = "http://127.0.0.1:" + port + "/";
 		listener = new HttpListener();
-		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		listener.Prefixes.Add(self);
 		listener.Start();
 		Task.Run(Serve);
 	}
@@ -106,6 +111,8 @@ public class GameServer
 		}
 		else if (context.Request.Url.AbsolutePath == "/download" && (body = ReadFile(query["filename"])) != null)
 			response.ContentType = "application/octet-stream";
+		else if (context.Request.Url.AbsolutePath == "/adclick")
+			body = new byte[0];
 		else
 		{
 			response.StatusCode = 404;
@@ -144,9 +151,19 @@ public class GameServer
 				if (!string.IsNullOrEmpty(version))
 					result["version"] = version;
 				break;
-			case "userbasic.getUserData": result = Read("user_" + user); break;
+			case "userbasic.getUserData":
+				result = Read("user_" + user);
+				if (claimedPrize != "")
+					result["conLoginPid"] = claimedPrize;
+				break;
 			case "gamebasic.getConLoginPrizes": result = Read("bonus"); break;
-			case "gamebasic.getAds": result = Read("ads"); break;
+			case "gamebasic.getAds":
+				// A click report path in the data (adclick?...) is sent as a full address on this server.
+				result = Read("ads");
+				foreach (var ad in result.AsArray())
+					if (ad["bak_url"].ToString().StartsWith("adclick"))
+						ad["bak_url"] = self + ad["bak_url"];
+				break;
 			case "gamebasic.getMapBaseInfo": result = Read("maps"); break;
 			case "gamebasic.getGameBaseInfo": result = Read("gamebasic"); break;
 			case "gamebasic.getChannelGiftPack": result = Read("giftpacks"); break;
@@ -158,6 +175,7 @@ public class GameServer
 				foreach (var bonus in Read("bonus").AsArray())
 					if (bonus["day"].ToString() == day)
 						result = bonus;
+				claimedPrize = result?["_id"].ToString() ?? "";
 				break;
 			case "mapbasic.dailyChallengeMapdata":
 				if (Read("daily")["factors"][query["difficulty"]] != null)

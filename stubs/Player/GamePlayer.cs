@@ -75,7 +75,7 @@ namespace Player
 		static float Number(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
 
 		// An object path; a segment "Name#N" is the Nth active child of that name (from 1), for rows that share a name.
-		static GameObject Lookup(string path)
+		public static GameObject Lookup(string path)
 		{
 			int mark = path.IndexOf('#');
 			if (mark < 0)

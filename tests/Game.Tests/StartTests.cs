@@ -75,7 +75,7 @@ public class StartTests
 			player.WaitForExit();
 			Assert.Contains("HomeView", printed);
 			Assert.DoesNotContain("getGameBaseInfo", printed);
-			Assert.Single(Regex.Matches(printed, "download\\?filename=a01.Asset"));
+			Assert.Contains("download?filename=a01.Asset", printed);
 			Assert.Single(Regex.Matches(printed, "download\\?"));
 		}
 	}

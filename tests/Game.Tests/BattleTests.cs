@@ -1,0 +1,335 @@
+// Tests of the battle jobs (load and boosts, talks and the hero, move, attack, enemies, victory) and the rules they rest on.
+// Shared helper, also for BattleSkillTests: BattleTests.EnterMap01(run) plays a returning player from the start into
+// map01's battle (menu, map, loading, boost shop, the talk) until the hero stands on the field.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+[Collection("Engine")]
+public class BattleTests
+{
+	const string Map01 = "UICamera/HomeView/MapView/Arts/art1/BG/P1/map01/Bg";
+	const string Map02 = "UICamera/HomeView/MapView/Arts/art1/BG/P2/map02/Bg";
+	const string Attack = "UICamera/PlayingView/HeroMenu/Attack";
+
+	// From the start through the menu to the chosen map's loading overlay, filled and waiting for a tap;
+	// chosen runs once the map is picked, before the battle starts.
+	internal static string LoadMap(GameRun run, string map = Map01, Action chosen = null)
+	{
+		run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click " + map, "wait 1");
+		if (chosen != null)
+			chosen();
+		return run.Do("click UICamera/MapStartView/Start", "wait 6", "screen");
+	}
+
+	// From the start into map01's battle: loaded, boost shop closed, the talk read, the hero on the field.
+	internal static void EnterMap01(GameRun run, Action chosen = null)
+	{
+		LoadMap(run, Map01, chosen);
+		run.Do("click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1",
+			"click UICamera/TalkView/Bg", "wait 1");
+	}
+
+	static Transform Hero { get { return GameObject.Find("HeroObj").transform; } }
+
+	static NewSoldierComponent[] Enemies()
+	{
+		return (NewSoldierComponent[])Object.FindObjectsOfType(typeof(NewSoldierComponent));
+	}
+
+	static int[] Waves()
+	{
+		return ((WaveComponent[])Object.FindObjectsOfType(typeof(WaveComponent))).Select(w => w.index).Distinct().OrderBy(i => i).ToArray();
+	}
+
+	static float Distance(Component a, Vector3 b)
+	{
+		Vector3 d = a.transform.position - b;
+		d.y = 0;
+		return d.magnitude;
+	}
+
+	static SceneManager.GameState State { get { return SceneManager.getSceneManager().state; } }
+
+	// A one-finger drag that runs the hero towards a point of the ground for that long: the camera looks down
+	// at a slant, so an upward drag of one pixel runs the hero less far forward than a sideways one.
+	static void RunTo(GameRun run, Vector3 to, float seconds)
+	{
+		Vector3 way = to - Hero.position;
+		float ahead = Camera.main.transform.TransformDirection(Vector3.forward).z;
+		run.Do(string.Format(CultureInfo.InvariantCulture, "touch 200 200 {0} {1} {2}", 200 + way.x * 5, 200 + way.z / ahead * 5, seconds));
+	}
+
+	// Fights as a person does: runs to the nearest enemy that counts and holds the attack button, while the
+	// battle goes on, for at most that many rounds.
+	static void Fight(GameRun run, int rounds, Func<NewSoldierComponent, bool> counts = null)
+	{
+		for (int i = 0; i < rounds && State == SceneManager.GameState.PLAYING; i++)
+		{
+			NewSoldierComponent near = Enemies().Where(e => counts == null || counts(e))
+				.OrderBy(e => Vector3.Distance(e.transform.position, Hero.position)).FirstOrDefault();
+			if (near == null)
+			{
+				run.Do("wait 1");
+				continue;
+			}
+			float far = Vector3.Distance(near.transform.position, Hero.position);
+			if (far > 1.5f)
+				RunTo(run, near.transform.position, Math.Min(1f, (far - 1f) / 5f));
+			run.Do("press " + Attack + " 1");
+		}
+	}
+
+	[Fact]
+	public void LoadingThenTheBoostShopRefusesWhenShortSellsAndStartCloses()
+	{
+		using (var run = new GameRun())
+		{
+			string loaded = LoadMap(run);
+			Assert.Contains("Progress [bar 1.00]", loaded);
+			Assert.Contains("Touch \"Tap to start\"", loaded);
+			string shop = run.Do("click UICamera/ChangingView/Bg", "wait 1", "screen");
+			Assert.DoesNotContain("ChangingView", shop);
+			Assert.Contains("Desc \"Health +10% in the next battle.\"", shop);
+
+			Constrant.currentInfo.gold = 150;
+			string refused = run.Do("click UICamera/BufferView/Content/List/b03/Bg", "wait 1", "screen");
+			Assert.Contains("Content \"Not enough gold.\"", refused);
+			Assert.Equal(150, Constrant.currentInfo.gold);
+			Constrant.currentInfo.gold = 1000;
+			run.Do("click UICamera/ConfirmMenu/Confirm", "wait 1", "click UICamera/BufferView/Content/List/b03/Bg", "wait 1");
+			Assert.Equal(800, Constrant.currentInfo.gold);
+
+			string battle = run.Do("click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg", "wait 1", "screen");
+			Assert.DoesNotContain("BufferView", battle);
+			Assert.Contains("Value \"370/370\"", battle); // health 336 and 10%
+		}
+	}
+
+	[Fact]
+	public void TalkComesBeforeTheBattleThenTheHeroStandsAtTheHeroPoint()
+	{
+		using (var run = new GameRun())
+		{
+			LoadMap(run);
+			string talk = run.Do("click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1", "screen");
+			Assert.Contains("Content \"They are after our base. Hold them back!\"", talk);
+			Assert.Null(GameObject.Find("HeroObj"));
+
+			string field = run.Do("click UICamera/TalkView/Bg", "wait 1", "screen");
+			Assert.DoesNotContain("TalkView", field);
+			Assert.Contains("Attack [button NORMAL]", field);
+			Assert.Equal(GameObject.Find("Map/HeroPoint").transform.position, Hero.position);
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+		}
+	}
+
+	[Fact]
+	public void TouchDragSteersTheHeroAndReleaseStopsIt()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run);
+			Vector3 start = Hero.position;
+			run.Do("touch 200 200 300 200 1");
+			Vector3 moved = Hero.position;
+			run.Do("wait 1");
+
+			Assert.InRange(moved.x - start.x, 4f, 6f); // speed 5 to the right
+			Assert.Equal(start.z, moved.z, 2);
+			Assert.Equal(moved, Hero.position);
+			Assert.Equal(HeroComponent.HeroState.STAY, Hero.GetComponent<HeroComponent>().state);
+		}
+	}
+
+	[Fact]
+	public void AttackButtonRunsTheFourHitComboOnEnemiesInFrontAndTheFourthKnocksBack()
+	{
+		using (var run = new GameRun())
+		{
+			// The first wave is made tough enough to take a whole combo.
+			EnterMap01(run, () => { foreach (string kind in new[] { "s01", "s02", "s03", "s04" }) Constrant.baseInfo.enemies[kind][0].e_blood = 1000; });
+			for (int i = 0; i < 60 && !Enemies().Any(e => Distance(e, Hero.position) < 2.5f); i++)
+				run.Do("wait 0.25");
+			// A blow that stuns the hero may cut a swing short; the person then swings again.
+			Animation swing = Hero.Find("body").animation;
+			string swings = "";
+			bool numbers = false, combo = false;
+			for (int i = 0; i < 24 && !combo; i++)
+			{
+				var before = Enemies().ToDictionary(e => e, e => (blood: e.getSoliderBlood(), away: Distance(e, Hero.position)));
+				string shown = run.Do("press " + Attack + " 0.1", "wait 0.3", "screen");
+				swings += Enumerable.Range(1, 4).FirstOrDefault(n => swing.IsPlaying("Attack" + n));
+				var hit = before.Keys.Where(e => e.getSoliderBlood() < before[e].blood).ToList();
+				numbers |= hit.Any(e => Regex.IsMatch(shown, "(Attack|Crit)Text \"" + (before[e].blood - e.getSoliderBlood()) + "\""));
+				run.Do("wait 0.6");
+				combo = swings.EndsWith("1234") && hit.Any(e => Distance(e, Hero.position) - before[e].away > 1.5f);
+			}
+
+			Assert.True(combo, swings);
+			Assert.True(numbers);
+		}
+	}
+
+	[Fact]
+	public void EnemiesComeFromTheirBornPointsRoundTheRockAndAttackTheHero()
+	{
+		using (var run = new GameRun())
+		{
+			run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click " + Map01, "wait 1", "click UICamera/MapStartView/Start");
+			var seen = new System.Collections.Generic.Dictionary<NewSoldierComponent, Vector3>();
+			for (int i = 0; i < 100 && seen.Count < 5; i++)
+			{
+				run.Do("wait 0.1");
+				foreach (NewSoldierComponent e in Enemies().Where(e => !seen.ContainsKey(e)).ToList())
+					seen[e] = e.transform.position;
+			}
+			// Map01's first wave: s01|2|1 at Born1, then s02, s03 and s04 at Born2, Born3 and Born4.
+			string[] kinds = { "NewSoldierComponent", "NewSoldierComponent", "ArcherComponent", "WizardSoliderComponent", "MagicianComponent" };
+			string[] born = { "Born1", "Born1", "Born2", "Born3", "Born4" };
+			var first = seen.Keys.OrderBy(e => e.name).ToArray();
+			Assert.Equal(kinds, first.Select(e => e.GetType().Name));
+			for (int i = 0; i < first.Length; i++)
+				Assert.InRange(Vector3.Distance(seen[first[i]], GameObject.Find("Map/" + born[i]).transform.position), 0f, 1.8f);
+
+			run.Do("wait 6", "click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg");
+			Bounds rock = GameObject.Find("Map/Rock").collider.bounds;
+			bool throughRock = false;
+			for (int i = 0; i < 100 && !Enemies().Any(e => Distance(e, Hero.position) < 2.5f); i++)
+			{
+				run.Do("wait 0.2");
+				throughRock |= Enemies().Any(e => Math.Abs(e.transform.position.x - rock.center.x) < rock.extents.x && Math.Abs(e.transform.position.z - rock.center.z) < rock.extents.z);
+			}
+			Assert.Contains(Enemies(), e => Distance(e, Hero.position) < 2.5f);
+			Assert.False(throughRock);
+			string hurt = run.Do("screen");
+			for (int i = 0; i < 20 && hurt.Contains("Value \"336/336\""); i++)
+				hurt = run.Do("wait 0.5", "screen");
+			Assert.DoesNotContain("Value \"336/336\"", hurt);
+		}
+	}
+
+	[Fact]
+	public void WaveComesOnItsCountdownThoughTheOneBeforeLives()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run, () => Constrant.CurrentMap.enemyperiod = "3");
+			Assert.Equal(new[] { 1 }, Waves());
+			string marks = run.Do("wait 4", "screen");
+			Assert.Equal(new[] { 1, 2 }, Waves());
+			Assert.Equal(2, Regex.Matches(marks, @"Wave\(Clone\) \[toggle coming\]").Count);
+		}
+	}
+
+	[Fact]
+	public void WaveFollowsTheOneBeforeItAndATriggerWaveWaitsForTheHeroAndOpensTheDoor()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run, () => Constrant.CurrentMap.enemyperiod = "1000");
+			run.Do("wait 3");
+			Assert.Equal(new[] { 1 }, Waves());
+			foreach (NewSoldierComponent e in Enemies())
+				e.reduceObjectBlood(1000);
+			run.Do("wait 5");
+			Assert.Equal(new[] { 2 }, Waves());
+			// The changing soldier of the second wave turns into another when it falls.
+			for (int i = 0; i < 4 && Waves().Length > 0; i++)
+			{
+				foreach (NewSoldierComponent e in Enemies())
+					e.reduceObjectBlood(1000);
+				run.Do("wait 3");
+			}
+			run.Do("wait 3");
+			Assert.Empty(Waves());
+			Assert.NotNull(GameObject.Find("Map/Door1"));
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+
+			Vector3 trigger = GameObject.Find("Map/Trigger1").transform.position;
+			RunTo(run, trigger, Distance(Hero, trigger) / 5f);
+			run.Do("wait 1");
+			Assert.Null(GameObject.Find("Map/Door1"));
+			Assert.Equal(new[] { 3 }, Waves());
+			Assert.IsType<BossBloodComponent>(Assert.Single(Enemies()));
+		}
+	}
+
+	[Fact]
+	public void DamageIsForceLessDefenceTimesTheTypeRateAndACritAddsHalf()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run);
+			// Defence 5 of 5+50 takes a tenth off; typeData: electric on fire 1.5, physic on physic 1.
+			Assert.Equal(37, Hit<ArcherComponent>("physic", 40, 0));
+			Assert.Equal(28, Hit<WizardSoliderComponent>("electric", 20, 0));
+			Assert.Equal(29, Hit<MagicianComponent>("physic", 20, 100));
+		}
+	}
+
+	[Fact]
+	public void KillingAllWavesWinsCommitsAndTheResultAddsTheRewardsThenRetryReloads()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run);
+			Fight(run, 60);
+			Vector3 trigger = GameObject.Find("Map/Trigger1").transform.position;
+			RunTo(run, trigger, Distance(Hero, trigger) / 5f);
+			run.Do("wait 1");
+			Fight(run, 60);
+			Assert.Equal(SceneManager.GameState.VICTORY, State);
+			int time = Mathf.CeilToInt(SceneManager.getSceneManager().getBattlePeriod()), lost = SceneManager.getSceneManager().getLostBlood();
+			string result = run.Do("wait 6", "screen");
+			Assert.Contains("method=mapbasic.commitBattleResult&mapid=map01&time=" + time + "&lostblood=" + lost + "&", run.Output.ToString());
+			Assert.Contains("TimeValue \"" + time / 60 + " min " + time % 60 + " s\"", result);
+			Assert.Contains("LostValue \"" + lost + "\"", result);
+			Assert.Contains("ResultScore [toggle star", result);
+			Assert.Contains("GoldValue \"80\"", result);
+			Assert.Contains("Num \"X1\"", result);
+			Assert.Equal(20080, Constrant.currentInfo.gold);
+			Assert.Equal(6, Constrant.currentInfo.stone1);
+			Assert.Equal(410, Constrant.currentInfo.hero.exp);
+
+			string again = run.Do("click UICamera/BattleResultView/Step2/Retry", "wait 7", "click UICamera/ChangingView/Bg", "wait 1",
+				"click UICamera/BufferView/Content/Start", "wait 1", "screen");
+			Assert.DoesNotContain("TalkView", again);
+			Assert.Contains("Attack [button NORMAL]", again);
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+		}
+	}
+
+	[Fact]
+	public void KillingTheNumberOfAKindWinsThenHomeReturnsToTheMenu()
+	{
+		using (var run = new GameRun())
+		{
+			LoadMap(run, Map02);
+			run.Do("click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1");
+			// Map02 is won by killing two s01 soldiers: those carry the pass mark.
+			Fight(run, 60, e => e.GetComponent<MapPassTargetComponent>() != null);
+			Assert.Equal(SceneManager.GameState.VICTORY, State);
+			Assert.Contains(Enemies(), e => e.GetComponent<MapPassTargetComponent>() == null);
+			string result = run.Do("wait 6", "screen");
+			Assert.Contains("method=mapbasic.commitBattleResult&mapid=map02&", run.Output.ToString());
+			Assert.Contains("ResultTitle [toggle victory]", result);
+
+			string menu = run.Do("click UICamera/BattleResultView/Step2/Home", "wait 2", "screen");
+			Assert.Contains("HomeView", menu);
+			Assert.DoesNotContain("BattleResultView", menu);
+		}
+	}
+
+	static int Hit<T>(string weapon, int force, int critRate) where T : NewSoldierComponent
+	{
+		T enemy = (T)Object.FindObjectOfType(typeof(T));
+		int blood = enemy.getSoliderBlood();
+		enemy.physicalAttacked(new AttackInfo { force = force, critRate = critRate, hit = 100, weapon = new Equipment { type = weapon }, objectTranform = Hero });
+		return blood - enemy.getSoliderBlood();
+	}
+}
