@@ -179,22 +179,23 @@ public class BattleSkillTests
 			{
 				Menu(run);
 				// One wave of these kinds, born at the hero's point.
-				WaveData first = Map01.waves[0], second = Map01.waves[1];
-				first.compose1 = string.Join("&", kinds.Select(k => k + "|1|1"));
-				first.born1 = "HeroPoint";
-				first.compose2 = first.compose3 = first.compose4 = second.compose1 = second.compose2 = second.compose3 = second.compose4 = null;
+				foreach (WaveData wave in Map01.waves)
+					wave.compose1 = wave.compose2 = wave.compose3 = wave.compose4 = null;
+				Map01.waves[0].compose1 = string.Join("&", kinds.Select(k => k + "|1|1"));
+				Map01.waves[0].born1 = "HeroPoint";
 				BattleTests.EnterMap01(run);
 				SceneManager.getSceneManager().isGod = true; // the scene's own switch: blows leave the hero standing
 
 				var cast = new Dictionary<NewSoldierComponent, HashSet<string>>();
 				var shots = new HashSet<string>();
-				for (int i = 0; i < 80; i++)
+				for (int i = 0; i < 400; i++)
 				{
 					shots.UnionWith(new[] { typeof(ArrowComponent), typeof(FireballComponent) }.Where(t => Object.FindObjectOfType(t) != null).Select(t => t.Name));
 					foreach (NewSoldierComponent e in Enemies())
 						foreach (skillLogic skill in e.GetComponents<skillLogic>())
 							(cast.TryGetValue(e, out var seen) ? seen : cast[e] = new HashSet<string>()).Add(skill.GetType().Name);
-					run.Do("wait 0.5");
+					run.Do("wait 0.1");
+					if (i % 5 == 0) System.IO.File.AppendAllText("/tmp/b2-debug.txt", i + " hero " + (Hero == null ? "dead" : Events.getHeroBlood() + " " + Hero.state + " " + Hero.transform.position) + " " + SceneManager.getSceneManager().state + " | " + string.Join(" | ", Enemies().Where(e => Data(e).key == "b05").Select(e => Data(e).key + " " + e.transform.position + " " + e.GetComponent<StateControlComponent>()?.GetType().GetField("state", BindingFlags.NonPublic|BindingFlags.Public|BindingFlags.Instance)?.GetValue(e.GetComponent<StateControlComponent>()) + " " + string.Join(",", e.GetComponents<MonoBehaviour>().Select(k => k.GetType().Name)))) + "\n");
 				}
 				foreach (NewSoldierComponent e in cast.Keys.Concat(Enemies()).Distinct())
 				{

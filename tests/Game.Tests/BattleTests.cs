@@ -70,7 +70,7 @@ public class BattleTests
 	{
 		for (int i = 0; i < rounds && State == SceneManager.GameState.PLAYING; i++)
 		{
-			NewSoldierComponent near = Enemies().Where(e => counts == null || counts(e))
+			NewSoldierComponent near = Enemies().Where(e => e.isAttackAble && (counts == null || counts(e)))
 				.OrderBy(e => Vector3.Distance(e.transform.position, Hero.position)).FirstOrDefault();
 			if (near == null)
 			{
@@ -196,8 +196,10 @@ public class BattleTests
 			for (int i = 0; i < first.Length; i++)
 				Assert.InRange(Vector3.Distance(seen[first[i]], GameObject.Find("Map/" + born[i]).transform.position), 0f, 1.8f);
 
-			run.Do("wait 6", "click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg");
+			// The hero waits just behind the rock: the grid leads the enemies round it.
+			run.Do("wait 6", "click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg", "wait 1");
 			Bounds rock = GameObject.Find("Map/Rock").collider.bounds;
+			RunTo(run, rock.center - new Vector3(0, 0, rock.extents.z + 2), (rock.center.z - rock.extents.z - 2 - Hero.position.z) / 5f);
 			bool throughRock = false;
 			for (int i = 0; i < 100 && !Enemies().Any(e => Distance(e, Hero.position) < 2.5f); i++)
 			{
@@ -320,7 +322,7 @@ public class BattleTests
 			Assert.Contains("ResultTitle [toggle victory]", result);
 
 			string menu = run.Do("click UICamera/BattleResultView/Step2/Home", "wait 2", "screen");
-			Assert.Contains("HomeView", menu);
+			Assert.Contains("Gold \"20300\"", menu); // the first win of map02 gives 300
 			Assert.DoesNotContain("BattleResultView", menu);
 		}
 	}

@@ -12,7 +12,7 @@ public class MenuShopTests
 	const string Home = "UICamera/HomeView/";
 	const string Shop = Home + "ShopView/List/ShopItem(Clone)#";
 	const string Day2 = "UICamera/DailyBonusView/Days/Day2/diamond(Clone)/";
-	const string Confirm = "Content \"";
+	const string Content = "Content \"";
 
 	// From the start to the menu, the daily bonus closed, then the commands.
 	static string Menu(GameRun run, params string[] commands)
@@ -56,7 +56,7 @@ public class MenuShopTests
 			string printed = Menu(run, "click " + Home + "Reward", "wait 3", "screen");
 			Assert.Contains("Got \"Not done\"", printed);
 			printed = run.Do("click UICamera/RewardsView/TaskList/task1/Get", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
-			Assert.Contains(Confirm + "Reward collected.\"", printed);
+			Assert.Contains(Content + "Reward collected.\"", printed);
 			Assert.Contains("Got \"Collected\"", printed);
 			Assert.Equal(new[] { 20200, 6 }, new[] { User.gold, User.stone1 });
 			run.Do("click UICamera/RewardsView/GiftTab", "wait 1", "click UICamera/RewardsView/GiftList/reward1/Get", "wait 2", "click UICamera/ConfirmMenu/Confirm");
@@ -95,7 +95,7 @@ public class MenuShopTests
 			Assert.Null(Find("UICamera/SettingView"));
 			run.Do("click UICamera/AboutView", "wait 1");
 			Assert.Null(Find("UICamera/AboutView"));
-			Assert.Contains(Confirm + "Quit the game?\"", run.Do("key escape", "wait 1", "screen"));
+			Assert.Contains(Content + "Quit the game?\"", run.Do("key escape", "wait 1", "screen"));
 			run.Do("click UICamera/ConfirmMenu/Cancel", "key escape", "wait 1", "click UICamera/ConfirmMenu/Confirm");
 			Assert.True(Host.QuitRequested);
 		}
@@ -107,15 +107,15 @@ public class MenuShopTests
 		using (var run = new GameRun())
 		{
 			string printed = Menu(run, "click " + Home + "ShopTab", "click " + Shop + "1/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
-			Assert.Contains(Confirm + "Purchase complete.\"", printed);
+			Assert.Contains(Content + "Purchase complete.\"", printed);
 			Assert.Equal(new[] { 21000, 490 }, new[] { User.gold, User.diamond });
 			printed = run.Do("click " + Shop + "2/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Contains("onPurchaseFaild", printed);
-			Assert.Contains(Confirm + "Purchase failed.\"", printed);
+			Assert.Contains(Content + "Purchase failed.\"", printed);
 			Assert.Null(Find("UICamera/WaitingView"));
 			Assert.Equal(490, User.diamond);
 			User.diamond = 44;
-			Assert.Contains(Confirm + "Not enough diamonds.\"", run.Do("click " + Shop + "6/Buy", "wait 2", "screen"));
+			Assert.Contains(Content + "Not enough diamonds.\"", run.Do("click " + Shop + "6/Buy", "wait 2", "screen"));
 			Assert.Equal(new[] { 44, 1 }, new[] { User.diamond, User.stone3 });
 		}
 	}
@@ -130,14 +130,14 @@ public class MenuShopTests
 			Assert.Contains("gift2", printed);
 			Assert.Contains("Count \"50\"", printed);
 			printed = run.Do("click UICamera/GiftPackView/Content/Detail/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
-			Assert.Contains(Confirm + "Gift pack bought.\"", printed);
+			Assert.Contains(Content + "Gift pack bought.\"", printed);
 			// 2000 gold, 2 + 1 stones and the weapon w02, owned already, so its 500 gold come back.
 			Assert.Equal(new[] { 22500, 450, 7, 4 }, new[] { User.gold, User.diamond, User.stone1, User.stone2 });
 			Assert.Contains(User.giftPack, g => g.id == "gift1");
 			Assert.Null(Find("UICamera/GiftPackView/Content/Detail/Buy"));
 			Assert.NotNull(Find("UICamera/GiftPackView/Content/Detail/Owned"));
 			printed = run.Do("click UICamera/GiftPackView/Content/Tabs/gift2/Tab", "wait 1", "click UICamera/GiftPackView/Content/Detail/Buy", "wait 2", "screen");
-			Assert.Contains(Confirm + "Purchase failed.\"", printed);
+			Assert.Contains(Content + "Purchase failed.\"", printed);
 			Assert.Equal(new[] { 22500, 450 }, new[] { User.gold, User.diamond });
 			Assert.DoesNotContain(User.giftPack, g => g.id == "gift2");
 		}
@@ -201,7 +201,7 @@ public class MenuShopTests
 	}
 
 	// Gold and diamonds are credited to an item whose id contains the word, stones only to the ids stone1..3;
-	// a paid money item (the MM store's success sent by the test) is credited the same way.
+	// a paid money item (the MM store's paid answer sent by the test) is credited the same way.
 	[Fact]
 	public void ShopCreditsTheCurrencyItsIdNames()
 	{
@@ -211,7 +211,9 @@ public class MenuShopTests
 			foreach (int item in new[] { 4, 5, 6 })
 				run.Do("click " + Shop + item + "/Buy", "wait 2", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Equal(new[] { 6, 4, 2, 435, 20000 }, new[] { User.stone1, User.stone2, User.stone3, User.diamond, User.gold });
-			run.Do("click " + Shop + "3/Buy", "wait 1", "click UICamera/ConfirmMenu/Confirm");
+			// The store's answer goes nowhere; the test sends the paid answer itself.
+			com.dorrora.mm.MMIAPUnity.setHandlerClass("NoHandler");
+			run.Do("click " + Shop + "3/Buy", "wait 1");
 			GameObject.Find("MMManager").SendMessage("onPurchaseSucceed", "order1");
 			run.Do("wait 2");
 			Assert.Equal(735, User.diamond);
