@@ -47,7 +47,6 @@ public class PauseViewComponent : MonoBehaviour {
 	}
 	private void quit(){
 		MenuManager.getMenuManager().hideConfirmMenu();
-		SceneManager.getSceneManager().resume();
 		Application.LoadLevel(Constrant.MenuSceneName);
 		Resources.UnloadUnusedAssets();
 	}

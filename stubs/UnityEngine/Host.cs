@@ -44,10 +44,11 @@ namespace UnityEngine
 				Engine.Step();
 		}
 
-		// Destroys every object (DontDestroyOnLoad ones too) and sets time back to zero.
+		// Destroys every object (DontDestroyOnLoad ones too), sets time back to zero and reseeds Random.
 		public static void Reset()
 		{
 			Engine.Reset();
+			Random.Seed(1);
 			QuitRequested = false;
 		}
 

@@ -3,7 +3,13 @@ namespace UnityEngine
 {
 	public static class Random
 	{
-		static readonly System.Random source = new System.Random();
+		static System.Random source = new System.Random();
+
+		// The host starts every run from the same seed, so a run can be played again.
+		internal static void Seed(int seed)
+		{
+			source = new System.Random(seed);
+		}
 
 		// The maximum is exclusive for ints (a range of one value gives min).
 		public static int Range(int min, int max)

@@ -36,7 +36,10 @@ public class BattleSkillTests
 	static MapData Map01 { get { return Constrant.maps.arts[0].maps[0]; } }
 
 	// The menu, loaded, before any map is chosen: the game's tables are there to look at.
-	static void Menu(GameRun run) { run.Do("wait 8"); }
+	static void Menu(GameRun run)
+	{
+		Until(run, () => Shown("UICamera/HomeView"), 30);
+	}
 
 	// Runs the hero towards a point of the ground (one-finger drag; speed 5), all the way or for that long.
 	static void RunTo(GameRun run, float x, float z, float seconds = -1)
@@ -83,11 +86,24 @@ public class BattleSkillTests
 			}
 			if (aim)
 				RunTo(run, Nearest().transform.position.x, Nearest().transform.position.z, 0.1f);
-			int magic = Events.getHeroMagic();
-			run.Do("click " + Skills + "Skill" + slot + "/" + key + "(Clone)", "wait 0.1");
-			spent = magic - Events.getHeroMagic();
+			spent = Tap(run, slot, key);
 		}
 		return spent;
+	}
+
+	// Runs the game until the hero may cast: no skill lock, under control.
+	static void Ready(GameRun run)
+	{
+		for (int i = 0; i < 100 && (Events.isHeroSkillLock() || !Events.isHeroControlAble()); i++)
+			run.Do("wait 0.1");
+	}
+
+	// One tap on the skill's button; returns the magic spent.
+	static int Tap(GameRun run, int slot, string key)
+	{
+		int magic = Events.getHeroMagic();
+		run.Do("click " + Skills + "Skill" + slot + "/" + key + "(Clone)", "wait 0.1");
+		return magic - Events.getHeroMagic();
 	}
 
 	static int Cost(string key) { return Constrant.baseInfo.skills[key][Constrant.currentInfo.hero.skillsLevel.GetValueOrDefault(key, 1) - 1].s_magiccost; }
@@ -104,7 +120,7 @@ public class BattleSkillTests
 	[Fact]
 	public void NineHeroSkillsSpendMagicShowCooldownAndTakeEffect()
 	{
-		// Near the enemies: the blows, the whirl, the lightning and the burn.
+		// Near the enemies: the lightning, the cone blow, the whirl; a cooldown shown.
 		using (var run = new GameRun())
 		{
 			Menu(run);
@@ -120,7 +136,7 @@ public class BattleSkillTests
 			}
 			Assert.Matches("CountDown \"[1-7]\"", run.Do("screen"));
 		}
-		// On the field: the dash, defence up, rebound, life steal, the burn, and the god model and its return.
+		// On the field: the dash, defence up, rebound, life steal.
 		using (var run = new GameRun())
 		{
 			Menu(run);
@@ -137,6 +153,7 @@ public class BattleSkillTests
 			Assert.Equal(Cost("bloodthirsty"), Cast(run, 3, "bloodthirsty"));
 			Assert.NotNull(Hero.GetComponent<BloodthirstySkillComponent>());
 		}
+		// God mode's model and its return, then the burn.
 		using (var run = new GameRun())
 		{
 			Menu(run);
@@ -151,12 +168,12 @@ public class BattleSkillTests
 			Assert.NotNull(GameObject.Find("HeroObj/body"));
 
 			RunTo(run, 16, 24);
-			Assert.Equal(Cost("flame"), Cast(run, 2, "flame"));
+			Assert.Equal(Cost("flame"), Cast(run, 2, "flame", true));
 			run.Do("wait 1");
-			NewSoldierComponent burning = Enemies().First(e => e.GetComponent<FireHellClientComponent>() != null);
-			int blood = Blood(burning);
+			var burning = Enemies().Where(e => e.GetComponent<FireHellClientComponent>() != null).ToDictionary(e => e, Blood);
+			Assert.NotEmpty(burning);
 			run.Do("wait 1");
-			Assert.True(Blood(burning) < blood);
+			Assert.True(Hurt(burning)); // burns on, second by second
 		}
 	}
 
@@ -174,7 +191,11 @@ public class BattleSkillTests
 	[Fact]
 	public void EachEnemyKindFightsAsItsClassAndCastsItsGrooveSkills()
 	{
-		foreach (string[] kinds in new[] { new[] { "s01", "s02", "s03", "s04", "s05", "s06", "s08" }, new[] { "b01", "b02", "b03", "b04" }, new[] { "b05", "b06", "b07", "b08" }, new[] { "s07" } })
+		// The soldiers together, each boss on its own, then the egg.
+		var battles = new List<string[]> { new[] { "s01", "s02", "s03", "s04", "s05", "s06", "s08" } };
+		battles.AddRange(Enumerable.Range(1, 8).Select(b => new[] { "b0" + b }));
+		battles.Add(new[] { "s07" });
+		foreach (string[] kinds in battles)
 			using (var run = new GameRun())
 			{
 				Menu(run);
@@ -185,6 +206,7 @@ public class BattleSkillTests
 				Map01.waves[0].born1 = "HeroPoint";
 				BattleTests.EnterMap01(run);
 				SceneManager.getSceneManager().isGod = true; // the scene's own switch: blows leave the hero standing
+				RunTo(run, 23, 6, 0.5f); // a step aside from the enemies' feet
 
 				var cast = new Dictionary<NewSoldierComponent, HashSet<string>>();
 				var shots = new HashSet<string>();
@@ -195,7 +217,6 @@ public class BattleSkillTests
 						foreach (skillLogic skill in e.GetComponents<skillLogic>())
 							(cast.TryGetValue(e, out var seen) ? seen : cast[e] = new HashSet<string>()).Add(skill.GetType().Name);
 					run.Do("wait 0.1");
-					if (i % 5 == 0) System.IO.File.AppendAllText("/tmp/b2-debug.txt", i + " hero " + (Hero == null ? "dead" : Events.getHeroBlood() + " " + Hero.state + " " + Hero.transform.position) + " " + SceneManager.getSceneManager().state + " | " + string.Join(" | ", Enemies().Where(e => Data(e).key == "b05").Select(e => Data(e).key + " " + e.transform.position + " " + e.GetComponent<StateControlComponent>()?.GetType().GetField("state", BindingFlags.NonPublic|BindingFlags.Public|BindingFlags.Instance)?.GetValue(e.GetComponent<StateControlComponent>()) + " " + string.Join(",", e.GetComponents<MonoBehaviour>().Select(k => k.GetType().Name)))) + "\n");
 				}
 				foreach (NewSoldierComponent e in cast.Keys.Concat(Enemies()).Distinct())
 				{
@@ -220,5 +241,312 @@ public class BattleSkillTests
 				Assert.Equal("s01", Data(hatched).key);
 				Assert.InRange(Vector3.Distance(egg.transform.position, hatched.transform.position), 0f, 2f);
 			}
+	}
+
+	// Runs the game half a second at a time until the condition holds, for at most that many seconds.
+	static void Until(GameRun run, Func<bool> done, int seconds)
+	{
+		for (int i = 0; i < seconds * 2 && !done(); i++)
+			run.Do("wait 0.5");
+	}
+
+	static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+	[Fact]
+	public void DropsAreTakenByWalkingOverThemAndTheCooldownDropEndsTheCooldowns()
+	{
+		using (var run = new GameRun())
+		{
+			Menu(run);
+			foreach (EnemyData[] levels in Constrant.baseInfo.enemies.Values)
+			{
+				levels[0].dropid = "drop_blood|drop_magic|drop_attack|drop_defense|drop_cd";
+				levels[0].droprate = "101|101|101|101|101";
+			}
+			BattleTests.EnterMap01(run);
+			RunTo(run, 16, 20);
+			Assert.Equal(Cost("flame"), Cast(run, 2, "flame", true));
+			Assert.Equal(Cost("whirlwind"), Cast(run, 1, "whirlwind", true));
+			float cast = Time.time;
+			Assert.Matches("whirlwind\\(Clone\\) \\[button NORMAL\\]\\s+Button\\s+CountDown \"7\"", run.Do("wait 0.1", "screen"));
+			Until(run, () => Object.FindObjectOfType(typeof(DropDefenseItemComponent)) != null, 5);
+
+			// Each kind, walked over: the cooldown drop first, while whirlwind (8 s) still cools down.
+			var taken = new List<string>();
+			foreach (Type kind in new[] { typeof(DropCDItemComponent), typeof(DropMagicItemComponent), typeof(DropBloodItemComponent), typeof(DropAttackItemComponent), typeof(DropDefenseItemComponent) })
+			{
+				var drop = (MonoBehaviour)Object.FindObjectOfType(kind);
+				bool walked = drop != null; // else already taken on the way to another
+				int magic = Events.getHeroMagic();
+				if (walked)
+					RunTo(run, drop.transform.position.x, drop.transform.position.z);
+				run.Do("wait 0.1");
+				if (drop == null)
+					taken.Add(kind.Name);
+				if (kind == typeof(DropCDItemComponent))
+				{
+					Assert.True(Time.time - cast < 8f);
+					Assert.Matches("whirlwind\\(Clone\\) \\[button NORMAL\\]\\s+Button\\s+CountDown\\n", run.Do("screen"));
+				}
+				if (kind == typeof(DropMagicItemComponent) && walked)
+					Assert.True(Events.getHeroMagic() >= Math.Min(Events.getHeroMaxMagic(), magic + 20)); // regeneration gives 7
+			}
+			Assert.Equal(5, taken.Count);
+			HeroTempPropertyComponent[] boosts = Hero.GetComponents<HeroTempPropertyComponent>();
+			Assert.Contains(boosts, b => b.force > 0);
+			Assert.Contains(boosts, b => b.defense > 0);
+			Assert.DoesNotContain("has no receiver", run.Output.ToString());
+		}
+	}
+
+	[Fact]
+	public void BoxesAndBarrelsBreakUnderTheHerosBlows()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			Assert.True(Shown("Map/Box1") && Shown("Map/Bucket1"));
+			RunTo(run, 8, 13);
+			for (int i = 0; i < 6 && (Shown("Map/Box1") || Shown("Map/Bucket1")); i++)
+			{
+				Transform left = (GameObject.Find("Map/Box1") ?? GameObject.Find("Map/Bucket1")).transform;
+				RunTo(run, left.position.x, left.position.z, 0.1f);
+				run.Do("press UICamera/PlayingView/HeroMenu/Attack 1", "wait 1");
+			}
+			Assert.False(Shown("Map/Box1"));
+			Assert.False(Shown("Map/Bucket1"));
+		}
+	}
+
+	[Fact]
+	public void FallenHeroRevivesForDiamondsAtARisingPriceOrGoesBackToTheResult()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			RunTo(run, 16, 24);
+			Vector3 fell = Vector3.zero;
+			Until(run, () => { fell = Hero?.transform.position ?? fell; return Shown("UICamera/GameOverMenu"); }, 90);
+			string offer = run.Do("screen");
+			Assert.Contains("Content \"Your hero has fallen. Revive?\"", offer);
+			Assert.Contains("Count \"10\"", offer); // lifeprice 10 at the first death
+
+			run.Do("click UICamera/GameOverMenu/Resurrect", "wait 2");
+			Assert.Contains("method=mapbasic.resurrectionHero", run.Output.ToString());
+			Assert.Equal(490, Constrant.currentInfo.diamond);
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+			Assert.False(Shown("UICamera/GameOverMenu"));
+			Assert.InRange(Vector3.Distance(fell, Hero.transform.position), 0f, 1.5f);
+
+			Until(run, () => Shown("UICamera/GameOverMenu"), 90);
+			Assert.Contains("Count \"15\"", run.Do("screen")); // and lifestep 5 more for each death after
+			string result = run.Do("click UICamera/GameOverMenu/Finish", "wait 2", "screen");
+			Assert.Contains("ResultTitle [toggle defeat]", result);
+			Assert.Equal(490, Constrant.currentInfo.diamond);
+		}
+	}
+
+	[Fact]
+	public void ReviveForMoneyStaysUnpaidAndShortDiamondsOpenTheExtraShop()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			RunTo(run, 16, 24);
+			Until(run, () => Shown("UICamera/GameOverMenu"), 90);
+
+			Constrant.currentInfo.diamond = 5;
+			string shop = run.Do("click UICamera/GameOverMenu/Resurrect", "wait 1", "screen");
+			Assert.Contains("ExtraShopView", shop);
+			Assert.Equal(SceneManager.GameState.OVER, State);
+
+			Constrant.baseInfo.shops.First(i => i.type == "life").money = "6";
+			run.Do("click UICamera/GameOverMenu/Resurrect", "wait 2");
+			Assert.Equal(SceneManager.GameState.OVER, State);
+			Assert.True(Shown("UICamera/GameOverMenu"));
+			Assert.False(Shown("UICamera/WaitingView"));
+			Assert.Equal(5, Constrant.currentInfo.diamond);
+		}
+	}
+
+	[Fact]
+	public void TimeLimitRunningOutFailsTheBattle()
+	{
+		using (var run = new GameRun())
+		{
+			Menu(run);
+			Map01.m_passtime = 5;
+			BattleTests.EnterMap01(run);
+			Assert.Contains("Count \"0:3\"", run.Do("screen"));
+			string failed = run.Do("wait 4", "screen");
+			Assert.Equal(SceneManager.GameState.OVER, State);
+			Assert.Contains("Content \"The battle is lost.\"", failed);
+			Assert.Contains("ResultTitle [toggle defeat]", run.Do("click UICamera/GameOverMenu/Finish", "wait 2", "screen"));
+		}
+	}
+
+	[Fact]
+	public void DestroyedBaseLosesTheBattle()
+	{
+		using (var run = new GameRun())
+		{
+			Menu(run);
+			Map01.m_base_blood = 20;
+			BattleTests.EnterMap01(run);
+			RunTo(run, 37, 37); // away from the base, out of the enemies' sight
+			Until(run, () => Shown("UICamera/BattleResultView"), 60);
+			Assert.Equal(SceneManager.GameState.OVER, State);
+			Assert.Contains("ResultTitle [toggle defeat]", run.Do("wait 1", "screen"));
+			Assert.Null(GameObject.Find("Map/Base1/body"));
+		}
+	}
+
+	[Fact]
+	public void PauseResumeRetryAndQuitThenTheNextBattleLoads()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			string paused = run.Do("click UICamera/PlayingView/HeadMenu/Pause", "screen");
+			Assert.Contains("PauseView", paused);
+			Vector3 enemy = Enemies()[0].transform.position;
+			run.Do("wait 2");
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal(enemy, Enemies()[0].transform.position);
+			run.Do("click UICamera/PauseView/Play", "wait 1");
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+			Assert.Equal(1f, Time.timeScale);
+
+			run.Do("click UICamera/PlayingView/HeadMenu/Pause", "click UICamera/PauseView/Retry", "click UICamera/ConfirmMenu/Confirm", "wait 6");
+			Assert.Contains("Touch \"Tap to start\"", run.Do("screen"));
+			run.Do("click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1");
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+
+			run.Do("click UICamera/PlayingView/HeadMenu/Pause", "click UICamera/PauseView/Menu", "click UICamera/ConfirmMenu/Confirm", "wait 3");
+			Assert.True(Shown("UICamera/HomeView"));
+			string loaded = run.Do("click UICamera/DailyBonusView/Close", "wait 1", "click UICamera/HomeView/MapView/Arts/art1/BG/P1/map01/Bg", "wait 1",
+				"click UICamera/MapStartView/Start", "wait 6", "screen");
+			Assert.Contains("Progress [bar 1.00]", loaded);
+			run.Do("click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1");
+			Assert.Equal(SceneManager.GameState.PLAYING, State);
+			Assert.NotEmpty(Enemies());
+		}
+	}
+
+	[Fact]
+	public void DailyChallengeScalesTheEnemiesAndItsVictoryMarksTheDifficultyDone()
+	{
+		using (var run = new GameRun())
+		{
+			run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click UICamera/HomeView/ChallengeView/Daily", "wait 1",
+				"click UICamera/HomeView/ChallengeView/Panel/Hard", "wait 8", "click UICamera/ChangingView/Bg", "wait 1",
+				"click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg", "wait 1");
+			Assert.Contains("method=mapbasic.dailyChallengeStart&uid=player-returning&mapid=map01&difficulty=hard", run.Output.ToString());
+			Assert.All(Enemies(), e => Assert.Equal(90, Blood(e))); // blood 60, bloodFactor 1.5
+
+			Hunt(run, 60);
+			for (int i = 0; i < 3; i++)
+				RunTo(run, 33, 18); // the trigger of the last wave
+			Hunt(run, 60);
+			run.Do("wait 8");
+			Assert.Equal(SceneManager.GameState.VICTORY, State);
+			Assert.Contains("method=mapbasic.commitDailyChallengeResult&mapid=map01", run.Output.ToString());
+			Assert.Contains("hard", Constrant.currentInfo.hero.dailyMap.difficultyCompleted);
+			string result = run.Do("screen");
+			Assert.Contains("ResultTitle [toggle victory]", result);
+			Assert.DoesNotContain("Retry", result);
+			run.Do("click UICamera/BattleResultView/Step2/Home", "wait 3");
+			Assert.True(Shown("UICamera/HomeView"));
+			Assert.False(Constrant.isDailyTask);
+		}
+	}
+
+	[Fact]
+	public void GuideBattleGivesFixedGearAndSkillsShowsTheMarkAfterWaveThreeThenLeadsToTheMenu()
+	{
+		using (var run = new GameRun("new"))
+		{
+			run.Do("wait 8");
+			for (int i = 0; i < 9; i++)
+				run.Do("click UICamera/StoryView", "wait 2");
+			run.Do("wait 6", "click UICamera/ChangingView/Bg", "wait 4");
+			Assert.True(Shown("UICamera/GuideView"));
+			string field = run.Do("click UICamera/GuideView", "wait 1", "click UICamera/TalkView/Bg", "wait 1", "click UICamera/TalkView/Bg", "wait 1", "screen");
+			Assert.Contains("Value \"1000/1000\"", field);
+			Assert.Contains("godmode(Clone)", field);
+			Assert.Contains("whirlwind(Clone)", field);
+			Assert.Contains("landchop(Clone)", field);
+			Assert.Contains("filename=a09.Asset", run.Output.ToString());
+			Assert.False(Shown("Map/Mark"));
+
+			Hunt(run, 80);
+			Assert.Equal(SceneManager.GameState.VICTORY, State);
+			Assert.True(Shown("Map/Mark"));
+			string result = run.Do("click UICamera/TalkView/Bg", "wait 6", "screen");
+			Assert.Contains("method=mapbasic.commitBattleResult&mapid=map00", run.Output.ToString());
+			Assert.Contains("ResultTitle [toggle victory]", result);
+			Assert.Contains("Text \"The true battle begins now.\"", run.Do("click UICamera/BattleResultView/Step2/Home", "wait 2", "screen"));
+			run.Do("click UICamera/BeforeView", "wait 6");
+			Assert.True(Shown("UICamera/HomeView"));
+		}
+	}
+
+	[Fact]
+	public void SkillButtonRefusesWhileCoolingDownAndWhenMagicIsShort()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			Assert.Equal(Cost("armorup"), Cast(run, 3, "armorup"));
+			run.Do("wait 5"); // the cooldown of 8 s is not over
+			Ready(run);
+			Assert.Equal(0, Tap(run, 3, "armorup"));
+			run.Do("wait 4");
+			Constrant.baseInfo.skills["armorup"][0].s_magiccost = Events.getHeroMagic() + 1;
+			Ready(run);
+			Assert.Equal(0, Tap(run, 3, "armorup"));
+			Constrant.baseInfo.skills["armorup"][0].s_magiccost = 10;
+			Assert.Equal(10, Cast(run, 3, "armorup"));
+		}
+	}
+
+	[Fact]
+	public void GrooveCastsOnlyInItsBloodBandAndAfterItsCooldown()
+	{
+		using (var run = new GameRun())
+		{
+			Menu(run);
+			Constrant.baseInfo.enemies["s01"][0].Groove1blood = "0|50";
+			BattleTests.EnterMap01(run);
+			NewSoldierComponent soldier = Enemies().First(e => Data(e).key == "s01");
+			var grooves = (List<skillGroove>)typeof(NewEnmeySkillComponent).GetField("mskillGrooves", BindingFlags.NonPublic | BindingFlags.Instance)
+				.GetValue(soldier.GetComponent<NewEnmeySkillComponent>());
+			soldier.transform.position = Hero.transform.position + new Vector3(2, 0, 0);
+			grooves[0].currentTime = 100;
+			Assert.Null(soldier.findEnemyInSkillAttackArea()); // 60 of 60 blood: above the band
+
+			soldier.reduceObjectBlood(30);
+			Assert.Same(Hero.gameObject, soldier.findEnemyInSkillAttackArea()); // 30 of 60: in the band
+			grooves[0].currentTime = 4;
+			Assert.Null(soldier.findEnemyInSkillAttackArea()); // before the groove's time of 6 s (give or take 1)
+		}
+	}
+
+	[Fact]
+	public void DropsFallByTheirRates()
+	{
+		using (var run = new GameRun())
+		{
+			Menu(run);
+			Constrant.baseInfo.enemies["s01"][0].dropid = "drop_cd|drop_blood";
+			Constrant.baseInfo.enemies["s01"][0].droprate = "101|0";
+			BattleTests.EnterMap01(run);
+			NewSoldierComponent soldier = Enemies().First(e => Data(e).key == "s01");
+			for (int i = 0; i < 5; i++)
+				soldier.DropItem();
+			run.Do("wait 0.1");
+			Assert.Equal(5, Object.FindObjectsOfType(typeof(DropCDItemComponent)).Length);
+			Assert.Empty(Object.FindObjectsOfType(typeof(DropBloodItemComponent)));
+		}
 	}
 }

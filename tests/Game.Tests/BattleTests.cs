@@ -2,6 +2,7 @@
 // Shared helper, also for BattleSkillTests: BattleTests.EnterMap01(run) plays a returning player from the start into
 // map01's battle (menu, map, loading, boost shop, the talk) until the hero stands on the field.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -181,7 +182,7 @@ public class BattleTests
 		using (var run = new GameRun())
 		{
 			run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click " + Map01, "wait 1", "click UICamera/MapStartView/Start");
-			var seen = new System.Collections.Generic.Dictionary<NewSoldierComponent, Vector3>();
+			var seen = new Dictionary<NewSoldierComponent, Vector3>();
 			for (int i = 0; i < 100 && seen.Count < 5; i++)
 			{
 				run.Do("wait 0.1");
@@ -267,7 +268,7 @@ public class BattleTests
 		using (var run = new GameRun())
 		{
 			EnterMap01(run);
-			// Defence 5 of 5+50 takes a tenth off; typeData: electric on fire 1.5, physic on physic 1.
+			// Defence 5 takes 5/(5+50) off; typeData: electric on fire 1.5, physic on physic 1; a crit is 1.5 times.
 			Assert.Equal(37, Hit<ArcherComponent>("physic", 40, 0));
 			Assert.Equal(28, Hit<WizardSoliderComponent>("electric", 20, 0));
 			Assert.Equal(29, Hit<MagicianComponent>("physic", 20, 100));
@@ -281,6 +282,7 @@ public class BattleTests
 		{
 			EnterMap01(run);
 			Fight(run, 60);
+			Assert.Empty(Waves());
 			Vector3 trigger = GameObject.Find("Map/Trigger1").transform.position;
 			RunTo(run, trigger, Distance(Hero, trigger) / 5f);
 			run.Do("wait 1");

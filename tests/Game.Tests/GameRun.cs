@@ -23,6 +23,7 @@ public sealed class GameRun : IDisposable
 		Environment.SetEnvironmentVariable("GAME_SERVER", Server);
 		Constrant.SERVERIP = Server;
 		Constrant.SERVERAPI = Server + "open_api";
+		Constrant.isDailyTask = false;
 		server = new GameServer(AppContext.BaseDirectory, user, version);
 		if (startServer)
 			StartServer();
