@@ -35,7 +35,7 @@ public class AudioManager : MonoBehaviour
 	private const string AudioPath = "Audio/";
 	private const string MenuSceneBgMusic = "MenuSceneBg";
 	private const string PlayingSceneBgMusic = "PlayingSceneBg";
-	// An attacked sound is this name followed by the attack's element type, or this name alone.
+	// An attacked sound is this name followed by the attack's element type.
 	private const string AttackedAudio = "Attacked";
 
 	private static AudioManager audioManager;

@@ -10,12 +10,6 @@ namespace UnityEngine
 		internal readonly Type type;
 		internal readonly object instance;
 
-		public AndroidJavaObject(string className, params object[] args)
-		{
-			type = FindClass(className);
-			instance = Activator.CreateInstance(type, Unwrap(args));
-		}
-
 		internal AndroidJavaObject(Type type, object instance)
 		{
 			this.type = type;

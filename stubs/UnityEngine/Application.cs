@@ -1,4 +1,4 @@
-// Unity engine stand-in: UnityEngine.Application (data folders from the host, level loading, platform).
+// Unity engine stand-in: UnityEngine.Application (data folders from the host, level loading).
 namespace UnityEngine
 {
 	public static class Application
@@ -11,7 +11,6 @@ namespace UnityEngine
 
 		public static bool isEditor { get { return false; } }
 
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 

@@ -41,21 +41,6 @@ namespace UnityEngine
 		internal override Bounds LocalBounds() { return new Bounds(center, size); }
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		internal override Bounds LocalBounds() { return new Bounds(center, Vector3.one * radius * 2f); }
-
-		internal override bool OverlapsSphere(Vector3 position, float radius)
-		{
-			Vector3 s = transform.lossyScale;
-			float r = this.radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-			return Vector3.Distance(transform.TransformPoint(center), position) <= r + radius;
-		}
-	}
-
 	public class CapsuleCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;

@@ -25,7 +25,6 @@ namespace UnityEngine
 			internal MonoBehaviour owner;
 			internal string method;
 			internal float due;
-			internal float repeat;
 		}
 
 		internal static void Register(GameObject go) { objects.Add(go); }
@@ -39,7 +38,6 @@ namespace UnityEngine
 			Time.frameCount++;
 			Time.deltaTime = Time.frameLength * Time.timeScale;
 			Time.time += Time.deltaTime;
-			Time.realtimeSinceStartup += Time.frameLength;
 			RunStarts();
 			ForEachBehaviour("Update");
 			RunInvokes();
@@ -206,7 +204,7 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour m)
 				{
-					StopCoroutines(m, null);
+					StopCoroutines(m);
 					if (m.enableCalled)
 					{
 						m.enableCalled = false;
@@ -322,7 +320,7 @@ namespace UnityEngine
 				return;
 			if (c is MonoBehaviour m)
 			{
-				StopCoroutines(m, null);
+				StopCoroutines(m);
 				CancelInvoke(m, null);
 				if (m.enableCalled)
 				{
@@ -379,7 +377,6 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.time = 0f;
 			Time.deltaTime = 0f;
-			Time.realtimeSinceStartup = 0f;
 			Time.timeScale = 1f;
 		}
 
@@ -469,10 +466,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines.ToArray())
-				if (co.owner == owner && (methodName == null || co.methodName == methodName))
+				if (co.owner == owner)
 				{
 					co.done = true;
 					coroutines.Remove(co);
@@ -481,9 +478,9 @@ namespace UnityEngine
 
 		// ---- Invoke ----
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float time)
 		{
-			invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+			invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time });
 		}
 
 		static void RunInvokes()
@@ -492,10 +489,7 @@ namespace UnityEngine
 			{
 				if (!invokes.Contains(inv) || Time.time + Epsilon < inv.due)
 					continue;
-				if (inv.repeat >= 0f)
-					inv.due = Math.Max(inv.due + inv.repeat, Time.time + Epsilon);
-				else
-					invokes.Remove(inv);
+				invokes.Remove(inv);
 				CallByName(inv.owner, inv.method, null, false, out bool found);
 				if (!found)
 					Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");
@@ -505,11 +499,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour owner, string method)
 		{
 			invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => i.owner == owner && (method == null || i.method == method));
 		}
 
 		// ---- types ----

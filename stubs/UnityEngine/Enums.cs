@@ -1,4 +1,4 @@
-// Unity engine stand-in: engine enumerations (SystemLanguage, RuntimePlatform).
+// Unity engine stand-in: engine enumerations (SystemLanguage).
 namespace UnityEngine
 {
 	public enum SystemLanguage
@@ -7,10 +7,5 @@ namespace UnityEngine
 		Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
 		Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
 		Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, Unknown
-	}
-
-	public enum RuntimePlatform
-	{
-		Android = 11
 	}
 }

@@ -52,17 +52,6 @@ namespace UnityEngine
 			QuitRequested = false;
 		}
 
-		public static void SendApplicationPause(bool pause) { SendToAll("OnApplicationPause", pause); }
-
-		public static void SendApplicationFocus(bool focus) { SendToAll("OnApplicationFocus", focus); }
-
-		static void SendToAll(string message, object value)
-		{
-			foreach (GameObject go in Engine.SceneObjects().ToArray())
-				if (go.activeInHierarchy)
-					Engine.Send(go, message, value);
-		}
-
 		internal static void WriteLog(LogType type, object message)
 		{
 			LogHandler?.Invoke(type, message == null ? "Null" : message.ToString());

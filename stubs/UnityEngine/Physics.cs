@@ -57,7 +57,7 @@ namespace UnityEngine
 			return found;
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
+		static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders(layerMask))

@@ -11,8 +11,6 @@ namespace UnityEngine
 
 		public static float timeScale { get; set; } = 1f;
 
-		public static float realtimeSinceStartup { get; internal set; }
-
 		public static int frameCount { get; internal set; }
 	}
 }

@@ -21,7 +21,7 @@ public class BattleTests
 	// chosen runs once the map is picked, before the battle starts.
 	internal static string LoadMap(GameRun run, string map = Map01, Action chosen = null)
 	{
-		run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click " + map, "wait 1");
+		run.ToMenu("click " + map, "wait 1");
 		if (chosen != null)
 			chosen();
 		return run.Do("click UICamera/MapStartView/Start", "wait 6", "screen");

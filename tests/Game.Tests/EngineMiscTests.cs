@@ -71,6 +71,7 @@ namespace Game.Tests
 			}
 			finally
 			{
+				Directory.Delete(Host.ContentFolder, true);
 				Host.ContentFolder = content;
 			}
 		}

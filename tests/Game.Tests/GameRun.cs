@@ -1,8 +1,10 @@
 // Test helper: the game-server stand-in on one loopback port for the whole test run, and the player started on a fresh data folder.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using Player;
 using UnityEngine;
 
@@ -17,12 +19,16 @@ public sealed class GameRun : IDisposable
 	bool serving;
 	readonly string data = Directory.CreateTempSubdirectory().FullName;
 
+	// The game reads its server from GAME_SERVER once, when Constrant is first touched: set it before any test runs.
+	[ModuleInitializer]
+	internal static void PointTheGameAtTheServer()
+	{
+		Environment.SetEnvironmentVariable("GAME_SERVER", Server);
+	}
+
 	// user: "returning" or "new"; version: the version the server answers (null: the client's own).
 	public GameRun(string user = "returning", string version = null, bool startServer = true)
 	{
-		Environment.SetEnvironmentVariable("GAME_SERVER", Server);
-		Constrant.SERVERIP = Server;
-		Constrant.SERVERAPI = Server + "open_api";
 		Constrant.isDailyTask = false;
 		server = new GameServer(AppContext.BaseDirectory, user, version);
 		if (startServer)
@@ -46,6 +52,12 @@ public sealed class GameRun : IDisposable
 		foreach (string line in commands)
 			Player.Apply(line);
 		return Output.ToString().Substring(from);
+	}
+
+	// From the start to the menu, the daily bonus closed, then the commands.
+	public string ToMenu(params string[] commands)
+	{
+		return Do(new[] { "wait 8", "click UICamera/DailyBonusView/Close", "wait 1" }.Concat(commands).ToArray());
 	}
 
 	public void Dispose()

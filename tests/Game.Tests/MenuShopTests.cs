@@ -14,12 +14,6 @@ public class MenuShopTests
 	const string Day2 = "UICamera/DailyBonusView/Days/Day2/diamond(Clone)/";
 	const string Content = "Content \"";
 
-	// From the start to the menu, the daily bonus closed, then the commands.
-	static string Menu(GameRun run, params string[] commands)
-	{
-		return run.Do(new[] { "wait 8", "click UICamera/DailyBonusView/Close", "wait 1" }.Concat(commands).ToArray());
-	}
-
 	// The player started again on the same data folder, against the same server; prints the screen at the menu.
 	static string Restart(GameRun run)
 	{
@@ -53,7 +47,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			string printed = Menu(run, "click " + Home + "Reward", "wait 3", "screen");
+			string printed = run.ToMenu("click " + Home + "Reward", "wait 3", "screen");
 			Assert.Contains("Got \"Not done\"", printed);
 			printed = run.Do("click UICamera/RewardsView/TaskList/task1/Get", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Contains(Content + "Reward collected.\"", printed);
@@ -72,7 +66,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			string printed = Menu(run, "click " + Home + "Setting", "wait 1", "screen");
+			string printed = run.ToMenu("click " + Home + "Setting", "wait 1", "screen");
 			Assert.Contains("Uid \"Player ID: player-returning\"", printed);
 			run.Do("click UICamera/SettingView/Sound", "click UICamera/SettingView/Music", "click UICamera/SettingView/LowQuality");
 			Restart(run);
@@ -91,7 +85,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			Assert.Contains("AboutView", Menu(run, "click " + Home + "Setting", "wait 1", "click UICamera/SettingView/About", "wait 2", "screen"));
+			Assert.Contains("AboutView", run.ToMenu("click " + Home + "Setting", "wait 1", "click UICamera/SettingView/About", "wait 2", "screen"));
 			Assert.Null(Find("UICamera/SettingView"));
 			run.Do("click UICamera/AboutView", "wait 1");
 			Assert.Null(Find("UICamera/AboutView"));
@@ -106,7 +100,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			string printed = Menu(run, "click " + Home + "ShopTab", "click " + Shop + "1/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
+			string printed = run.ToMenu("click " + Home + "ShopTab", "click " + Shop + "1/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Contains(Content + "Purchase complete.\"", printed);
 			Assert.Equal(new[] { 21000, 490 }, new[] { User.gold, User.diamond });
 			printed = run.Do("click " + Shop + "2/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
@@ -125,7 +119,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			string printed = Menu(run, "click " + Home + "GiftPack", "wait 3", "screen");
+			string printed = run.ToMenu("click " + Home + "GiftPack", "wait 3", "screen");
 			Assert.DoesNotContain("Exception", printed);
 			Assert.Contains("gift2", printed);
 			Assert.Contains("Count \"50\"", printed);
@@ -171,7 +165,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			Assert.Contains("Free [button", Menu(run, "screen"));
+			Assert.Contains("Free [button", run.ToMenu("screen"));
 			Constrant.CanQuit = true;
 			string printed = run.Do("click " + Home + "Free", "wait 1");
 			Assert.Contains("no offers to show", printed);
@@ -186,7 +180,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run);
+			run.ToMenu();
 			User.conLogin = 4;
 			MenuManager.getMenuManager().showBonusView(User.conLoginPid, User.conLogin);
 			run.Do("wait 0.1");
@@ -207,7 +201,7 @@ public class MenuShopTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "ShopTab");
+			run.ToMenu("click " + Home + "ShopTab");
 			foreach (int item in new[] { 4, 5, 6 })
 				run.Do("click " + Shop + item + "/Buy", "wait 2", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Equal(new[] { 6, 4, 2, 435, 20000 }, new[] { User.stone1, User.stone2, User.stone3, User.diamond, User.gold });

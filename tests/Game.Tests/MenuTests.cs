@@ -14,12 +14,6 @@ public class MenuTests
 	const string Map = Home + "MapView/Arts/art1/BG/";
 	const string Confirm = "UICamera/ConfirmMenu/Content";
 
-	// From the start to the menu, the daily bonus closed, then the commands.
-	static string Menu(GameRun run, params string[] commands)
-	{
-		return run.Do(new[] { "wait 8", "click UICamera/DailyBonusView/Close", "wait 1" }.Concat(commands).ToArray());
-	}
-
 	static string Text(string path)
 	{
 		return GamePlayer.Lookup(path).GetComponent<SpriteText>().Text;
@@ -32,7 +26,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run);
+			run.ToMenu();
 			string[] header = { "Level", "Force", "Defense", "Blood", "Magic", "Hit", "Crit", "Gold", "Diamond", "HeroMark/Text", "SkillMark/Text", "TalentMark/Text" };
 			Assert.Equal(new[] { "LV:3", "55", "19", "336", "130", "95", "14", "20000", "500", "2", "2", "5" }, header.Select(p => Text(Home + p)));
 			Assert.Equal(0.17f, GameObject.Find(Home + "LevelProgress").GetComponent<UIProgressBar>().Value, 2);
@@ -44,7 +38,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/ArmorTab", "wait 1", "click " + List + "ArmorItem(Clone)#2/Buy", "wait 2");
+			run.ToMenu("click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/ArmorTab", "wait 1", "click " + List + "ArmorItem(Clone)#2/Buy", "wait 2");
 			Assert.Equal("19200", Text(Home + "Gold"));
 			Assert.Equal("1", Text(Home + "HeroMark/Text"));
 			Assert.Equal(1, User.hero.armorsLevel["a02"]);
@@ -66,7 +60,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/ArmorTab", "wait 1");
+			run.ToMenu("click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/ArmorTab", "wait 1");
 			User.gold = 799;
 			string printed = run.Do("click " + List + "ArmorItem(Clone)#2/Buy", "wait 2");
 			Assert.Equal("Not enough gold.", Text(Confirm));
@@ -80,7 +74,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "HeroTab", "wait 1", "click " + List + "w02/Bg", "wait 1");
+			run.ToMenu("click " + Home + "HeroTab", "wait 1", "click " + List + "w02/Bg", "wait 1");
 			Assert.Equal("-5", Text(Home + "Preview/Force"));
 			Assert.Equal("-1", Text(Home + "Preview/Crit"));
 			Assert.Equal("", Text(Home + "Preview/Defense") ?? "");
@@ -93,7 +87,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "HeroTab", "wait 1");
+			run.ToMenu("click " + Home + "HeroTab", "wait 1");
 			Assert.Equal(new[] { "stone1", "2" }, new[] { GameObject.Find(List + "w01/Price").GetComponent<UIStateToggleBtn>().StateName, Text(List + "w01/Price/Text") });
 			Assert.Equal(new[] { "diamond", "10" }, new[] { GameObject.Find(List + "w02/Price").GetComponent<UIStateToggleBtn>().StateName, Text(List + "w02/Price/Text") });
 
@@ -112,7 +106,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/OtherTab", "wait 1", "click " + List + "StoneItem(Clone)/Buy", "wait 1");
+			run.ToMenu("click " + Home + "HeroTab", "wait 1", "click " + Home + "HeroView/OtherTab", "wait 1", "click " + List + "StoneItem(Clone)/Buy", "wait 1");
 			Assert.Equal("Combine 3 small stones into 1 medium stone?", Text(Confirm));
 			run.Do("click UICamera/ConfirmMenu/Confirm", "wait 2");
 			Assert.Equal(new[] { 2, 4, 1 }, new[] { User.stone1, User.stone2, User.stone3 });
@@ -131,7 +125,7 @@ public class MenuTests
 		using (var run = new GameRun())
 		{
 			const string skills = Home + "SkillView/";
-			Menu(run, "click " + Home + "SkillTab", "wait 1", "click " + skills + "Points/P2/landchop/Bg", "wait 1");
+			run.ToMenu("click " + Home + "SkillTab", "wait 1", "click " + skills + "Points/P2/landchop/Bg", "wait 1");
 			User.gold = 50;
 			run.Do("click " + skills + "Study", "wait 1");
 			Assert.Equal("Not enough gold.", Text(Confirm));
@@ -156,7 +150,7 @@ public class MenuTests
 		using (var run = new GameRun())
 		{
 			const string talents = Home + "TalentView/";
-			Menu(run, "click " + Home + "TalentTab", "wait 1", "click " + talents + "Points/P2/TalentItem(Clone)/Bg", "wait 1");
+			run.ToMenu("click " + Home + "TalentTab", "wait 1", "click " + talents + "Points/P2/TalentItem(Clone)/Bg", "wait 1");
 			User.gold = 100;
 			run.Do("click " + talents + "Study", "wait 1");
 			Assert.Equal("Not enough gold.", Text(Confirm));
@@ -175,7 +169,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Map + "P3/map03/Bg", "wait 1");
+			run.ToMenu("click " + Map + "P3/map03/Bg", "wait 1");
 			Assert.Equal("You need 1 stars to open this map.", Text(Confirm));
 			run.Do("click UICamera/ConfirmMenu/Confirm", "wait 1", "click " + Map + "P2/map02/Bg", "wait 1");
 			Assert.Equal("map02", Text("UICamera/MapStartView/MapId"));
@@ -190,7 +184,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Map + "P2/map02/Bg", "wait 1");
+			run.ToMenu("click " + Map + "P2/map02/Bg", "wait 1");
 			string scene = Path.Combine(Application.persistentDataPath, "scene01.Asset");
 			File.Delete(scene);
 			run.Do("click UICamera/MapStartView/Start", "wait 1");
@@ -207,7 +201,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run, "click " + Home + "ChallengeView/Daily", "wait 1");
+			run.ToMenu("click " + Home + "ChallengeView/Daily", "wait 1");
 			Assert.False(GameObject.Find(Home + "ChallengeView/Panel/Easy").GetComponent<UIButton>().controlIsEnabled);
 			try
 			{
@@ -231,7 +225,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run);
+			run.ToMenu();
 			try
 			{
 				var stats = new HeroPropertyComponent();
@@ -255,7 +249,7 @@ public class MenuTests
 	{
 		using (var run = new GameRun())
 		{
-			Menu(run);
+			run.ToMenu();
 			User.hero.map_stars["map01"].star = 3;
 			Assert.Equal(new[] { "played", "open", "open" }, ArtStates());
 

@@ -9,7 +9,7 @@ public class PlayerTests
 	{
 		using (var run = new GameRun())
 		{
-			string screen = run.Do("wait 8", "click UICamera/DailyBonusView/Close", "wait 1", "click UICamera/HomeView/MapView/Arts/art1/BG/P1/map01/Bg", "wait 1", "screen");
+			string screen = run.ToMenu("click UICamera/HomeView/MapView/Arts/art1/BG/P1/map01/Bg", "wait 1", "screen");
 			Assert.Contains("Gold \"20000\"", screen);
 			Assert.DoesNotContain("DailyBonusView", screen);
 			Assert.Contains("MapId \"map01\"", screen);

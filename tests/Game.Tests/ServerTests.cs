@@ -17,9 +17,8 @@ public class ServerTests
 		server.Start(GameRun.Port);
 		try
 		{
-			string data = Path.Combine(Path.GetTempPath(), "server-tests");
+			string data = Directory.CreateTempSubdirectory().FullName;
 			Host.SetDataFolders(data, data);
-			Constrant.SERVERAPI = GameRun.Server + "open_api";
 			Constrant.localData = new LocalUserData();
 			Constrant.localData.uid = "";
 			var api = new GameAPIComponent();
@@ -38,6 +37,7 @@ public class ServerTests
 		finally
 		{
 			server.Stop();
+			Directory.Delete(Application.persistentDataPath, true);
 		}
 	}
 
