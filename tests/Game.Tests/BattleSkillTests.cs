@@ -55,23 +55,6 @@ public class BattleSkillTests
 		return Enemies().OrderBy(e => Vector3.Distance(e.transform.position, Hero.transform.position)).FirstOrDefault();
 	}
 
-	// Holds the attack button by the nearest enemy, round after round, while the battle goes on.
-	static void Hunt(GameRun run, int rounds)
-	{
-		for (int i = 0; i < rounds && State == SceneManager.GameState.PLAYING; i++)
-		{
-			NewSoldierComponent near = Nearest();
-			if (near == null)
-			{
-				run.Do("wait 1");
-				continue;
-			}
-			if (Vector3.Distance(near.transform.position, Hero.transform.position) > 1.5f)
-				RunTo(run, near.transform.position.x, near.transform.position.z);
-			run.Do("press UICamera/PlayingView/HeroMenu/Attack 1");
-		}
-	}
-
 	// Taps the skill's button once the hero may cast (no skill lock, under control; aimed: an enemy within 3 units, turned
 	// to with a short step), again if a blow stunned the hero meanwhile; returns the magic spent.
 	static int Cast(GameRun run, int slot, string key, bool aim = false)
@@ -444,10 +427,10 @@ public class BattleSkillTests
 			Assert.Contains("method=mapbasic.dailyChallengeStart&uid=player-returning&mapid=map01&difficulty=hard", run.Output.ToString());
 			Assert.All(Enemies(), e => Assert.Equal(90, Blood(e))); // blood 60, bloodFactor 1.5
 
-			Hunt(run, 60);
+			BattleTests.Fight(run, 60);
 			for (int i = 0; i < 3; i++)
 				RunTo(run, 33, 18); // the trigger of the last wave
-			Hunt(run, 60);
+			BattleTests.Fight(run, 60);
 			run.Do("wait 8");
 			Assert.Equal(SceneManager.GameState.VICTORY, State);
 			Assert.Contains("method=mapbasic.commitDailyChallengeResult&mapid=map01", run.Output.ToString());
@@ -479,7 +462,7 @@ public class BattleSkillTests
 			Assert.Contains("filename=a09.Asset", run.Output.ToString());
 			Assert.False(Shown("Map/Mark"));
 
-			Hunt(run, 80);
+			BattleTests.Fight(run, 80);
 			Assert.Equal(SceneManager.GameState.VICTORY, State);
 			Assert.True(Shown("Map/Mark"));
 			string result = run.Do("click UICamera/TalkView/Bg", "wait 6", "screen");

@@ -1,6 +1,7 @@
 // Tests of the battle jobs (load and boosts, talks and the hero, move, attack, enemies, victory) and the rules they rest on.
-// Shared helper, also for BattleSkillTests: BattleTests.EnterMap01(run) plays a returning player from the start into
-// map01's battle (menu, map, loading, boost shop, the talk) until the hero stands on the field.
+// Shared helpers, also for BattleSkillTests: BattleTests.EnterMap01(run) plays a returning player from the start into
+// map01's battle (menu, map, loading, boost shop, the talk) until the hero stands on the field; BattleTests.Fight(run, n)
+// fights the nearest enemies for n rounds.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -67,7 +68,7 @@ public class BattleTests
 
 	// Fights as a person does: runs to the nearest enemy that counts and holds the attack button, while the
 	// battle goes on, for at most that many rounds.
-	static void Fight(GameRun run, int rounds, Func<NewSoldierComponent, bool> counts = null)
+	internal static void Fight(GameRun run, int rounds, Func<NewSoldierComponent, bool> counts = null)
 	{
 		for (int i = 0; i < rounds && State == SceneManager.GameState.PLAYING; i++)
 		{
