@@ -410,7 +410,7 @@ namespace UnityEngine
 			catch (Exception e)
 			{
 				Debug.LogException(e);
-				Finish(co);
+				Finish(co, true);
 				return;
 			}
 			if (co.done)
@@ -428,8 +428,8 @@ namespace UnityEngine
 			}
 		}
 
-		// A finished coroutine resumes at once the ones that yielded it.
-		static void Finish(Coroutine co)
+		// A finished coroutine resumes at once the ones that yielded it; one that threw stops them too.
+		static void Finish(Coroutine co, bool failed = false)
 		{
 			if (co.done)
 				return;
@@ -437,7 +437,12 @@ namespace UnityEngine
 			coroutines.Remove(co);
 			foreach (Coroutine waiter in co.waiters.ToArray())
 				if (!waiter.done && waiter.waitFor == co)
-					Advance(waiter);
+				{
+					if (failed)
+						Finish(waiter, true);
+					else
+						Advance(waiter);
+				}
 			co.waiters.Clear();
 		}
 
