@@ -67,7 +67,7 @@ namespace UnityEngine
 							m.started = true;
 							any = true;
 							if (Call(m, "Start") is IEnumerator e)
-								StartCoroutine(m, e, null);
+								StartCoroutine(m, e);
 						}
 			}
 		}
@@ -382,14 +382,14 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.go.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			var co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			var co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Advance(co);
 			return co;

@@ -8,7 +8,7 @@ namespace UnityEngine
 		internal bool started;
 		internal bool enableCalled;
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
@@ -20,7 +20,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return result is IEnumerator e ? Engine.StartCoroutine(this, e, methodName) : null;
+			return result is IEnumerator e ? Engine.StartCoroutine(this, e) : null;
 		}
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
