@@ -1,5 +1,5 @@
 // Tests of the battle jobs part 2 (hero skills, enemy kinds and skills, drops and breakables, defeat and revive, pause,
-// the daily and the guide battles) and the rules they rest on. Enters battles through BattleTests.LoadMap/EnterMap01.
+// the daily and the guide battles) and the rules they rest on. Enters and fights battles through BattleTests' helpers.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -8,22 +8,14 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static BattleTests;
 
 [Collection("Engine")]
 public class BattleSkillTests
 {
 	const string Skills = "UICamera/PlayingView/SkillMenu/";
 
-	static HeroComponent Hero { get { return (HeroComponent)Object.FindObjectOfType(typeof(HeroComponent)); } }
-
 	static HeroEventManager Events { get { return (HeroEventManager)Object.FindObjectOfType(typeof(HeroEventManager)); } }
-
-	static SceneManager.GameState State { get { return SceneManager.getSceneManager().state; } }
-
-	static NewSoldierComponent[] Enemies()
-	{
-		return ((NewSoldierComponent[])Object.FindObjectsOfType(typeof(NewSoldierComponent))).Where(e => e.isAttackAble).ToArray();
-	}
 
 	static int Blood(NewSoldierComponent enemy) { return enemy.getSoliderBlood(); }
 
@@ -39,15 +31,6 @@ public class BattleSkillTests
 	static void Menu(GameRun run)
 	{
 		Until(run, () => Shown("UICamera/HomeView"), 30);
-	}
-
-	// Runs the hero towards a point of the ground (one-finger drag; speed 5), all the way or for that long.
-	static void RunTo(GameRun run, float x, float z, float seconds = -1)
-	{
-		Vector3 way = new Vector3(x, 0, z) - Hero.transform.position;
-		float ahead = Camera.main.transform.TransformDirection(Vector3.forward).z;
-		Vector3 dir = new Vector3(way.x, 0, way.z / ahead).normalized;
-		run.Do(string.Format(CultureInfo.InvariantCulture, "touch 200 200 {0} {1} {2}", 200 + dir.x * 100, 200 + dir.z * 100, seconds < 0 ? way.magnitude / 5f : seconds));
 	}
 
 	static NewSoldierComponent Nearest()
@@ -108,7 +91,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Equip("landchop", "whirlwind", "arrowelectricity");
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			RunTo(run, 16, 20);
 			foreach (var (slot, key) in new[] { (3, "arrowelectricity"), (1, "landchop"), (2, "whirlwind") })
 			{
@@ -124,7 +107,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Equip("armorup", "rebound", "bloodthirsty");
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Vector3 start = Hero.transform.position;
 			Assert.Equal(Cost("rapidflash"), Cast(run, 0, "rapidflash"));
 			run.Do("wait 1");
@@ -141,7 +124,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Equip("godmode", "flame", "armorup");
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Assert.Equal(Cost("godmode"), Cast(run, 1, "godmode"));
 			run.Do("wait 1");
 			Assert.True(GameObject.Find("HeroObj/Hero").activeSelf);
@@ -187,7 +170,7 @@ public class BattleSkillTests
 					wave.compose1 = wave.compose2 = wave.compose3 = wave.compose4 = null;
 				Map01.waves[0].compose1 = string.Join("&", kinds.Select(k => k + "|1|1"));
 				Map01.waves[0].born1 = "HeroPoint";
-				BattleTests.EnterMap01(run);
+				EnterMap01(run);
 				SceneManager.getSceneManager().isGod = true; // the scene's own switch: blows leave the hero standing
 				RunTo(run, 23, 6, 0.5f); // a step aside from the enemies' feet
 
@@ -246,7 +229,7 @@ public class BattleSkillTests
 				levels[0].dropid = "drop_blood|drop_magic|drop_attack|drop_defense|drop_cd";
 				levels[0].droprate = "101|101|101|101|101";
 			}
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			RunTo(run, 16, 20);
 			Assert.Equal(Cost("flame"), Cast(run, 2, "flame", true));
 			Assert.Equal(Cost("whirlwind"), Cast(run, 1, "whirlwind", true));
@@ -287,7 +270,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Assert.True(Shown("Map/Box1") && Shown("Map/Bucket1"));
 			RunTo(run, 8, 13);
 			for (int i = 0; i < 6 && (Shown("Map/Box1") || Shown("Map/Bucket1")); i++)
@@ -306,7 +289,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			RunTo(run, 16, 24);
 			Vector3 fell = Vector3.zero;
 			Until(run, () => { fell = Hero?.transform.position ?? fell; return Shown("UICamera/GameOverMenu"); }, 90);
@@ -334,7 +317,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			RunTo(run, 16, 24);
 			Until(run, () => Shown("UICamera/GameOverMenu"), 90);
 
@@ -359,7 +342,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Map01.m_passtime = 5;
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Assert.Contains("Count \"0:3\"", run.Do("screen"));
 			string failed = run.Do("wait 4", "screen");
 			Assert.Equal(SceneManager.GameState.OVER, State);
@@ -375,7 +358,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Map01.m_base_blood = 20;
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			RunTo(run, 37, 37); // away from the base, out of the enemies' sight
 			Until(run, () => Shown("UICamera/BattleResultView"), 60);
 			Assert.Equal(SceneManager.GameState.OVER, State);
@@ -389,7 +372,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			string paused = run.Do("click UICamera/PlayingView/HeadMenu/Pause", "screen");
 			Assert.Contains("PauseView", paused);
 			Vector3 enemy = Enemies()[0].transform.position;
@@ -427,10 +410,10 @@ public class BattleSkillTests
 			Assert.Contains("method=mapbasic.dailyChallengeStart&uid=player-returning&mapid=map01&difficulty=hard", run.Output.ToString());
 			Assert.All(Enemies(), e => Assert.Equal(90, Blood(e))); // blood 60, bloodFactor 1.5
 
-			BattleTests.Fight(run, 60);
+			Fight(run, 60);
 			for (int i = 0; i < 3; i++)
 				RunTo(run, 33, 18); // the trigger of the last wave
-			BattleTests.Fight(run, 60);
+			Fight(run, 60);
 			run.Do("wait 8");
 			Assert.Equal(SceneManager.GameState.VICTORY, State);
 			Assert.Contains("method=mapbasic.commitDailyChallengeResult&mapid=map01", run.Output.ToString());
@@ -462,7 +445,7 @@ public class BattleSkillTests
 			Assert.Contains("filename=a09.Asset", run.Output.ToString());
 			Assert.False(Shown("Map/Mark"));
 
-			BattleTests.Fight(run, 80);
+			Fight(run, 80);
 			Assert.Equal(SceneManager.GameState.VICTORY, State);
 			Assert.True(Shown("Map/Mark"));
 			string result = run.Do("click UICamera/TalkView/Bg", "wait 6", "screen");
@@ -479,7 +462,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Assert.Equal(Cost("armorup"), Cast(run, 3, "armorup"));
 			run.Do("wait 5"); // the cooldown of 8 s is not over
 			Ready(run);
@@ -500,7 +483,7 @@ public class BattleSkillTests
 		{
 			Menu(run);
 			Constrant.baseInfo.enemies["s01"][0].Groove1blood = "0|50";
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			NewSoldierComponent soldier = Enemies().First(e => Data(e).key == "s01");
 			var grooves = (List<skillGroove>)typeof(NewEnmeySkillComponent).GetField("mskillGrooves", BindingFlags.NonPublic | BindingFlags.Instance)
 				.GetValue(soldier.GetComponent<NewEnmeySkillComponent>());
@@ -523,7 +506,7 @@ public class BattleSkillTests
 			Menu(run);
 			Constrant.baseInfo.enemies["s01"][0].dropid = "drop_cd|drop_blood";
 			Constrant.baseInfo.enemies["s01"][0].droprate = "101|0";
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			NewSoldierComponent soldier = Enemies().First(e => Data(e).key == "s01");
 			for (int i = 0; i < 5; i++)
 				soldier.DropItem();

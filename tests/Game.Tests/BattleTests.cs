@@ -1,7 +1,7 @@
 // Tests of the battle jobs (load and boosts, talks and the hero, move, attack, enemies, victory) and the rules they rest on.
 // Shared helpers, also for BattleSkillTests: BattleTests.EnterMap01(run) plays a returning player from the start into
 // map01's battle (menu, map, loading, boost shop, the talk) until the hero stands on the field; BattleTests.Fight(run, n)
-// fights the nearest enemies for n rounds.
+// fights the nearest enemies for n rounds; Hero, State, Enemies() and RunTo(run, x, z) look at and steer the battle.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,11 +36,12 @@ public class BattleTests
 			"click UICamera/TalkView/Bg", "wait 1");
 	}
 
-	static Transform Hero { get { return GameObject.Find("HeroObj").transform; } }
+	internal static HeroComponent Hero { get { return (HeroComponent)Object.FindObjectOfType(typeof(HeroComponent)); } }
 
-	static NewSoldierComponent[] Enemies()
+	// The enemies that may still be fought.
+	internal static NewSoldierComponent[] Enemies()
 	{
-		return (NewSoldierComponent[])Object.FindObjectsOfType(typeof(NewSoldierComponent));
+		return ((NewSoldierComponent[])Object.FindObjectsOfType(typeof(NewSoldierComponent))).Where(e => e.isAttackAble).ToArray();
 	}
 
 	static int[] Waves()
@@ -55,15 +56,15 @@ public class BattleTests
 		return d.magnitude;
 	}
 
-	static SceneManager.GameState State { get { return SceneManager.getSceneManager().state; } }
+	internal static SceneManager.GameState State { get { return SceneManager.getSceneManager().state; } }
 
-	// A one-finger drag that runs the hero towards a point of the ground for that long: the camera looks down
-	// at a slant, so an upward drag of one pixel runs the hero less far forward than a sideways one.
-	static void RunTo(GameRun run, Vector3 to, float seconds)
+	// Runs the hero towards a point of the ground (one-finger drag; speed 5), all the way or for that long.
+	internal static void RunTo(GameRun run, float x, float z, float seconds = -1)
 	{
-		Vector3 way = to - Hero.position;
+		Vector3 way = new Vector3(x, 0, z) - Hero.transform.position;
 		float ahead = Camera.main.transform.TransformDirection(Vector3.forward).z;
-		run.Do(string.Format(CultureInfo.InvariantCulture, "touch 200 200 {0} {1} {2}", 200 + way.x * 5, 200 + way.z / ahead * 5, seconds));
+		Vector3 dir = new Vector3(way.x, 0, way.z / ahead).normalized;
+		run.Do(string.Format(CultureInfo.InvariantCulture, "touch 200 200 {0} {1} {2}", 200 + dir.x * 100, 200 + dir.z * 100, seconds < 0 ? way.magnitude / 5f : seconds));
 	}
 
 	// Fights as a person does: runs to the nearest enemy that counts and holds the attack button, while the
@@ -72,16 +73,16 @@ public class BattleTests
 	{
 		for (int i = 0; i < rounds && State == SceneManager.GameState.PLAYING; i++)
 		{
-			NewSoldierComponent near = Enemies().Where(e => e.isAttackAble && (counts == null || counts(e)))
-				.OrderBy(e => Vector3.Distance(e.transform.position, Hero.position)).FirstOrDefault();
+			NewSoldierComponent near = Enemies().Where(e => counts == null || counts(e))
+				.OrderBy(e => Vector3.Distance(e.transform.position, Hero.transform.position)).FirstOrDefault();
 			if (near == null)
 			{
 				run.Do("wait 1");
 				continue;
 			}
-			float far = Vector3.Distance(near.transform.position, Hero.position);
+			float far = Vector3.Distance(near.transform.position, Hero.transform.position);
 			if (far > 1.5f)
-				RunTo(run, near.transform.position, Math.Min(1f, (far - 1f) / 5f));
+				RunTo(run, near.transform.position.x, near.transform.position.z, Math.Min(1f, (far - 1f) / 5f));
 			run.Do("press " + Attack + " 1");
 		}
 	}
@@ -125,7 +126,7 @@ public class BattleTests
 			string field = run.Do("click UICamera/TalkView/Bg", "wait 1", "screen");
 			Assert.DoesNotContain("TalkView", field);
 			Assert.Contains("Attack [button NORMAL]", field);
-			Assert.Equal(GameObject.Find("Map/HeroPoint").transform.position, Hero.position);
+			Assert.Equal(GameObject.Find("Map/HeroPoint").transform.position, Hero.transform.position);
 			Assert.Equal(SceneManager.GameState.PLAYING, State);
 		}
 	}
@@ -136,15 +137,15 @@ public class BattleTests
 		using (var run = new GameRun())
 		{
 			EnterMap01(run);
-			Vector3 start = Hero.position;
+			Vector3 start = Hero.transform.position;
 			run.Do("touch 200 200 300 200 1");
-			Vector3 moved = Hero.position;
+			Vector3 moved = Hero.transform.position;
 			run.Do("wait 1");
 
 			Assert.InRange(moved.x - start.x, 4f, 6f); // speed 5 to the right
 			Assert.Equal(start.z, moved.z, 2);
-			Assert.Equal(moved, Hero.position);
-			Assert.Equal(HeroComponent.HeroState.STAY, Hero.GetComponent<HeroComponent>().state);
+			Assert.Equal(moved, Hero.transform.position);
+			Assert.Equal(HeroComponent.HeroState.STAY, Hero.state);
 		}
 	}
 
@@ -155,21 +156,21 @@ public class BattleTests
 		{
 			// The first wave is made tough enough to take a whole combo.
 			EnterMap01(run, () => { foreach (string kind in new[] { "s01", "s02", "s03", "s04" }) Constrant.baseInfo.enemies[kind][0].e_blood = 1000; });
-			for (int i = 0; i < 60 && !Enemies().Any(e => Distance(e, Hero.position) < 2.5f); i++)
+			for (int i = 0; i < 60 && !Enemies().Any(e => Distance(e, Hero.transform.position) < 2.5f); i++)
 				run.Do("wait 0.25");
 			// A blow that stuns the hero may cut a swing short; the person then swings again.
-			Animation swing = Hero.Find("body").animation;
+			Animation swing = Hero.transform.Find("body").animation;
 			string swings = "";
 			bool numbers = false, combo = false;
 			for (int i = 0; i < 24 && !combo; i++)
 			{
-				var before = Enemies().ToDictionary(e => e, e => (blood: e.getSoliderBlood(), away: Distance(e, Hero.position)));
+				var before = Enemies().ToDictionary(e => e, e => (blood: e.getSoliderBlood(), away: Distance(e, Hero.transform.position)));
 				string shown = run.Do("press " + Attack + " 0.1", "wait 0.3", "screen");
 				swings += Enumerable.Range(1, 4).FirstOrDefault(n => swing.IsPlaying("Attack" + n));
 				var hit = before.Keys.Where(e => e.getSoliderBlood() < before[e].blood).ToList();
 				numbers |= hit.Any(e => Regex.IsMatch(shown, "(Attack|Crit)Text \"" + (before[e].blood - e.getSoliderBlood()) + "\""));
 				run.Do("wait 0.6");
-				combo = swings.EndsWith("1234") && hit.Any(e => Distance(e, Hero.position) - before[e].away > 1.5f);
+				combo = swings.EndsWith("1234") && hit.Any(e => Distance(e, Hero.transform.position) - before[e].away > 1.5f);
 			}
 
 			Assert.True(combo, swings);
@@ -201,14 +202,14 @@ public class BattleTests
 			// The hero waits just behind the rock: the grid leads the enemies round it.
 			run.Do("wait 6", "click UICamera/ChangingView/Bg", "wait 1", "click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg", "wait 1");
 			Bounds rock = GameObject.Find("Map/Rock").collider.bounds;
-			RunTo(run, rock.center - new Vector3(0, 0, rock.extents.z + 2), (rock.center.z - rock.extents.z - 2 - Hero.position.z) / 5f);
+			RunTo(run, rock.center.x, rock.center.z - rock.extents.z - 2);
 			bool throughRock = false;
-			for (int i = 0; i < 100 && !Enemies().Any(e => Distance(e, Hero.position) < 2.5f); i++)
+			for (int i = 0; i < 100 && !Enemies().Any(e => Distance(e, Hero.transform.position) < 2.5f); i++)
 			{
 				run.Do("wait 0.2");
 				throughRock |= Enemies().Any(e => Math.Abs(e.transform.position.x - rock.center.x) < rock.extents.x && Math.Abs(e.transform.position.z - rock.center.z) < rock.extents.z);
 			}
-			Assert.Contains(Enemies(), e => Distance(e, Hero.position) < 2.5f);
+			Assert.Contains(Enemies(), e => Distance(e, Hero.transform.position) < 2.5f);
 			Assert.False(throughRock);
 			string hurt = run.Do("screen");
 			for (int i = 0; i < 20 && hurt.Contains("Value \"336/336\""); i++)
@@ -255,7 +256,7 @@ public class BattleTests
 			Assert.Equal(SceneManager.GameState.PLAYING, State);
 
 			Vector3 trigger = GameObject.Find("Map/Trigger1").transform.position;
-			RunTo(run, trigger, Distance(Hero, trigger) / 5f);
+			RunTo(run, trigger.x, trigger.z);
 			run.Do("wait 1");
 			Assert.Null(GameObject.Find("Map/Door1"));
 			Assert.Equal(new[] { 3 }, Waves());
@@ -285,7 +286,7 @@ public class BattleTests
 			Fight(run, 60);
 			Assert.Empty(Waves());
 			Vector3 trigger = GameObject.Find("Map/Trigger1").transform.position;
-			RunTo(run, trigger, Distance(Hero, trigger) / 5f);
+			RunTo(run, trigger.x, trigger.z);
 			run.Do("wait 1");
 			Fight(run, 60);
 			Assert.Equal(SceneManager.GameState.VICTORY, State);
@@ -334,7 +335,7 @@ public class BattleTests
 	{
 		T enemy = (T)Object.FindObjectOfType(typeof(T));
 		int blood = enemy.getSoliderBlood();
-		enemy.physicalAttacked(new AttackInfo { force = force, critRate = critRate, hit = 100, weapon = new Equipment { type = weapon }, objectTranform = Hero });
+		enemy.physicalAttacked(new AttackInfo { force = force, critRate = critRate, hit = 100, weapon = new Equipment { type = weapon }, objectTranform = Hero.transform });
 		return blood - enemy.getSoliderBlood();
 	}
 }

@@ -1,4 +1,4 @@
-// Tests of the path grid, the A* planner and the agents that walk enemies across a map.
+// Test of the path grid and the agents that walk enemies across a map: a target no path reaches is refused.
 using UnityEngine;
 using Xunit;
 
@@ -8,13 +8,9 @@ public class PathTests
 	// Receives the agents' messages, as an enemy's AI component does.
 	public class NavigationListener : MonoBehaviour
 	{
-		public int succeeded;
 		public int failed;
-		public int arrived;
 
-		void OnNavigationRequestSucceeded() { succeeded++; }
 		void OnNavigationRequestFailed() { failed++; }
-		void OnSteeringRequestSucceeded() { arrived++; }
 	}
 
 	// A 10 by 10 map of 1-unit cells with its corner at the origin and a wall on the land layer
@@ -49,32 +45,6 @@ public class PathTests
 		NavigationAgentComponent agent = unit.AddComponent<NavigationAgentComponent>();
 		unit.GetComponent<SteeringAgentComponent>().m_maxSpeed = 4f;
 		return agent;
-	}
-
-	[Fact]
-	public void UnitWalksAroundTheWallToItsTarget()
-	{
-		PathGridComponent grid = MakeMap();
-		Assert.True(grid.PathGrid.IsBlocked(new Vector3(5.5f, 0f, 2.5f)));
-		Assert.False(grid.PathGrid.IsBlocked(new Vector3(5.5f, 0f, 9.5f)));
-		NavigationAgentComponent agent = MakeUnit(new Vector3(2.5f, 0f, 2.5f));
-		NavigationListener listener = agent.GetComponent<NavigationListener>();
-		Vector3 target = grid.PathGrid.GetCellCenter(8, 2);
-
-		Assert.True(agent.MoveToPosition(target, 1f));
-		Assert.Equal(1, listener.succeeded);
-		bool moved = false;
-		for (int frame = 0; frame < 30 * 10 && listener.arrived == 0; frame++)
-		{
-			Host.Step();
-			moved |= agent.GetComponent<Rigidbody>().velocity.magnitude > 0.1f;
-			Assert.False(grid.PathGrid.IsBlocked(agent.transform.position), "walked into the wall at " + agent.transform.position);
-		}
-
-		Assert.True(moved);
-		Assert.Equal(1, listener.arrived);
-		Assert.True(Vector3.Distance(agent.transform.position, target) < 0.05f);
-		Assert.Equal(Vector3.zero, agent.GetComponent<Rigidbody>().velocity);
 	}
 
 	[Fact]

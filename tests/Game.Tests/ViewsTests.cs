@@ -41,15 +41,9 @@ public class ViewsTests
 		"BattleResultComponent.lotteryObj" };
 
 	[Fact]
-	public void MenuSceneAndItsPrefabsWireEveryField()
+	public void ScenesAndTheirPrefabsWireEveryField()
 	{
-		Assert.Empty(Unwired("MenuScene", MenuPrefabs, MenuUnread));
-	}
-
-	[Fact]
-	public void PlayingSceneAndItsPrefabsWireEveryField()
-	{
-		Assert.Empty(Unwired("PlayingScene", BattlePrefabs, BattleUnread));
+		Assert.Empty(Unwired("MenuScene", MenuPrefabs, MenuUnread).Concat(Unwired("PlayingScene", BattlePrefabs, BattleUnread)));
 		Assert.NotNull(((GameObject)Resources.Load("Effects/Prefabs/Spark")).animation.clip);
 	}
 
