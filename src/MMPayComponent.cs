@@ -27,14 +27,12 @@ public class MMPayComponent : PayComponent
 	{
 		MMEventManager.onPurchaseSucceed += purchaseSucceed;
 		MMEventManager.onPurchaseFaild += purchaseFaild;
-		MMEventManager.onUserCancel += purchaseFaild;
 	}
 
 	void OnDisable()
 	{
 		MMEventManager.onPurchaseSucceed -= purchaseSucceed;
 		MMEventManager.onPurchaseFaild -= purchaseFaild;
-		MMEventManager.onUserCancel -= purchaseFaild;
 	}
 
 	public override void buyItem(ShopItemData temp)

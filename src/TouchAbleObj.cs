@@ -28,9 +28,4 @@ public class TouchAbleObj : MonoBehaviour
 	public virtual void touchCanceled(Vector3 point)
 	{
 	}
-
-	void OnDisable()
-	{
-		TouchManager.unregisterTouchObject(this);
-	}
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
+		const float nearClipPlane = 0.3f;
 
 		bool hasPixelRect;
 		Rect m_PixelRect;
@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public float pixelWidth { get { return pixelRect.width; } }
 		public float pixelHeight { get { return pixelRect.height; } }
-		public float aspect { get { return pixelWidth / pixelHeight; } }
+		float aspect { get { return pixelWidth / pixelHeight; } }
 
 		// Half the view's extent at distance 1 (perspective) or in world units (orthographic), for x and y.
 		Vector2 HalfExtent(float distance)

@@ -40,11 +40,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
 
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
-
-		public void BroadcastMessage(string methodName, object parameter) { go.BroadcastMessage(methodName, parameter); }
 		// Per-frame engine work of the engine's own component kinds; called after LateUpdate on enabled
 		// components of active objects.
 		internal virtual void EngineUpdate(float deltaTime) { }

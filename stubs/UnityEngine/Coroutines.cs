@@ -1,4 +1,4 @@
-// Unity engine stand-in: what a coroutine can yield (YieldInstruction, Coroutine, WaitForSeconds, WaitForEndOfFrame, AsyncOperation).
+// Unity engine stand-in: what a coroutine can yield (YieldInstruction, Coroutine, WaitForSeconds, AsyncOperation).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -23,8 +23,6 @@ namespace UnityEngine
 
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
 	// Done from the frame it names on (loads here finish by the next frame).
 	public class AsyncOperation : YieldInstruction

@@ -41,14 +41,13 @@ namespace UnityEngine
 			RunStarts();
 			ForEachBehaviour("Update");
 			RunInvokes();
-			ResumeCoroutines(false);
+			ResumeCoroutines();
 			ForEachBehaviour("LateUpdate");
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (!c.destroyed && !(c is Behaviour b && !b.enabled))
 							Guard(() => c.EngineUpdate(Time.deltaTime));
-			ResumeCoroutines(true);
 			RunDestroys();
 			if (pendingLevel != null)
 				LoadLevel();
@@ -446,7 +445,7 @@ namespace UnityEngine
 			co.waiters.Clear();
 		}
 
-		static void ResumeCoroutines(bool endOfFrame)
+		static void ResumeCoroutines()
 		{
 			foreach (Coroutine co in coroutines.ToArray())
 			{
@@ -454,9 +453,7 @@ namespace UnityEngine
 					continue;
 				object w = co.waitFor;
 				bool ready;
-				if (w is WaitForEndOfFrame)
-					ready = endOfFrame;
-				else if (endOfFrame || w is Coroutine)
+				if (w is Coroutine)
 					ready = false;
 				else if (w is WaitForSeconds)
 					ready = Time.time + Epsilon >= co.resumeAt;

@@ -174,17 +174,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null); }
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			bool received = false;
-			foreach (Transform t in GetComponentsInChildren<Transform>())
-				received |= Engine.Send(t.go, methodName, parameter);
-			if (!received)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
 		// Finds an active object by name, or by path from a root ("Root/Child").
 		public static GameObject Find(string name)
 		{

@@ -5,7 +5,7 @@ namespace UnityEngine
 	{
 		static System.Random source = new System.Random();
 
-		// The host starts every run from the same seed, so a run can be played again.
+		// Seeded anew only by Host.Reset (the tests), so a test plays the same way every run; the player keeps one unseeded source.
 		internal static void Seed(int seed)
 		{
 			source = new System.Random(seed);

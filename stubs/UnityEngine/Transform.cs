@@ -103,7 +103,7 @@ namespace UnityEngine
 			set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
 		}
 
-		public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+		Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 
@@ -113,7 +113,7 @@ namespace UnityEngine
 			return parentTransform == null ? p : parentTransform.TransformPoint(p);
 		}
 
-		public Vector3 InverseTransformPoint(Vector3 point)
+		Vector3 InverseTransformPoint(Vector3 point)
 		{
 			Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
 			return Divide(Quaternion.Inverse(localRotation) * (p - localPosition), localScale);

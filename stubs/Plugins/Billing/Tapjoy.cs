@@ -23,12 +23,9 @@ public class TapjoyPlugin : MonoBehaviour
 	public static event Action<TapjoyViewType> viewClosed;
 	public static event Action showOffersFailed;
 
-	private static bool logging;
-	private static string userId;
-
+	// The stand-in logs what it does either way.
 	public static void EnableLogging(bool enable)
 	{
-		logging = enable;
 	}
 
 	public static void RequestTapjoyConnect(string appId, string secretKey)
@@ -40,13 +37,12 @@ public class TapjoyPlugin : MonoBehaviour
 
 	public static void SetUserID(string id)
 	{
-		userId = id;
 		log("user " + id);
 	}
 
 	public static void ShowOffers()
 	{
-		log("no offers to show for user " + userId);
+		log("no offers to show");
 		if (showOffersFailed != null)
 			showOffersFailed();
 	}
@@ -63,7 +59,6 @@ public class TapjoyPlugin : MonoBehaviour
 
 	private static void log(string message)
 	{
-		if (logging)
-			Debug.Log("Tapjoy: " + message);
+		Debug.Log("Tapjoy: " + message);
 	}
 }

@@ -2,23 +2,19 @@
 //
 // How a host (the player) drives the kit. Each call takes the GameObject that holds the control; it reaches the
 // first IUIObject component on it, does nothing for an inactive object, and returns whether a control took it.
-//   tap:          UIKitHost.Tap(obj)
-//                 OnInput gets PRESS, then TAP. On TAP an enabled control does its own step (a radio button
-//                 selects itself and clears its group, a state toggle advances its state) and then calls
-//                 methodToInvoke on scriptWithMethodToInvoke by name (private, parameterless methods too).
-//                 A control with controlIsEnabled false ignores input; with no script nothing is called.
 //   press / hold: UIKitHost.Press(obj); then UIKitHost.Hold(obj) once per frame while held; then
-//                 UIKitHost.Release(obj, true) when let go over the control (TAP, so it also counts as a tap),
+//                 UIKitHost.Release(obj, true) when let go over the control (TAP, so a press and a release make a tap),
 //                 or UIKitHost.Release(obj, false) when let go elsewhere (RELEASE_OFF).
+//                 On TAP an enabled control does its own step (a radio button selects itself and clears its group,
+//                 a state toggle advances its state) and then calls methodToInvoke on scriptWithMethodToInvoke by
+//                 name (private, parameterless methods too). A control with controlIsEnabled false ignores input;
+//                 with no script nothing is called.
 //                 Input delegates (SetInputDelegate) get each of these: PRESS, NO_CHANGE..., TAP or RELEASE_OFF.
 //   drag & drop:  UIKitHost.Drag(obj, target)
 //                 Only a control with isDraggable set drags. Its drag-drop delegate gets Begin, then the control
 //                 moves onto target's position (keeping its own z) and gets Update, then Dropped. If no handler set
 //                 DropHandled, or target is null (a drop on nothing), it gets Cancelled, moves back to where the drag
 //                 started and gets CancelDone. Every event carries dragObj = the dragged control.
-//   screen:       UIKitHost.Describe(component) gives what a kit component shows ("text \"Go\"", "button NORMAL",
-//                 "radio on", "toggle 2/5 Locked", "bar 0.75", "list 3", with " disabled" for a disabled control),
-//                 or null for any other component.
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
@@ -127,11 +123,6 @@ public class AutoSpriteControlBase : SpriteRoot, IUIObject
 // Stand-in only: the host's way in (see the top of this file).
 public static class UIKitHost
 {
-	public static bool Tap(GameObject obj)
-	{
-		return Send(obj, POINTER_INFO.INPUT_EVENT.PRESS) && Send(obj, POINTER_INFO.INPUT_EVENT.TAP);
-	}
-
 	public static bool Press(GameObject obj)
 	{
 		return Send(obj, POINTER_INFO.INPUT_EVENT.PRESS);
@@ -154,26 +145,6 @@ public static class UIKitHost
 			return false;
 		control.DragTo(target);
 		return true;
-	}
-
-	public static string Describe(Component c)
-	{
-		string s = null;
-		if (c is SpriteText)
-			s = "text \"" + ((SpriteText)c).Text + "\"";
-		else if (c is UIButton)
-			s = "button " + ((UIButton)c).controlState;
-		else if (c is UIRadioBtn)
-			s = "radio " + (((UIRadioBtn)c).Value ? "on" : "off");
-		else if (c is UIStateToggleBtn)
-			s = "toggle " + ((UIStateToggleBtn)c).StateNum + "/" + ((UIStateToggleBtn)c).stateNames.Length + " " + ((UIStateToggleBtn)c).StateName;
-		else if (c is UIProgressBar)
-			s = "bar " + ((UIProgressBar)c).Value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture);
-		else if (c is UIScrollList)
-			s = "list " + ((UIScrollList)c).Count;
-		if (c is IUIObject && !((IUIObject)c).controlIsEnabled)
-			s += " disabled";
-		return s;
 	}
 
 	static bool Send(GameObject obj, POINTER_INFO.INPUT_EVENT evt)
