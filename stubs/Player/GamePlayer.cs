@@ -1,4 +1,4 @@
-// Unity player stand-in: loads a scene and applies typed commands (wait, click, press, drag, touch, key, screen, quit).
+// Unity player stand-in: loads a scene and applies typed commands (wait, click, press, drag, touch, key, background, foreground, screen, quit).
 using System;
 using System.Globalization;
 using System.IO;
@@ -51,13 +51,19 @@ namespace Player
 				case "key":
 					Key(a[1]);
 					break;
+				case "background":
+					Host.Background();
+					break;
+				case "foreground":
+					Host.Foreground();
+					break;
 				case "screen":
 					output.Write(Screen());
 					break;
 				case "quit":
 					return false;
 				default:
-					output.WriteLine("unknown command: " + a[0] + " (wait, click, press, drag, touch, key, screen, quit)");
+					output.WriteLine("unknown command: " + a[0] + " (wait, click, press, drag, touch, key, background, foreground, screen, quit)");
 					break;
 				}
 			}

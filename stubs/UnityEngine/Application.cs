@@ -1,4 +1,4 @@
-// Unity engine stand-in: UnityEngine.Application (data folders from the host, level loading).
+// Unity engine stand-in: UnityEngine.Application (data folders from the host, level loading, quitting).
 namespace UnityEngine
 {
 	public static class Application
@@ -25,6 +25,7 @@ namespace UnityEngine
 		{
 			Debug.Log("Application.Quit");
 			Host.QuitRequested = true;
+			Engine.SendToAll("OnApplicationQuit", null);
 		}
 	}
 }

@@ -165,6 +165,16 @@ namespace UnityEngine
 			return received;
 		}
 
+		// An application message (OnApplicationPause, OnApplicationFocus, OnApplicationQuit) to every active, enabled script.
+		internal static void SendToAll(string name, object value)
+		{
+			foreach (GameObject go in objects.ToArray())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour m && m.awoken && m.enabled && !m.destroyed)
+							CallByName(m, name, value, value != null, out _);
+		}
+
 		// ---- lifecycle ----
 
 		// Awake (once) and OnEnable of a component whose object is active.

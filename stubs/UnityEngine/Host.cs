@@ -1,8 +1,9 @@
-// Unity engine stand-in: the host's side of the engine (stand-in only, no Unity API): data folders, scenes, frames, log output.
+// Unity engine stand-in: the host's side of the engine (stand-in only, no Unity API): data folders, scenes, frames, going to the background and back, log output.
 //   Host.SetDataFolders(persistentDataPath, streamingAssetsPath);   // before the first scene
 //   Host.LoadScene("LoadingScene");   // Views/LoadingScene.json under ContentFolder, at once
 //   Host.Step();                      // one frame: 1/30 s of game time times Time.timeScale
 //   Host.Run(2f);                     // frames for 2 s at 30 frames a second
+//   Host.Background(); Host.Foreground();   // the app goes to the background and comes back
 // ContentFolder holds Resources/ and Views/ (the build output by default). A frame waits up to 10 s of real
 // time for a WWW that a coroutine yields, so game time does not run ahead of a download.
 using System;
@@ -36,6 +37,20 @@ namespace UnityEngine
 		}
 
 		public static void Step() { Engine.Step(); }
+
+		// The app goes to the background: OnApplicationFocus(false), then OnApplicationPause(true).
+		public static void Background()
+		{
+			Engine.SendToAll("OnApplicationFocus", false);
+			Engine.SendToAll("OnApplicationPause", true);
+		}
+
+		// The app comes back: OnApplicationPause(false), then OnApplicationFocus(true).
+		public static void Foreground()
+		{
+			Engine.SendToAll("OnApplicationPause", false);
+			Engine.SendToAll("OnApplicationFocus", true);
+		}
 
 		public static void Run(float seconds)
 		{

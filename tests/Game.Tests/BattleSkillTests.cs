@@ -532,4 +532,18 @@ public class BattleSkillTests
 			Assert.Empty(Object.FindObjectsOfType(typeof(DropBloodItemComponent)));
 		}
 	}
+
+	// Going to the background pauses a battle that is playing and shows the pause view; coming back leaves it paused.
+	[Fact]
+	public void GoingToTheBackgroundPausesTheBattle()
+	{
+		using (var run = new GameRun())
+		{
+			BattleTests.EnterMap01(run);
+			Vector3 enemy = Enemies()[0].transform.position;
+			Assert.Contains("PauseView", run.Do("background", "foreground", "wait 2", "screen"));
+			Assert.Equal(SceneManager.GameState.PAUSE, State);
+			Assert.Equal(enemy, Enemies()[0].transform.position);
+		}
+	}
 }

@@ -90,8 +90,10 @@ public class MenuShopTests
 			run.Do("click UICamera/AboutView", "wait 1");
 			Assert.Null(Find("UICamera/AboutView"));
 			Assert.Contains(Content + "Quit the game?\"", run.Do("key escape", "wait 1", "screen"));
+			Assert.NotNull(AssetsManager.getAssetsManager().getAsset("a01.Asset"));
 			run.Do("click UICamera/ConfirmMenu/Cancel", "key escape", "wait 1", "click UICamera/ConfirmMenu/Confirm");
 			Assert.True(Host.QuitRequested);
+			Assert.Null(AssetsManager.getAssetsManager().getAsset("a01.Asset")); // unloaded on quitting
 		}
 	}
 
