@@ -231,4 +231,43 @@ public class MenuShopTests
 			Assert.Contains("BigAdsView", Restart(run));
 		}
 	}
+
+	// A money item bought on the build's pay channel, unpaid: nothing credited, the waiting view gone. The game asks
+	// the Java side for the channel once (GAME_CHANNEL in a player run); in this one test process the test sets
+	// the answer itself and puts the default back after.
+	static string BuyMoneyItemOn(string channel)
+	{
+		string before = Constrant.Channel;
+		Constrant.Channel = channel;
+		try
+		{
+			using (var run = new GameRun())
+			{
+				string printed = run.ToMenu("click " + Home + "ShopTab", "click " + Shop + "2/Buy", "wait 2", "screen", "click UICamera/ConfirmMenu/Confirm");
+				Assert.Null(Find("UICamera/WaitingView"));
+				Assert.Equal(500, User.diamond);
+				return printed;
+			}
+		}
+		finally
+		{
+			Constrant.Channel = before;
+		}
+	}
+
+	[Fact]
+	public void OnTheAndroidChannelAMoneyItemGoesThroughGooglePlayAndAnswersUnpaid()
+	{
+		string printed = BuyMoneyItemOn("android");
+		Assert.Contains("purchaseFailedEvent: purchase of google.diamond1 not paid", printed);
+		Assert.Contains(Content + "The Google Play purchase failed.\"", printed);
+	}
+
+	[Fact]
+	public void OnTheIosChannelAMoneyItemGoesThroughTheAppStoreAndAnswersUnpaid()
+	{
+		string printed = BuyMoneyItemOn("ios");
+		Assert.Contains("purchase of sale.diamond1 not paid", printed);
+		Assert.Contains(Content + "The App Store purchase failed.\"", printed);
+	}
 }

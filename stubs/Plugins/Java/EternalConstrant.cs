@@ -15,11 +15,12 @@ namespace com.dorrora.common
 		}
 
 		/// <summary>
-		/// No channel is set, so the game's own default applies.
+		/// The build's pay channel comes from the GAME_CHANNEL environment variable (android, ios or mm);
+		/// unset, the answer is null and the game's own default applies.
 		/// </summary>
 		public static string getChannel(Activity activity)
 		{
-			return null;
+			return Environment.GetEnvironmentVariable("GAME_CHANNEL");
 		}
 
 		/// <summary>
