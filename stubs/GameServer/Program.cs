@@ -1,4 +1,4 @@
-// Game-server stand-in: answers the game's open_api methods, file downloads and ad click reports on 127.0.0.1 from its Data, Assets and Images folders.
+// Game-server stand-in: answers the game's open_api methods, file downloads (asset views, the language pack, pictures) and ad click reports on 127.0.0.1 from its Data, Assets and Images folders.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -122,7 +122,7 @@ public class GameServer
 		response.OutputStream.Write(body, 0, body.Length);
 	}
 
-	/// <summary>Asset views are sent DES-encrypted as the game stores them; pictures are sent as they are.</summary>
+	/// <summary>Asset views (.Asset) are sent DES-encrypted as the game stores them; language packs (.dat) and pictures are sent as they are.</summary>
 	byte[] ReadFile(string name)
 	{
 		if (string.IsNullOrEmpty(name) || Path.GetFileName(name) != name)
@@ -132,6 +132,8 @@ public class GameServer
 			return File.ReadAllBytes(image);
 		if (!File.Exists(asset))
 			return null;
+		if (!name.EndsWith(".Asset"))
+			return File.ReadAllBytes(asset);
 		using (var des = DES.Create())
 		{
 			des.Key = key;

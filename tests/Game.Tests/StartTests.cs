@@ -19,6 +19,7 @@ public class StartTests
 			Assert.Contains("Gold \"20000\"", printed);
 			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "gamebasic.dat")));
 			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "a01.Asset")));
+			Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "english.dat")));
 		}
 	}
 
