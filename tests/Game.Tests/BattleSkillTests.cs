@@ -522,7 +522,7 @@ public class BattleSkillTests
 	{
 		using (var run = new GameRun())
 		{
-			BattleTests.EnterMap01(run);
+			EnterMap01(run);
 			Vector3 enemy = Enemies()[0].transform.position;
 			Assert.Contains("PauseView", run.Do("background", "foreground", "wait 2", "screen"));
 			Assert.Equal(SceneManager.GameState.PAUSE, State);
