@@ -65,6 +65,13 @@ public class HeroPropertyComponent
     {
         int force = heroInfo.h_force + heroWeapon.e_force + heroArmor.e_force + heroDecoration.e_force;
 
+        if (Constrant.currentInfo.hero.talentsLevel.ContainsKey(Constrant.AttackTelentName))
+        {
+            int talent_level = Constrant.currentInfo.hero.talentsLevel[Constrant.AttackTelentName];
+            TalentLevel data = Constrant.baseInfo.talents[Constrant.AttackTelentName].levels[talent_level - 1];
+            force = Mathf.CeilToInt(force * (1 + data.t_effectvalue / 100.0f));
+        }
+
         if (Constrant.buffers != null && Constrant.buffers.ContainsKey(Constrant.Buffer_Attack))
         {
             BufferItemData bufferForce = Constrant.buffers[Constrant.Buffer_Attack];
@@ -79,6 +86,13 @@ public class HeroPropertyComponent
     public int getDefense()
     {
         int defense = heroInfo.h_defense + heroWeapon.e_defense + heroArmor.e_defense + heroDecoration.e_defense;
+
+        if (Constrant.currentInfo.hero.talentsLevel.ContainsKey(Constrant.ArmorTalentName))
+        {
+            int talent_level = Constrant.currentInfo.hero.talentsLevel[Constrant.ArmorTalentName];
+            TalentLevel data = Constrant.baseInfo.talents[Constrant.ArmorTalentName].levels[talent_level - 1];
+            defense = Mathf.CeilToInt(defense * (1 + data.t_effectvalue / 100.0f));
+        }
 
         if (Constrant.buffers != null && Constrant.buffers.ContainsKey(Constrant.Buffer_Defense))
         {

@@ -203,8 +203,6 @@ public class TalentViewComponent : MonoBehaviour {
 			//减去扣除的钻石和金币
 			Constrant.currentInfo.gold -= selectedTalent.levels[nextLevel - 1].t_gold;
 			Constrant.currentInfo.diamond -= selectedTalent.levels[nextLevel - 1].t_diamond;
-			//刷新信息
-			Utility.sendMessageToObject(typeof(HomeViewComponent),"updateHeroInfo");
 			//增加天赋等级
 			if(!Constrant.currentInfo.hero.talentsLevel.ContainsKey(selectedTalent.key)){
 				// The first study adds the entry at level 1.
@@ -212,6 +210,8 @@ public class TalentViewComponent : MonoBehaviour {
 			}else{
 				Constrant.currentInfo.hero.talentsLevel[selectedTalent.key] = nextLevel;
 			}
+			//刷新信息
+			Utility.sendMessageToObject(typeof(HomeViewComponent),"updateHeroInfo");
 			// Called after the level update so the texts show the new level. It also creates the
 			// new talentIcon used by the effect below.
 			loadSelectedItem(selectedTalent);

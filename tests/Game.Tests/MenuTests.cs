@@ -28,7 +28,7 @@ public class MenuTests
 		{
 			run.ToMenu();
 			string[] header = { "Level", "Force", "Defense", "Blood", "Magic", "Hit", "Crit", "Gold", "Diamond", "HeroMark/Text", "SkillMark/Text", "TalentMark/Text" };
-			Assert.Equal(new[] { "LV:3", "55", "19", "336", "130", "95", "14", "20000", "500", "2", "2", "5" }, header.Select(p => Text(Home + p)));
+			Assert.Equal(new[] { "LV:3", "61", "19", "336", "130", "95", "14", "20000", "500", "2", "2", "5" }, header.Select(p => Text(Home + p)));
 			Assert.Equal(0.17f, GameObject.Find(Home + "LevelProgress").GetComponent<UIProgressBar>().Value, 2);
 		}
 	}
@@ -75,7 +75,7 @@ public class MenuTests
 		using (var run = new GameRun())
 		{
 			run.ToMenu("click " + Home + "HeroTab", "wait 1", "click " + List + "w02/Bg", "wait 1");
-			Assert.Equal("-5", Text(Home + "Preview/Force"));
+			Assert.Equal("-6", Text(Home + "Preview/Force"));
 			Assert.Equal("-1", Text(Home + "Preview/Crit"));
 			Assert.Equal("", Text(Home + "Preview/Defense") ?? "");
 		}
@@ -161,6 +161,9 @@ public class MenuTests
 			Assert.Equal(1, User.hero.talentsLevel["bloodrecover"]);
 			Assert.Equal("19850", Text(Home + "Gold"));
 			Assert.Equal("Lv:1", Text(talents + "Level"));
+
+			run.Do("click " + talents + "Points/P6/TalentItem(Clone)/Bg", "wait 1", "click " + talents + "Study", "wait 2");
+			Assert.Equal("20", Text(Home + "Defense")); // 19 with the armor talent's 5%, shown right after the study
 		}
 	}
 
@@ -219,7 +222,7 @@ public class MenuTests
 		}
 	}
 
-	// Base level values plus the three pieces; blood with the talent %, then each buffer %, rounding up after each step.
+	// Base level values plus the three pieces; force and blood with their talent %, then each buffer %, rounding up after each step.
 	[Fact]
 	public void HeroStatsSumLevelEquipmentTalentsAndBuffers()
 	{
@@ -229,12 +232,12 @@ public class MenuTests
 			try
 			{
 				var stats = new HeroPropertyComponent();
-				Assert.Equal(new[] { 55, 19, 336 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
+				Assert.Equal(new[] { 61, 19, 336 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
 				Constrant.buffers[Constrant.Buffer_Attack] = new BufferItemData { effectvalue = "10" };
 				Constrant.buffers[Constrant.Buffer_Blood] = new BufferItemData { effectvalue = "10" };
-				Assert.Equal(new[] { 61, 19, 370 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
+				Assert.Equal(new[] { 68, 19, 370 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
 				stats.init("w02", 3, "a02", 1, "d02", 1);
-				Assert.Equal(new[] { 88, 22, 382 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
+				Assert.Equal(new[] { 97, 22, 382 }, new[] { stats.getForce(), stats.getDefense(), stats.getBlood() });
 			}
 			finally
 			{
