@@ -39,7 +39,6 @@ public class PauseViewComponent : MonoBehaviour {
 	
 	private void menuButtonOnClick(){
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
-		Constrant.isDailyTask = false;
 		if(SceneManager.getSceneManager().isGuide){
 			return ;
 		}
@@ -47,6 +46,7 @@ public class PauseViewComponent : MonoBehaviour {
 	}
 	private void quit(){
 		MenuManager.getMenuManager().hideConfirmMenu();
+		Constrant.isDailyTask = false;
 		Application.LoadLevel(Constrant.MenuSceneName);
 		Resources.UnloadUnusedAssets();
 	}

@@ -426,6 +426,8 @@ public class BattleSkillTests
 				"click UICamera/BufferView/Content/Start", "wait 1", "click UICamera/TalkView/Bg", "wait 1");
 			Assert.Contains("method=mapbasic.dailyChallengeStart&uid=player-returning&mapid=map01&difficulty=hard", run.Output.ToString());
 			Assert.All(Enemies(), e => Assert.Equal(90, Blood(e))); // blood 60, bloodFactor 1.5
+			// Cancelling the pause menu's leave dialog keeps the daily battle.
+			run.Do("click UICamera/PlayingView/HeadMenu/Pause", "click UICamera/PauseView/Menu", "click UICamera/ConfirmMenu/Cancel", "click UICamera/PauseView/Play", "wait 1");
 
 			BattleTests.Fight(run, 60);
 			for (int i = 0; i < 3; i++)
