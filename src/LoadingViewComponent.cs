@@ -54,10 +54,10 @@ public class LoadingViewComponent : MonoBehaviour {
 			GameObject assetsPrefab = Instantiate(Resources.Load ("UI/Common/AssetsManager")) as GameObject;
 			assetsPrefab.name = "AssetsManager";
 		}
-		//加载游戏版本信息
 		TextAsset keyTxt = (TextAsset)Resources.Load("Text/keys");
 		Constrant.SecKey = keyTxt.text;
 
+		//加载游戏版本信息
 		oldVersions = Utility.loadVersions();
 
 		downloadingText.Text = string.Empty;
@@ -280,7 +280,7 @@ public class LoadingViewComponent : MonoBehaviour {
 		}
 
 		// Forces a full bar even when some shares were skipped or rounded.
-		basicProgressValue=1;
+		progressBar.Value=1;
 
 		// Versions are saved only after every download succeeded, so an interrupted run downloads
 		// again on the next start.

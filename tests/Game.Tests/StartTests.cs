@@ -27,7 +27,9 @@ public class StartTests
 	{
 		using (var run = new GameRun("new"))
 		{
-			Assert.Contains("Text \"Long ago, the kingdom lived in peace.\"", run.Do("wait 6", "screen"));
+			string story = run.Do("wait 6", "screen");
+			Assert.Contains("Text \"Long ago, the kingdom lived in peace.\"", story);
+			Assert.Contains("ProgressBar [bar 1.00]", story);
 			Assert.Contains("Text \"Then a dark army came out of the north.\"", run.Do("click UICamera/StoryView", "wait 2", "screen"));
 			run.Do("click UICamera/StoryView", "wait 2", "click UICamera/StoryView", "wait 2", "click UICamera/StoryView", "wait 2");
 			Assert.Equal("PlayingScene", Application.loadedLevelName);
