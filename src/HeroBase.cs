@@ -155,14 +155,14 @@ public class HeroBase
 	public int getHeroLevel()
 	{
 		int level = 1;
-		for (; level < Constrant.baseInfo.heroinfo.Length;level++) {
+		for (; level <= Constrant.baseInfo.heroinfo.Length;level++) {
 			HeroData heroData = Constrant.baseInfo.heroinfo[level-1];
 			if(this.exp <heroData.h_exp)
 			{
 				return level - 1;
 			}
 		}
-		return level; 
+		return level - 1; 
 	}
 	/// <summary>
 	/// This is the gap between the current and the next threshold. With thresholds 0, 100, 250 and

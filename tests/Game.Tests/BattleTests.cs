@@ -326,6 +326,7 @@ public class BattleTests
 
 			string menu = run.Do("click UICamera/BattleResultView/Step2/Home", "wait 2", "screen");
 			Assert.Contains("Gold \"20300\"", menu); // the first win of map02 gives 300
+			Assert.Contains("Level \"LV:4\"", menu); // and 300 exp: 650 is short of level 5's 1000
 			Assert.DoesNotContain("BattleResultView", menu);
 		}
 	}
