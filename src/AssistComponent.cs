@@ -47,7 +47,8 @@ public class AssistComponent : MonoBehaviour
 
     public void showTapAssist(Transform targetTransform, int count)
     {
-        // myTransform is set in Start, so calling this in the same frame the object is made fails.
+        // myTransform is set in Start, which may not have run yet in the same frame the object is made.
+        myTransform = transform;
         StartCoroutine(tapAtPoint(targetTransform.position, count));
     }
 
