@@ -18,7 +18,7 @@ public class DemolisherStoneComponent : MonoBehaviour {
 		if(target.enemy != null){
 			myTransform.LookAt(target.enemy);
 			direction = (target.enemy.position - myTransform.position).normalized;
-			myTransform.Translate(direction * speed * Time.deltaTime,Space.World);
+			myTransform.position = Vector3.MoveTowards(myTransform.position, target.enemy.position, speed * Time.deltaTime);
 			if(Vector3.Distance(target.enemy.position,myTransform.position) < 0.1f){
 				AttackInfo ai = new AttackInfo();
 				ai.force = force;
@@ -32,7 +32,7 @@ public class DemolisherStoneComponent : MonoBehaviour {
 			if(direction == Vector3.zero){
 				Destroy(gameObject);
 			}else{
-				myTransform.Translate(direction * speed * Time.deltaTime);
+				myTransform.Translate(direction * speed * Time.deltaTime,Space.World);
 			}
 		}
 		
