@@ -72,9 +72,9 @@ public class DropGoldComponent : MonoBehaviour
                         }
                         else
                         {
-                            // Large speeds can overshoot the 0.1 threshold, but the direction is
-                            // recomputed each frame, so the drop swings back toward the hero.
-                            myTransform.position += (targetTransform.position - myTransform.position).normalized * Time.deltaTime * speed;
+                            // Large speeds would overshoot the 0.1 threshold, so the step is
+                            // capped at the remaining distance to the hero.
+                            myTransform.position = Vector3.MoveTowards(myTransform.position, targetTransform.position, Time.deltaTime * speed);
                         }
                     }
                 }
