@@ -48,10 +48,10 @@ public class EnemySkillRunTeleport : AddBufSkillLogic
 
                 Ray ray = new Ray(soliderpos, ray_dir.normalized);
                 bool flag = Physics.Raycast(ray, out hitInfo, 100f, 1 << Constrant.LandLayer);
-                // On a miss hitInfo.point is zero, so the distance runs to the world origin rather
-                // than to land.
+                // On a miss hitInfo.point is zero, so a miss is taken as an open direction instead
+                // of measuring a distance.
                 jude_pos = hitInfo.point - soliderpos;
-                if (jude_pos.magnitude >= run_Length)
+                if (!flag || jude_pos.magnitude >= run_Length)
                 {
                     currentTeleportPos = soliderpos + (run_Length * ray_dir.normalized);
                     solider.transform.position = currentTeleportPos;
