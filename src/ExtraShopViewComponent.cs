@@ -34,7 +34,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
             case PriceComponent.TYPE.Gold:
                 LanguagePackageComponent.getLanguageComponent().setTextWithKey(titleText, "need.buy.gold");
                 foreach (ShopItemData item in Constrant.baseInfo.shops) {
-                    lastShopItem = item;
+                    if (Constrant.Shop_Gold.Equals(item.type)) lastShopItem = item;
                     if (Constrant.Shop_Gold.Equals(item.type) && (Constrant.currentInfo.gold + item.s_num) >= needCount) {
                         targetItem = item;
                         LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy.gold",
@@ -46,7 +46,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
             case PriceComponent.TYPE.Stone1:
                 LanguagePackageComponent.getLanguageComponent().setTextWithKey(titleText, "need.buy.stone1");
                 foreach (ShopItemData item in Constrant.baseInfo.shops) {
-                    lastShopItem = item;
+                    if (Constrant.Shop_Stone1.Equals(item.type)) lastShopItem = item;
                     if (Constrant.Shop_Stone1.Equals(item.type) && (Constrant.currentInfo.stone1 + item.s_num) >= needCount) {
                         targetItem = item;
                         LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy.stone1",
@@ -58,7 +58,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
             case PriceComponent.TYPE.Stone2:
                 LanguagePackageComponent.getLanguageComponent().setTextWithKey(titleText, "need.buy.stone2");
                 foreach (ShopItemData item in Constrant.baseInfo.shops) {
-                    lastShopItem = item;
+                    if (Constrant.Shop_Stone2.Equals(item.type)) lastShopItem = item;
                     if (Constrant.Shop_Stone2.Equals(item.type) && (Constrant.currentInfo.stone2 + item.s_num) >= needCount) {
                         targetItem = item;
                         LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy.stone2",
@@ -70,7 +70,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
             case PriceComponent.TYPE.Stone3:
                 LanguagePackageComponent.getLanguageComponent().setTextWithKey(titleText, "need.buy.stone3");
                 foreach (ShopItemData item in Constrant.baseInfo.shops) {
-                    lastShopItem = item;
+                    if (Constrant.Shop_Stone3.Equals(item.type)) lastShopItem = item;
                     if (Constrant.Shop_Stone3.Equals(item.type) && (Constrant.currentInfo.stone3 + item.s_num) >= needCount) {
                         targetItem = item;
                         LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy.stone3",
@@ -82,7 +82,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
             case PriceComponent.TYPE.Diamond:
                 LanguagePackageComponent.getLanguageComponent().setTextWithKey(titleText, "need.buy.diamond");
                 foreach (ShopItemData item in Constrant.baseInfo.shops) {
-                    lastShopItem = item;
+                    if (Constrant.Shop_Diamond.Equals(item.type)) lastShopItem = item;
                     if (Constrant.Shop_Diamond.Equals(item.type) && (Constrant.currentInfo.diamond + item.s_num) >= needCount) {
                         targetItem = item;
                         LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy.diamond",
@@ -95,6 +95,8 @@ public class ExtraShopViewComponent : MonoBehaviour {
 
         if (targetItem == null && lastShopItem != null) {
             targetItem = lastShopItem;
+            LanguagePackageComponent.getLanguageComponent().setTextWithKey(contentText, "can.buy." + type.ToString().ToLower(),
+                new string[] { targetItem.num.ToString() });
         }
 
         // 展示图标
