@@ -106,6 +106,7 @@ public class FootPrintComponent : MonoBehaviour
 			}
 			else
 			{
+				coverNodes.Clear();
 				loadCoverNodes();
 				return coverNodes;
 			}
@@ -137,7 +138,7 @@ public class FootPrintComponent : MonoBehaviour
 			
 			for(int i = currentColumn2 ; i <= currentColumn ; i++)
 			{
-				for(int j = currentRow2; j < currentRow ; j++)
+				for(int j = currentRow2; j <= currentRow ; j++)
 				{
 					int theIndex = rtsComponent.getGridComponent().PathGrid.GetCellIndex(i,j);
 					coverNodes.Add(theIndex);
