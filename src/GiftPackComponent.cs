@@ -119,7 +119,7 @@ public class GiftPackComponent : MonoBehaviour {
 		yield return www;
 		
 		if (www.error == null && www.texture != null) {			
-			texturesPool.Add(filename, www.texture);
+			texturesPool[filename] = www.texture;
 		}
 		else {
 			Debug.LogError("file://"+filePath + " not found!");
