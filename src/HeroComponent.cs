@@ -369,7 +369,7 @@ public class HeroComponent : MilitaryObject {
 	
 	/// <param name="EffectName">立刻释放一个武器特效</param>
 	public void setWeaponEffect(string EffectName){
-		Transform tempTran=myTransform.FindChild("Hero/Bip01/Bip01 Prop2/weapon1");
+		Transform tempTran=playerTransform.FindChild("Bip01/Bip01 Prop2/weapon1");
 		GameObject tempObj=Resources.Load("Effects/"+EffectName) as GameObject;
 		if(tempObj!=null){
 			GameObject go=Instantiate(tempObj) as GameObject;
@@ -1066,6 +1066,7 @@ Debug.LogError("AttackResult  : ");
 							if(!result.ismiss){
 								hasEnemey=true;
 							}
+							continue;
 						} else {
 							continue;
 						}

@@ -274,6 +274,14 @@ public class BattleTests
 			Assert.Equal(37, Hit<ArcherComponent>("physic", 40, 0));
 			Assert.Equal(28, Hit<WizardSoliderComponent>("electric", 20, 0));
 			Assert.Equal(29, Hit<MagicianComponent>("physic", 20, 100));
+			// A swing that turns to the best-aligned enemy strikes one standing within a unit behind the hero once, not twice.
+			NewSoldierComponent[] two = Enemies().Take(2).ToArray();
+			two[0].transform.position = Hero.transform.position + new Vector3(-0.6f, 0, -0.3f);
+			two[1].transform.position = Hero.transform.position + new Vector3(2, 0, 0.5f);
+			foreach (NewSoldierComponent e in two)
+				e.GetComponent<Rigidbody>().isKinematic = true;
+			run.Do("press " + Attack + " 0.1", "wait 0.3");
+			Assert.Equal(new[] { 4, 4 }, two.Select(e => e.getSoliderBlood()));
 		}
 	}
 
