@@ -293,20 +293,29 @@ public class HeroEventManager : MonoBehaviour {
 
 
 	/// <summary>
-	/// Unlike the other dispatchers these have no null check and throw a NullReferenceException
-	/// when no attack handler is attached. With several handlers attached, only the last one's
+	/// Like the other queries these read 0 when no attack handler is attached. With several
+	/// handlers attached, only the last one's
 	/// return value comes back.
 	/// </summary>
 	public float dealPlayerAttack(){
-		return PlayerAttack();
+		if (PlayerAttack != null) {
+			return PlayerAttack();
+		}
+		return 0f;
 	}
 	
 	public float dealAutoAttack(){
-		return AutoAttack();
+		if (AutoAttack != null) {
+			return AutoAttack();
+		}
+		return 0f;
 	}
 	
 	public float dealRemoteAttack(){
-		return RemoteAttack();
+		if (RemoteAttack != null) {
+			return RemoteAttack();
+		}
+		return 0f;
 	}
 
 }
