@@ -104,20 +104,19 @@ public class HeroLockComponent : MonoBehaviour {
 		return IsSkillLock && IsMovingLock && IsActionLock && IsTurnLock;
 	}
 	/// <summary>
-	/// These set the timer to 1, which leaves the lock active for one more second rather than
-	/// releasing it.
+	/// These set the timer to 0, which releases the lock at once.
 	/// </summary>
 	public void ClearSkillLock(){
-		locks[HeroLock.SKILL] = 1;	
+		locks[HeroLock.SKILL] = 0;	
 	}
 	public void ClearActionLock(){
-		locks[HeroLock.ACTION] = 1;
+		locks[HeroLock.ACTION] = 0;
 	}
 	public void ClearMoveLock(){
-		locks[HeroLock.MOVE] = 1;
+		locks[HeroLock.MOVE] = 0;
 	}	
 	public void ClearTurnLock(){
-		locks[HeroLock.TURN] = 1;
+		locks[HeroLock.TURN] = 0;
 	}
 	public void ClearAllLock(){
 		ClearActionLock ();ClearSkillLock ();ClearMoveLock ();ClearTurnLock ();

@@ -126,7 +126,9 @@ public class BattleSkillTests
 			Equip("godmode", "flame", "armorup");
 			EnterMap01(run);
 			Assert.Equal(Cost("godmode"), Cast(run, 1, "godmode"));
-			run.Do("wait 1");
+			run.Do("wait 0.3");
+			Assert.False(Events.isHeroSkillLock()); // the lock held while the model loads is released
+			run.Do("wait 0.7");
 			Assert.True(GameObject.Find("HeroObj/Hero").activeSelf);
 			Assert.Null(GameObject.Find("HeroObj/body"));
 			run.Do("wait 10");
