@@ -121,6 +121,9 @@ public class HeroShowComponent : MonoBehaviour {
 		if (assetBundle != null && assetBundle.mainAsset != null) {
 			heroObj = Instantiate(assetBundle.mainAsset) as GameObject;
 		}
+        if (heroObj == null) {
+            yield break;
+        }
         assetName = Constrant.baseInfo.weapons[weaponid][weaponLevel - 1].asset;
         yield return StartCoroutine(AssetsManager.getAssetsManager().loadAsset(assetName));
         assetBundle = AssetsManager.getAssetsManager().getAsset(assetName);
