@@ -72,12 +72,15 @@ if(newSoliderComponent!=null && newSoliderComponent.isAttackAble
 Skill[] skills=Constrant.baseInfo.enemyskills[theskillname];
 Skill theSkill=new Skill();
 theSkill=skills[level];
-// Setting this flag also changes the shared Skill entry, so later casts of the same skill and
-// level lose their pre-effect too.
+// Setting this flag changes the shared Skill entry only until the attack coroutine has read it,
+// then the original value is restored.
+var savedBeforeEffect=theSkill.s_isbeforeeffect;
 if(isCancelsbeforeeffect){
 theSkill.s_isbeforeeffect=0;
 }
-yield return StartCoroutine (callAttackSkill(theSkill));
+Coroutine attackRoutine=StartCoroutine (callAttackSkill(theSkill));
+theSkill.s_isbeforeeffect=savedBeforeEffect;
+yield return attackRoutine;
 }
 }
 public IEnumerator callAttackSkill(Skill theSkill){
