@@ -118,6 +118,12 @@ public class LoadingViewComponent : MonoBehaviour {
 				obj = Instantiate(bundleRequest.assetBundle.mainAsset) as GameObject;
 				obj.name = "LanguagePacakge";
 				bundleRequest.assetBundle.Unload(false);
+			}else{
+				UnityEngine.Object fallbackPackage = Resources.Load("Fonts/English");
+				if(fallbackPackage != null){
+					obj = Instantiate(fallbackPackage) as GameObject;
+					obj.name = "LanguagePacakge";
+				}
 			}
 			}catch(Exception e){
 				Debug.LogError(e.ToString());
@@ -224,8 +230,14 @@ public class LoadingViewComponent : MonoBehaviour {
 		//加载每日登陆数据
 		if(needDownloadBonusData()){
 			yield return StartCoroutine(apiComponent.getDailyBonusList());
-			Constrant.bonusInfo = (Bonus[])apiComponent.result;
-			Utility.saveBonusData(Constrant.bonusInfo);
+			Bonus[] bonusResult = apiComponent.result as Bonus[];
+			if(apiComponent.isSuccess && bonusResult != null){
+				Constrant.bonusInfo = bonusResult;
+				Utility.saveBonusData(Constrant.bonusInfo);
+			}else{
+				Constrant.bonusInfo = Utility.loadBonusData();
+				newVersions.conloginprize = oldVersions != null ? oldVersions.conloginprize : null;
+			}
 			basicProgressValue += stepProgressValue;
 		}else{
 			Constrant.bonusInfo = Utility.loadBonusData();
@@ -234,8 +246,14 @@ public class LoadingViewComponent : MonoBehaviour {
 		//加载广告数据
 		if(needDownloadAdsData()){
 			yield return StartCoroutine(apiComponent.getAds());
-			Constrant.adsInfo =(AdsData[])apiComponent.result;
-			Utility.saveAdsData(Constrant.adsInfo);
+			AdsData[] adsResult = apiComponent.result as AdsData[];
+			if(apiComponent.isSuccess && adsResult != null){
+				Constrant.adsInfo = adsResult;
+				Utility.saveAdsData(Constrant.adsInfo);
+			}else{
+				Constrant.adsInfo = Utility.loadAdsData();
+				newVersions.ads = oldVersions != null ? oldVersions.ads : null;
+			}
 			basicProgressValue += stepProgressValue;
 		}else{
 			Constrant.adsInfo = Utility.loadAdsData();

@@ -23,6 +23,27 @@ public class StartTests
 		}
 	}
 
+	// A failed login-prize download still reaches the menu, and its version is not stored, so the next start asks again.
+	[Fact]
+	public void FailedBonusDownloadStillReachesTheMenuAndIsAskedForAgain()
+	{
+		string bonus = Path.Combine(AppContext.BaseDirectory, "Data", "bonus.json");
+		File.Move(bonus, bonus + ".off");
+		try
+		{
+			using (var run = new GameRun())
+			{
+				run.Do("wait 8");
+				Assert.Equal("MenuScene", Application.loadedLevelName);
+				Assert.True(string.IsNullOrEmpty(Utility.loadVersions().conloginprize));
+			}
+		}
+		finally
+		{
+			File.Move(bonus + ".off", bonus);
+		}
+	}
+
 	[Fact]
 	public void NewPlayerTapsThroughTheStoryIntoTheGuideBattle()
 	{
