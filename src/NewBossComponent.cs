@@ -13,8 +13,9 @@ public class NewBossComponent : SoldierCompontent
         base.initFSMSystem();
 
         SoliderAwayState awayState = new SoliderAwayState(Constrant.FSM_STATENAME_AWAY);
-        // The flee state is registered only with its blood-based entry event.
-        awayState.addNextEventList(FSMEventData.Event_AttackToAway_Blood);
+        // The flee state can leave to die or to move.
+        awayState.addNextEventList(FSMEventData.Event_Die_Blood);
+        awayState.addNextEventList(FSMEventData.Event_AwayToMove_Point);
 
         mFsmSystem.addState(awayState);
 
@@ -27,6 +28,7 @@ public class NewBossComponent : SoldierCompontent
         // Attack must already be registered by the base setup; if it is missing, findState's
         // result is used without a check.
         attackState.addNextEventList(FSMEventData.Event_AttackToSkill);
+        attackState.addNextEventList(FSMEventData.Event_AttackToAway_Blood);
     }
 
     public override FSMState checkObjectFsmState()
