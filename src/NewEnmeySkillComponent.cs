@@ -230,15 +230,15 @@ public class NewEnmeySkillComponent : MonoBehaviour
         string[] levelitems = theskilllevels.Split('|');
         string[] rateitems = theskillrate.Split('|');
 
-        // A count mismatch between names and levels leaves skillrates null, and the later foreach
-        // over it would throw.
+        // A count mismatch between names and levels leaves skillrates empty, so the groove
+        // never selects a skill.
         if (levelitems.Length != skillitems.Length)
         {
             Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");
+            theskills.skillrates = new skillandRate[0];
             return;
         }
-        // Names missing from enemyskills leave null slots in this array, which the selection loops
-        // then dereference.
+        // Names missing from enemyskills are dropped from this array after the loop.
         theskills.skillrates = new skillandRate[skillitems.Length];
         for (int i = 0; i < skillitems.Length; i++)
         {
@@ -261,6 +261,7 @@ public class NewEnmeySkillComponent : MonoBehaviour
                 theskills.skillrates[i] = skill;
             }
         }
+        theskills.skillrates = Array.FindAll(theskills.skillrates, s => s != null);
     }
 
     /// <summary>
