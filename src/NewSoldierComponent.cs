@@ -432,7 +432,7 @@ public class NewSoldierComponent : MilitaryObject
             {
                 if (bc == null)
                 {
-                    return;
+                    continue;
                 }
                 tempLength = bc.transform.position - myTransform.position;
 
@@ -659,7 +659,7 @@ public class NewSoldierComponent : MilitaryObject
             return res;
         }
 
-        int dodge = Mathf.CeilToInt(info.e_dodge * 1.0f / (info.e_dodge + objectInfo.hit));
+        int dodge = Mathf.CeilToInt(info.e_dodge * 100.0f / (info.e_dodge + objectInfo.hit));
         int testdodge = UnityEngine.Random.Range(1, 101);
 
         if (testdodge < dodge)
@@ -771,7 +771,7 @@ public class NewSoldierComponent : MilitaryObject
             return res;
         }
 
-        int dodge = Mathf.CeilToInt(info.e_dodge * 1.0f / (info.e_dodge + objectInfo.hit));
+        int dodge = Mathf.CeilToInt(info.e_dodge * 100.0f / (info.e_dodge + objectInfo.hit));
         int testdodge = UnityEngine.Random.Range(1, 101);
 
         if (testdodge < dodge)

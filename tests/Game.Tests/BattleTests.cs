@@ -274,6 +274,10 @@ public class BattleTests
 			Assert.Equal(37, Hit<ArcherComponent>("physic", 40, 0));
 			Assert.Equal(28, Hit<WizardSoliderComponent>("electric", 20, 0));
 			Assert.Equal(29, Hit<MagicianComponent>("physic", 20, 100));
+			// Dodge 5 against hit 95 misses one swing in twenty (5*100/(5+95)).
+			ArcherComponent archer = (ArcherComponent)Object.FindObjectOfType(typeof(ArcherComponent));
+			int missed = Enumerable.Range(0, 100).Count(i => archer.physicalAttacked(new AttackInfo { hit = 95, weapon = new Equipment { type = "physic" }, objectTranform = Hero.transform }).ismiss);
+			Assert.InRange(missed, 1, 15);
 			// A swing that turns to the best-aligned enemy strikes one standing within a unit behind the hero once, not twice.
 			NewSoldierComponent[] two = Enemies().Take(2).ToArray();
 			two[0].transform.position = Hero.transform.position + new Vector3(-0.6f, 0, -0.3f);
