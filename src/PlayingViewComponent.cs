@@ -32,7 +32,7 @@ public class PlayingViewComponent : MonoBehaviour {
 
 	private void loadWaveMarks()
 	{
-		if(Constrant.CurrentMap.waves.Length > 0)
+		if(Constrant.CurrentMap != null && Constrant.CurrentMap.waves.Length > 0)
 		{
 			Object item = Resources.Load("UI/PlayingScene/Wave");
 			int i =0;
@@ -143,7 +143,7 @@ public class PlayingViewComponent : MonoBehaviour {
 				magicProgress.Value = 0;
 			}
 			if(skill0 != null){
-				if(skill0.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill0.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress0.Active = false;
 				}else{
 					skillProgress0.Active = true;
@@ -156,7 +156,7 @@ public class PlayingViewComponent : MonoBehaviour {
 				}else{
 					skillProgress1.CountDown = 0;
 				}
-				if(skill1Recover > 0 || skill1.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill1Recover > 0 || skill1.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress1.Active = false;
 				}else{
 					skillProgress1.Active = true;
@@ -170,7 +170,7 @@ public class PlayingViewComponent : MonoBehaviour {
 				}else{
 					skillProgress2.CountDown = 0;
 				}
-				if(skill2Recover > 0 || skill2.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill2Recover > 0 || skill2.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress2.Active = false;
 				}else{
 					skillProgress2.Active = true;
@@ -184,13 +184,13 @@ public class PlayingViewComponent : MonoBehaviour {
 				}else{
 					skillProgress3.CountDown = 0;
 				}
-				if(skill3Recover > 0 || skill3.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill3Recover > 0 || skill3.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress3.Active = false;
 				}else{
 					skillProgress3.Active = true;
 				}
 			}
-			if(controlComponent.isHeroAllLock()){
+			if(controlComponent == null || controlComponent.isHeroAllLock()){
 				attackButton.controlIsEnabled = false;
 			}else{
 				attackButton.controlIsEnabled = true;
