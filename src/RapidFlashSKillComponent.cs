@@ -31,9 +31,9 @@ public class RapidFlashSKillComponent : MonoBehaviour
 		float actionPeriod = 0f;
 		Ray mRay = new Ray(this.myTransform.position, this.myTransform.forward);
 		RaycastHit hit;
-		// On a miss, hit.point is zero, so the distance is measured to the world origin.
-		Physics.Raycast(mRay, out hit, 100f, 1 << Constrant.LandLayer);
-		Vector3 dis = hit.point - this.myTransform.position;
+		// On a miss, the distance is set past the full dash range so the whole dash is used.
+		bool landAhead = Physics.Raycast(mRay, out hit, 100f, 1 << Constrant.LandLayer);
+		Vector3 dis = landAhead ? hit.point - this.myTransform.position : mRay.direction * (this.skill.s_effectvalue + 2f);
 		// Example: 10 units over 0.5 seconds gives 20 units per second.
 		float perSpeed = this.skill.s_effectvalue / this.skill.s_period;
 		if (dis.magnitude < 1f)
