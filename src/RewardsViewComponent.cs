@@ -65,7 +65,7 @@ public class RewardsViewComponent :MonoBehaviour
 	/// Skips names already pooled, so tasks sharing an icon load it only once.
 	/// </summary>
 	private IEnumerator loadTexture(string filename){
-		if(texturesPool.ContainsKey(filename)){
+		if(string.IsNullOrEmpty(filename)||texturesPool.ContainsKey(filename)){
 			yield break;
 		}
 		string filePath=Utility.getDataFilePath(filename);
