@@ -48,7 +48,7 @@ public class ScreenAdaptation : MonoBehaviour {
                         UIScrollList list = GetComponent<UIScrollList>();
                         if (includeChildren) {
                             myRoot.transform.localScale = new Vector3(Constrant.SCREEN_WIDTH / width, Constrant.SCREEN_HEIGHT / height, 1f);
-                        } else {
+                        } else if (Application.isPlaying) {
                             float w = list.viewableArea.x / width * Constrant.SCREEN_WIDTH;
                             float h = list.viewableArea.y / height * Constrant.SCREEN_HEIGHT;
                             list.viewableArea = new Vector2(w, h);

@@ -11,6 +11,8 @@ namespace UnityEngine
 
 		public static bool isEditor { get { return false; } }
 
+		public static bool isPlaying { get { return true; } }
+
 
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
 
