@@ -27,16 +27,38 @@ public class ServerConnecter
 	public IEnumerator asynchronousAPI<T>(Dictionary<string, string> parameters, GameObject successObj, string successMethod, GameObject faildObj, string faildMethod)
 	{
 		// Yields one frame before the request, so the caller's frame runs on before GetResponse
-		// blocks the main thread for up to 30 seconds.
+		// starts on a worker thread, waited on for up to 30 seconds without blocking the main thread.
 		yield return 1;
 		T result = Activator.CreateInstance<T>();
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		wReq.Timeout = 30000;
 		HttpWebRequest wReq2 = wReq;
+		string stringResult = null;
+		Exception requestError = null;
+		Thread requestThread = new Thread(() =>
+		{
+			try
+			{
+				HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+				stringResult = this.getStringFromResponse(wRes);
+				wRes.Close();
+			}
+			catch (Exception threadEx)
+			{
+				requestError = threadEx;
+			}
+		});
+		requestThread.Start();
+		while (requestThread.IsAlive)
+		{
+			yield return null;
+		}
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
-			string stringResult = this.getStringFromResponse(wRes);
+			if (requestError != null)
+			{
+				throw requestError;
+			}
 			if (stringResult != null)
 			{
 				Debug.Log("json result: " + stringResult);
@@ -59,7 +81,6 @@ public class ServerConnecter
 			{
 				faildObj.SendMessage(faildMethod, null);
 			}
-			wRes.Close();
 		}
 		catch (Exception ex)
 		{
