@@ -46,6 +46,8 @@ public class ShopViewComponent : MonoBehaviour {
 			PayComponent payComponent = iapKitManager.getPayComponent();
 			if(payComponent != null){
 				MenuManager.getMenuManager().showWaitingView();
+				payComponent.PaySuccess -= new PayComponent.paySuccessed(paySuccessed);
+				payComponent.PayFaild -= new PayComponent.payFaild(payFaild);
 				payComponent.PaySuccess += new PayComponent.paySuccessed(paySuccessed);
 	            payComponent.PayFaild += new PayComponent.payFaild(payFaild);
  				payComponent.buyItem(itemData);
@@ -53,6 +55,12 @@ public class ShopViewComponent : MonoBehaviour {
 		}else if(itemData.s_diamond > 0){
 			if(Constrant.currentInfo.diamond < itemData.s_diamond){ 
 				MenuManager.getMenuManager().showConfirmMenu(null,string.Empty,"shop.no.diamond");
+				return;
+			}
+			StartCoroutine(buyItem());
+		}else if(itemData.s_gold > 0){
+			if(Constrant.currentInfo.gold < itemData.s_gold){ 
+				MenuManager.getMenuManager().showConfirmMenu(null,string.Empty,"shop.no.gold");
 				return;
 			}
 			StartCoroutine(buyItem());

@@ -197,7 +197,7 @@ public class MenuShopTests
 	}
 
 	// Gold and diamonds are credited to an item whose id contains the word, stones only to the ids stone1..3;
-	// a paid money item (the MM store's paid answer sent by the test) is credited the same way.
+	// a paid money item (the MM store's paid answer sent by the test) is credited the same way, once, also after a failed buy.
 	[Fact]
 	public void ShopCreditsTheCurrencyItsIdNames()
 	{
@@ -207,6 +207,7 @@ public class MenuShopTests
 			foreach (int item in new[] { 4, 5, 6 })
 				run.Do("click " + Shop + item + "/Buy", "wait 2", "click UICamera/ConfirmMenu/Confirm");
 			Assert.Equal(new[] { 6, 4, 2, 435, 20000 }, new[] { User.stone1, User.stone2, User.stone3, User.diamond, User.gold });
+			run.Do("click " + Shop + "3/Buy", "wait 2", "click UICamera/ConfirmMenu/Confirm");
 			// The store's answer goes nowhere; the test sends the paid answer itself.
 			com.dorrora.mm.MMIAPUnity.setHandlerClass("NoHandler");
 			run.Do("click " + Shop + "3/Buy", "wait 1");
