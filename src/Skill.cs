@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -107,9 +108,8 @@ public class Skill  {
 	public string back
 	{
 		get {return s_back.ToString();}
-		// float.Parse uses the current culture, so on a device whose locale uses a decimal comma
-		// "1.5" may fail or come out as a different number.
-		set {if (value != null) {s_back = float.Parse(value);}} 
+		// float.Parse uses the invariant culture, so "1.5" reads the same on every device locale.
+		set {if (value != null) {s_back = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 
@@ -153,24 +153,24 @@ public class Skill  {
 	}
 
 	/// <summary>
-	/// radius, period and recover share the null-only check and culture-sensitive parse of back.
+	/// radius, period and recover share the null-only check and invariant-culture parse of back.
 	/// </summary>
 	public string radius
 	{
 		get {return s_radius.ToString();}
-		set {if (value != null) {s_radius = float.Parse(value);}} 
+		set {if (value != null) {s_radius = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 	public string period
 	{
 		get {return s_period.ToString();}
-		set {if (value != null) {s_period = float.Parse(value);}} 
+		set {if (value != null) {s_period = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 	public string recover
 	{
 		get {return s_recover.ToString();}
-		set {if (value != null) {s_recover = float.Parse(value);}} 
+		set {if (value != null) {s_recover = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 	public string effectvalue
@@ -249,7 +249,7 @@ public class Skill  {
 	public string beforeeffecttime
 	{
 		get {return s_beforeeffecttime.ToString();}
-		set {if (!string.IsNullOrEmpty(value)) {s_beforeeffecttime = float.Parse(value);}} 
+		set {if (!string.IsNullOrEmpty(value)) {s_beforeeffecttime = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 
