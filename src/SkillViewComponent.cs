@@ -371,39 +371,12 @@ public class SkillViewComponent : MonoBehaviour
     }
 
     /// <summary>
-    /// index is 1-based (1 to 3). The server call is started without waiting, and local slots
-    /// change whatever it returns.
+    /// index is 1-based (1 to 3). Local slots change only after the server reports success.
     /// </summary>
     public void addSkill(int index ,Skill data)
     {
         //将某个技能拖到某个栏位上
-        GameAPIComponent apiComponent = new GameAPIComponent();
-        StartCoroutine(apiComponent.useSkill(data.key, index));
-
-        bool isChange = false;
-        // If the skill is already equipped elsewhere, the two slots swap, so one skill never holds
-        // two slots.
-        for (int i = 0; i < Constrant.currentInfo.hero.skills.Length; i++)
-        {
-            //找到装备中， 且是被拖到另一个位置
-            if (data.key.Equals(Constrant.currentInfo.hero.skills[i]))
-            {
-                string tmp = Constrant.currentInfo.hero.skills[index - 1];
-                Constrant.currentInfo.hero.skills[i] = tmp;
-                Constrant.currentInfo.hero.skills[index - 1] = data.key;
-                isChange = true;
-                break;
-            }
-        }
-
-        //为空时 以及 已装备的拖到自己原先位置
-        if (!isChange)
-        {
-            Constrant.currentInfo.hero.skills[index - 1] = data.key;
-        }
-
-        loadCurrentSkills();
-
+        StartCoroutine(useSkill(data, index));
     }
 
     private IEnumerator useSkill(Skill data, int index)
