@@ -126,6 +126,11 @@ public class SoldierAnimationComponent : MonoBehaviour {
 	/// 攻击动画是否正在播放
 	/// </summary>
 	public bool isAttackAnimationPlaying(){
+		if(playerTransform == null){ initPlayerTransform(); }
+		
+		if(playerTransform == null) {
+			return false;
+		}
 		
 		foreach(string name in AttackAnimationName){
 			if(playerTransform.animation.IsPlaying(name)) {
@@ -140,6 +145,12 @@ public class SoldierAnimationComponent : MonoBehaviour {
 	/// 停止攻击动画
 	/// </summary>
 	public void stopAttrackAnimation(){
+		if(playerTransform == null){ initPlayerTransform(); }
+		
+		if(playerTransform == null) {
+			return;
+		}
+		
 		foreach(string name in AttackAnimationName){
 			if(playerTransform.animation.IsPlaying(name)) {
 				playerTransform.animation.Stop(name);
@@ -152,6 +163,12 @@ public class SoldierAnimationComponent : MonoBehaviour {
 	/// </summary>
 	public bool StopAllAnimatinBesidesDie(){
 		bool stopped = false;
+		
+		if(playerTransform == null){ initPlayerTransform(); }
+		
+		if(playerTransform == null) {
+			return stopped;
+		}
 		
 		foreach(string name in AttackAnimationName){
 			if(playerTransform.animation.IsPlaying(name)) {
