@@ -721,7 +721,7 @@ public class SoldierCompontent : MilitaryObject
             return result;
         }
 
-        string typeRestraint = string.Empty;
+        string typeRestraint = "1";
         Debug.Log("objectInfo.weapon.type  :  "+objectInfo.weapon.type);
         if (Constrant.baseInfo.typeData.ContainsKey(objectInfo.weapon.type) && Constrant.baseInfo.typeData[objectInfo.weapon.type].ContainsKey(info.type))//检索反比例矩阵
         {
@@ -730,7 +730,7 @@ public class SoldierCompontent : MilitaryObject
         }
         float typeDataRestraint = float.Parse(typeRestraint);
 
-        int demagePrevent = Mathf.CeilToInt(info.e_defense / (info.e_defense + Constrant.demagePreventArgument));
+        float demagePrevent = info.e_defense / (float)(info.e_defense + Constrant.demagePreventArgument);
 
         int force = Mathf.CeilToInt(objectInfo.force * (1 - demagePrevent) * typeDataRestraint);
 
@@ -1078,7 +1078,7 @@ public class SoldierCompontent : MilitaryObject
     public override int getBaseAttrack(AttackInfo isAttrack)
     {
         int attack = 0;
-        attack = Mathf.CeilToInt(info.e_level / isAttrack.level + info.e_force * (2 / isAttrack.demagePrevent) * 0.2f);
+        attack = Mathf.CeilToInt((float)info.e_level / isAttrack.level + info.e_force * (2f / isAttrack.demagePrevent) * 0.2f);
         return attack;
     }
 
