@@ -93,7 +93,7 @@ public class SoliderAttrackState : FSMState {
                 mCurrentTime += Time.deltaTime;
                 mSkillTime += Time.deltaTime;
                 // With an attack animation of 1.0 s, the state locks from 0.5 s onward. mIsNoBreak
-                // is only reset on Enter, so the lock survives later cycles.
+                // is reset when the cycle restarts, so each cycle locks again from its midpoint.
                 if(mCurrentTime>=mActionTime/2){
               
                	 		mIsNoBreak=true;
@@ -105,6 +105,7 @@ public class SoliderAttrackState : FSMState {
                 // cycles until Exit.
                 mCurrentTime = 0;
                 mIsFirst = true;
+                mIsNoBreak = false;
             }
         }
     }
