@@ -210,9 +210,8 @@ public class SoliderPatrollComponent : SoldierCompontent
 		{
 			if(curstate!=null && curstate.mStateName.Equals(Constrant.FSM_STATENAME_ATTRACK))
 				return null;
-			// Attack is looked up by a different name than the one tested above, so if the names
-			// differ this can re-enter attack repeatedly.
-			stateresult = this.mFsmSystem.findState(Constrant.FSM_Extern_Attack);
+			// Attack is looked up by the same name that is tested above.
+			stateresult = this.mFsmSystem.findState(Constrant.FSM_STATENAME_ATTRACK);
 		}
 		return stateresult;
 	}
