@@ -413,6 +413,10 @@ public class StateControlComponent : MonoBehaviour {
 
     private void changeToAttackedState()
     {
+        if (state == SoldierState.Die || hasLock(SoldierState.Attacked))
+        {
+            return;
+        }
         stateLastPeriod = 0;
         state = SoldierState.Attacked;
     }
@@ -424,6 +428,7 @@ public class StateControlComponent : MonoBehaviour {
     {
         stateLastPeriod = 0;
         state = SoldierState.Die;
+        isDeing = true;
 
         addLock(SoldierState.Attack, 10);
         addLock(SoldierState.Attacked, 10);
