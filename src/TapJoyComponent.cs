@@ -31,11 +31,22 @@ public class TapJoyComponent : MonoBehaviour
         TapjoyPlugin.showOffersFailed += HandleShowOffersFailed;
     }
 
+    private bool wasDisabled;
+
+    private bool canQuitBeforeOffers = true;
+
+    void OnEnable()
+    {
+        // Awake adds the handlers on first enable; re-add them after each OnDisable removed them.
+        if (wasDisabled) Awake();
+    }
+
     void OnDisable()
     {
         // Output this to the log. It will be visible from within Xcode.
         if (!Constrant.showTapJoy) return;
         Debug.Log("C#: Disabling and removing Tapjoy Events");
+        wasDisabled = true;
 
         TapjoyPlugin.connectCallSucceeded -= HandleTapjoyConnectSuccess;
         TapjoyPlugin.connectCallFailed -= HandleTapjoyConnectFailed;
@@ -84,6 +95,7 @@ public class TapJoyComponent : MonoBehaviour
     {
         AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
         // Set before the offer wall opens, so a quit request during the wall is not acted on.
+        canQuitBeforeOffers = Constrant.CanQuit;
         Constrant.CanQuit = false;
         TapjoyPlugin.ShowOffers();
     }
@@ -221,9 +233,10 @@ public class TapJoyComponent : MonoBehaviour
     public void HandleViewClosed(TapjoyViewType viewType)
     {
         Debug.Log("C#: HandleViewClosed of view type " + viewType);
-        // Closing the view and a failed show both clear the waiting view and keep CanQuit false.
+        // Closing the view and a failed show both clear the waiting view and give back the quit
+        // flag that the offer wall found.
         MenuManager.getMenuManager().hideWaitingView();
-        Constrant.CanQuit = false;
+        Constrant.CanQuit = canQuitBeforeOffers;
     }
 
     #endregion
@@ -234,7 +247,7 @@ public class TapJoyComponent : MonoBehaviour
     {
         Debug.Log("C#: HandleShowOffersFailed");
         MenuManager.getMenuManager().hideWaitingView();
-        Constrant.CanQuit = false;
+        Constrant.CanQuit = canQuitBeforeOffers;
     }
 
     #endregion

@@ -172,6 +172,9 @@ public class MenuShopTests
 			string printed = run.Do("click " + Home + "Free", "wait 1");
 			Assert.Contains("no offers to show", printed);
 			Assert.Contains("HandleShowOffersFailed", printed);
+			Assert.True(Constrant.CanQuit);
+			// On the shop tab the flag is false, and the offer wall gives that back.
+			run.Do("click " + Home + "ShopTab", "click " + Home + "Free", "wait 1");
 			Assert.False(Constrant.CanQuit);
 		}
 	}
