@@ -19,7 +19,8 @@ public class TimeControlFullWind : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // mcurrentTime never grows here, so this branch runs until s_period is zero or less.
+        // mcurrentTime grows by the frame time, so this branch runs until s_period has elapsed.
+        mcurrentTime += Time.deltaTime;
         if (mcurrentTime < mskill.s_period)
         {
             if (herocomponent == null)
@@ -49,8 +50,10 @@ public class TimeControlFullWind : MonoBehaviour {
         }
         else
         {
-            // If no HeroComponent was found, this line throws.
-            herocomponent.isControl = false;
+            if (herocomponent != null)
+            {
+                herocomponent.isControl = false;
+            }
 
             Destroy(gameObject);
 
