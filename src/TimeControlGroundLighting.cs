@@ -65,9 +65,9 @@ public class TimeControlGroundLighting : MonoBehaviour {
                 AttackResult result = milobj.magicAttacked(attinfo);
                 if(result.ismiss)
                 {
-                    // A single miss ends the whole pass, so targets later in the list take no hit
-                    // and no lock.
-                    return;
+                    // A miss skips only this target; later targets in the list still take their hit
+                    // and lock.
+                    continue;
                 }
 
                 if (milobj.GetComponent<HeroComponent>() != null)
