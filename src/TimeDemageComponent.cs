@@ -70,7 +70,7 @@ public class TimeDemageComponent : MonoBehaviour {
 
                     // Only one TimeDemageCalculate per target; a second overlapping area does not
                     // refresh or add to it.
-                    if (obj.GetComponent<TimeDemageCalculate>() == null)
+                    if (obj.GetComponent<TimeDemageCalculate>() == null && milobj is HeroComponent)
                     {
                         TimeDemageCalculate buff = obj.gameObject.AddComponent<TimeDemageCalculate>();
                         if (buff == null)
