@@ -37,6 +37,7 @@ public class TimeDemageFlurry : MonoBehaviour {
             if (period < 0.5)
             {
                 period += Time.deltaTime;
+                mcurrentTime += Time.deltaTime;
                 return;
             }
             period = 0;
