@@ -60,9 +60,9 @@ public class UIEffectComponent : MonoBehaviour
 		int lineIndex = achievementIndex / rowNum;
 		int rowIndex = achievementIndex % rowNum;
 
-		//(uWidth,vHeight)表示某行某列大小 左下角点位置(rowIndex * uWidth, 1 - lineIndex * vHeight) rowIndex代表第几个，也就是技术有多少个行和多少个列
+		//(uWidth,vHeight)表示某行某列大小 左下角点位置(rowIndex * uWidth, 1 - (lineIndex + 1) * vHeight) rowIndex代表第几个，也就是技术有多少个行和多少个列
 		float offsetX = rowIndex * uWidth;
-		float offsety = 1 - lineIndex * vHeight;
+		float offsety = 1 - (lineIndex + 1) * vHeight;
 
 		Vector2 scaleSize = new Vector2(uWidth, vHeight);
 		// Offset and scale go on the shared material, so other objects using it animate along.
