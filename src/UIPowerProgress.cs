@@ -93,8 +93,8 @@ public class UIPowerProgress : MonoBehaviour
                                                 new Vector2((PowerCount-1)* 1.0f /MaxPowerCount ,1),
                                                 new Vector2(1.0f*(MaxPowerCount-1)/ MaxPowerCount,0),
                                                 new Vector2(1.0f*(MaxPowerCount-1)/ MaxPowerCount,1),
-                                                new Vector2(progress,0),
-                                                new Vector2(progress,1)
+                                                new Vector2((MaxPowerCount - 1 + (progress-leftPercent)/rightPercent)/ MaxPowerCount,0),
+                                                new Vector2((MaxPowerCount - 1 + (progress-leftPercent)/rightPercent)/ MaxPowerCount,1)
                                                 };
 
             int[] triangles = new int[]{
