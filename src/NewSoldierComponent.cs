@@ -1427,9 +1427,7 @@ public class NewSoldierComponent : MilitaryObject
     public override int getBaseAttrack(AttackInfo isAttrack)
     {
         int baseAttack = 0;
-        // Integer division applies to both terms here, so only the whole-number quotients
-        // contribute.
-        baseAttack = Mathf.CeilToInt(info.e_level / isAttrack.level + (info.e_force * (2 / isAttrack.demagePrevent)) * 0.2f);
+        baseAttack = Mathf.CeilToInt((float)info.e_level / isAttrack.level + (info.e_force * (2f / isAttrack.demagePrevent)) * 0.2f);
         return baseAttack;
 		
     }
