@@ -46,8 +46,8 @@ string[] skillnamevec=theskillnames.Split('|');
 string[] levelvec=theskilllevels.Split('|');
 string[] rateVec=theskillrate.Split('|');
 // Rates are not length-checked, so fewer rate entries than names throws at rateVec[i].
-if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");return;}
-// Names missing from enemyskills leave null slots in the array.
+if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");theskills.skillrates=new skillandRate[0];return;}
+// Names missing from enemyskills are dropped from the array after the loop.
 theskills.skillrates=new skillandRate[skillnamevec.Length];
 for(int i=0;i<skillnamevec.Length;i++){
 var name=skillnamevec[i];
@@ -68,6 +68,7 @@ thespeedFinalSkillrate.Maxrate=int.Parse(ratevec[1]);
 theskills.skillrates[i]=thespeedFinalSkillrate;
 }
 }
+theskills.skillrates=Array.FindAll(theskills.skillrates,s=>s!=null);
 }
 public override IEnumerator callBackSkill(string theskillname,int level=0,bool isCancelsbeforeeffect=false)
 {

@@ -45,7 +45,7 @@ public override void initGrooveSkills(skillGroove theskills,float theperiod,stri
 string[] skillnamevec=theskillnames.Split('|');
 string[] levelvec=theskilllevels.Split('|');
 string[] rateVec=theskillrate.Split('|');
-if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");return;}
+if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");theskills.skillrates=new skillandRate[0];return;}
 theskills.skillrates=new skillandRate[skillnamevec.Length];
 for(int i=0;i<skillnamevec.Length;i++){
 var name=skillnamevec[i];
@@ -64,6 +64,7 @@ thespeedFinalSkillrate.Maxrate=int.Parse(ratevec[1]);
 theskills.skillrates[i]=thespeedFinalSkillrate;
 }
 }
+theskills.skillrates=Array.FindAll(theskills.skillrates,s=>s!=null);
 }
 public override IEnumerator callBackSkill(string theskillname,int level=0,bool isCancelsbeforeeffect=false)
 {
