@@ -133,6 +133,8 @@ public class GameOverMenuListener :MonoBehaviour{
 			if(component != null)
 			{
 				MenuManager.getMenuManager().showWaitingView();
+				component.PaySuccess -= new PayComponent.paySuccessed(paySuccessed);
+				component.PayFaild -= new PayComponent.payFaild(payFaild);
 				component.PaySuccess += new PayComponent.paySuccessed(paySuccessed);
 				component.PayFaild += new PayComponent.payFaild(payFaild);
 				component.buyItem(itemData);
