@@ -460,7 +460,7 @@ public class PlayingViewComponent : MonoBehaviour {
 
 	private void skillButton0OnClick()
 	{
-		if(magic < skill0.s_magiccost || controlComponent.isHeroSkillLock()){
+		if(magic < skill0.s_magiccost || controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		callSkill(skill0);
@@ -475,7 +475,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill1.s_magiccost || skill1Recover > 0 || controlComponent.isHeroSkillLock()){
+		if(magic < skill1.s_magiccost || skill1Recover > 0 || controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		callSkill(skill1);
@@ -487,7 +487,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill2.s_magiccost || skill2Recover > 0|| controlComponent.isHeroSkillLock()){
+		if(magic < skill2.s_magiccost || skill2Recover > 0|| controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
@@ -499,7 +499,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill3.s_magiccost || skill3Recover > 0|| controlComponent.isHeroSkillLock()){
+		if(magic < skill3.s_magiccost || skill3Recover > 0|| controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
