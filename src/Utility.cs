@@ -420,7 +420,7 @@ public class Utility
         Vector3 ret_pos = camera.WorldToScreenPoint(thePoint);
         if (Screen.width > 2047)
         {
-            ret_pos = ret_pos / 2 - center;
+            ret_pos = (ret_pos - center) / 2;
         }
         else
         {
