@@ -101,12 +101,11 @@ public class BossHigginsComponent : NewSoldierComponent
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
-            // If the ray hits nothing, hit.point stays zero, so the check below measures against
-            // the world origin.
-            Physics.Raycast(ray, out hit, 100, 1 << Constrant.LandLayer);
+            // If the ray hits nothing, no land is in the way, so the full push is used.
+            bool hitLand = Physics.Raycast(ray, out hit, 100, 1 << Constrant.LandLayer);
 
             Vector3 hitPos = hit.point - myTransform.position;
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 // The move lasts as long as the hit animation; with no wait the period is zero.
                 iTween.MoveTo(this.gameObject,

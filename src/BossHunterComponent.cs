@@ -98,16 +98,16 @@ public class BossHunterComponent : NewSoldierComponent
         }
 
         // As for Higgins: push along the hit direction, stopping 2 units short of land; a missed
-        // raycast measures from the origin.
+        // raycast pushes the full distance.
         if (back > 0)
         {
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
-            Physics.Raycast(ray, out hit, 100, 1 << Constrant.LandLayer);
+            bool hitLand = Physics.Raycast(ray, out hit, 100, 1 << Constrant.LandLayer);
 
             Vector3 hitPos = hit.point - myTransform.position;
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 iTween.MoveTo(this.gameObject,
                      iTween.Hash("position", myTransform.position + ray.direction * back, "time", period));

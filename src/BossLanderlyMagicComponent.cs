@@ -39,13 +39,12 @@ if(back>0.0f){
 attrackDirection.Normalize();
 Ray ray=new Ray(myTransform.position,attrackDirection);
 RaycastHit hit;
-// The raycast result is not checked. On a miss hit.point is zero, so the distance is measured to
-// the origin.
-Physics.Raycast(ray,out hit,100,1<<Constrant.LandLayer);
+// On a miss no land is in the way, so the full backRange is used.
+bool hitLand=Physics.Raycast(ray,out hit,100,1<<Constrant.LandLayer);
 Vector3 hitPos=hit.point-myTransform.position;
 // If the push stays short of the ground hit, it moves the full backRange. Otherwise it stops 2
 // units before the hit point.
-if(back<hitPos.magnitude){
+if(!hitLand||back<hitPos.magnitude){
 // With isWait false, period is 0 and the tween is instant.
 iTween.MoveTo(gameObject,iTween.Hash("position",myTransform.position+ray.direction*back,"time",period));
 }

@@ -55,9 +55,9 @@ if(back>0.0f){
 attrackDirection.Normalize();
 Ray ray=new Ray(myTransform.position,attrackDirection);
 RaycastHit hit;
-Physics.Raycast(ray,out hit,100,1<<Constrant.LandLayer);
+bool hitLand=Physics.Raycast(ray,out hit,100,1<<Constrant.LandLayer);
 Vector3 hitPos=hit.point-myTransform.position;
-if(back<hitPos.magnitude){
+if(!hitLand||back<hitPos.magnitude){
 iTween.MoveTo(gameObject,iTween.Hash("position",myTransform.position+ray.direction*back,"time",period));
 }
 else{

@@ -812,12 +812,12 @@ Debug.LogError("AttackResult  : ");
 				attrackDirection.Normalize();
 				Ray ray=new Ray(myTransform.position,attrackDirection);
 				RaycastHit hit;
-				Physics.Raycast (ray,out hit,100,1<<Constrant.LandLayer);
+				bool hitLand=Physics.Raycast (ray,out hit,100,1<<Constrant.LandLayer);
 				Vector3 hitPos=hit.point-myTransform.position;
 				// If the knockback is shorter than the distance to the land hit, the hero moves
 				// the full distance. Otherwise it stops 2 units short of the hit point, and y is
 				// flattened to the ground plane.
-				if(back<hitPos.magnitude) {
+				if(!hitLand || back<hitPos.magnitude) {
 					Vector3 tempVecPos=myTransform.position+ray.direction*back;
 			        tempVecPos.y = 0f;
 					iTween.MoveTo(gameObject,iTween.Hash("position",tempVecPos,"time",period));

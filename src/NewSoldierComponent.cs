@@ -919,12 +919,12 @@ public class NewSoldierComponent : MilitaryObject
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
             // The raycast only hits the land layer within 100 units. When it finds nothing,
-            // hit.point is zero, and the distance is measured to the origin.
-            Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
+            // no land is in the way, and the full slide is used.
+            bool hitLand = Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
             Vector3 hitPos = hit.point - myTransform.position;
             // The slide is capped so the soldier stops 2 units short of the land hit instead of
             // being pushed through it.
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 // The slide lasts as long as the hit animation. When there is no stun, period is
                 // 0, and the move is instant.
@@ -967,9 +967,9 @@ public class NewSoldierComponent : MilitaryObject
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
-            Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
+            bool hitLand = Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
             Vector3 hitPos = hit.point - myTransform.position;
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 iTween.MoveTo(gameObject, iTween.Hash("position", myTransform.position + ray.direction * back, "time", 1.0f));
             }

@@ -859,9 +859,9 @@ public class SoldierCompontent : MilitaryObject
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hitInfo = new RaycastHit();
-            Physics.Raycast(ray, out hitInfo, 100f, 1 << 16);
+            bool hitLand = Physics.Raycast(ray, out hitInfo, 100f, 1 << 16);
             Vector3 distance = hitInfo.point - myTransform.position;
-            if (back < distance.magnitude)
+            if (!hitLand || back < distance.magnitude)
             {
                 iTween.MoveTo(gameObject, iTween.Hash("position", myTransform.position + ray.direction * back, "time", period));
             }
