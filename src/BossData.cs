@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -69,9 +70,9 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				// float.Parse and ToString follow the current culture, so "1.5" may fail or read
-				// differently where the decimal mark is a comma.
-				b_speed = float.Parse(value);
+				// float.Parse uses the invariant culture, so "1.5" reads the same where the decimal
+				// mark is a comma.
+				b_speed = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -89,7 +90,7 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				b_attackperiod = float.Parse(value);
+				b_attackperiod = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -98,7 +99,7 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				b_attackspeed = float.Parse(value);
+				b_attackspeed = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -107,7 +108,7 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				b_attackradius = float.Parse(value);
+				b_attackradius = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -125,7 +126,7 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				b_backrange = float.Parse(value);
+				b_backrange = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -161,7 +162,7 @@ public class BossData
 		set { 
 			if(!string.IsNullOrEmpty(value))
 			{
-				b_watchradius = float.Parse(value);
+				b_watchradius = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}

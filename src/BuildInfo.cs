@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -15,12 +16,12 @@ public class BuildInfo
 	public BuildInfo()
 	{}
 	/// <summary>
-	/// An empty string is not skipped and makes float.Parse throw; the float text also depends on
-	/// the current culture.
+	/// An empty string is not skipped and makes float.Parse throw; the float text is read in the
+	/// invariant culture.
 	/// </summary>
-	public string attackradius { get { return b_attackradius.ToString();} set { if(value != null){b_attackradius = float.Parse(value);}} }
+	public string attackradius { get { return b_attackradius.ToString();} set { if(value != null){b_attackradius = float.Parse(value, CultureInfo.InvariantCulture);}} }
 	public string maxblood { get { return b_maxblood.ToString();} set { if(value != null){b_maxblood = int.Parse(value);}} }
 	public string force { get { return b_force.ToString();} set { if(value != null){b_force = int.Parse(value);}} }
-	public string period { get { return b_period.ToString();} set { if(value != null){b_period = float.Parse(value);}} }
+	public string period { get { return b_period.ToString();} set { if(value != null){b_period = float.Parse(value, CultureInfo.InvariantCulture);}} }
 	public string attackcount { get { return b_attackcount.ToString();} set { if(value != null){b_attackcount = int.Parse(value);}} }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -65,7 +66,7 @@ public class FireHellComponent : MonoBehaviour
 						intelect = UnityEngine.Mathf.CeilToInt(intelect * this.skill.s_effectvalue / 100f);
 						if (Constrant.baseInfo.typeData.ContainsKey(this.skill.type))
 						{
-							float a = float.Parse(Constrant.baseInfo.typeData[this.skill.type][objectComponent.getTypeName()]);
+							float a = float.Parse(Constrant.baseInfo.typeData[this.skill.type][objectComponent.getTypeName()], CultureInfo.InvariantCulture);
 							intelect = UnityEngine.Mathf.CeilToInt(intelect * (1f - preventDemage / 100f) * a);
 						}
 						int perSecDemage = UnityEngine.Mathf.CeilToInt((float)intelect);

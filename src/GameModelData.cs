@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -179,7 +180,7 @@ public class DropItemData
 			// This has the same null-only guard as itemvalue. An empty string makes float.Parse
 			// throw instead of leaving d_lifetime unchanged.
 			if (value != null) {
-				d_lifetime = float.Parse(value);
+				d_lifetime = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 			
 		}
@@ -194,7 +195,7 @@ public class DropItemData
 			// Only null leaves d_effecttime as it was. An empty string or non-numeric text throws
 			// from float.Parse.
 			if (value != null) {
-				d_effecttime = float.Parse(value);
+				d_effecttime = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -415,11 +416,10 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				// float.Parse and float.ToString follow the current culture, so "1.5" parses as
-				// one and a half only where the decimal separator is '.'. The getter writes back
-				// in that same culture. For example, a blank cell keeps e_speed at 0 and speed
-				// then reads "0".
-				e_speed = float.Parse(value);
+				// float.Parse uses the invariant culture, so "1.5" parses as one and a half on
+				// every device locale; the getter writes back in the current culture. For example,
+				// a blank cell keeps e_speed at 0 and speed then reads "0".
+				e_speed = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -443,7 +443,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_attackperiod = float.Parse(value);
+				e_attackperiod = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -455,7 +455,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_attackspeed = float.Parse(value);
+				e_attackspeed = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -467,7 +467,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_attackradius = float.Parse(value);
+				e_attackradius = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -491,7 +491,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_backrange = float.Parse(value);
+				e_backrange = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -551,7 +551,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_watchradius = float.Parse(value);
+				e_watchradius = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -604,7 +604,7 @@ public class EnemyData
 		set {
 			if (!string.IsNullOrEmpty(value)) {
 				// A blank Time keeps e_Groove1Time at its previous value, 0 on a fresh object.
-				e_Groove1Time = float.Parse(value);
+				e_Groove1Time = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -666,7 +666,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_Groove2Time = float.Parse(value);
+				e_Groove2Time = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -728,7 +728,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_Groove3Time = float.Parse(value);
+				e_Groove3Time = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -790,7 +790,7 @@ public class EnemyData
 		}
 		set {
 			if (!string.IsNullOrEmpty(value)) {
-				e_Groove4Time = float.Parse(value);
+				e_Groove4Time = float.Parse(value, CultureInfo.InvariantCulture);
 			}
 		}
 	}
@@ -1106,7 +1106,7 @@ public class Equipment
         {
             if (!string.IsNullOrEmpty(value))
             {
-                e_speed = float.Parse(value);
+                e_speed = float.Parse(value, CultureInfo.InvariantCulture);
             }
         }
     }
@@ -1166,7 +1166,7 @@ public class Equipment
         {
             if (!string.IsNullOrEmpty(value))
             {
-                e_backrange = float.Parse(value);
+                e_backrange = float.Parse(value, CultureInfo.InvariantCulture);
             }
         }
     }

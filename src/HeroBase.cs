@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Collections.Generic;
 
 public class HeroBase
@@ -217,13 +218,13 @@ public class HeroData
 	}
 	public float h_attackradius;
 	/// <summary>
-	/// These string properties parse text into the public numeric fields using the current culture.
+	/// These string properties parse text into the public numeric fields, floats in the invariant culture.
 	/// Setters guarded by IsNullOrEmpty leave the field unchanged on null or empty. The magic,
 	/// magicrecover, lifeprice, lifestep and skillradius setters skip only null, so an empty string
 	/// reaches Parse and throws FormatException.
 	/// </summary>
 	public string attackradius{
-		get{ return h_attackradius.ToString() ;} set{ if(!string.IsNullOrEmpty(value) ) h_attackradius = float.Parse(value);}
+		get{ return h_attackradius.ToString() ;} set{ if(!string.IsNullOrEmpty(value) ) h_attackradius = float.Parse(value, CultureInfo.InvariantCulture);}
 	}
 	public int h_magic;
 	public string magic{
@@ -235,7 +236,7 @@ public class HeroData
 	}
 	public float h_speed;
 	public string speed{
-		get{ return h_speed.ToString() ;} set{ if(!string.IsNullOrEmpty(value)) h_speed = float.Parse(value);}
+		get{ return h_speed.ToString() ;} set{ if(!string.IsNullOrEmpty(value)) h_speed = float.Parse(value, CultureInfo.InvariantCulture);}
 	}
 	public int h_lifeprice;
 	public string lifeprice{
@@ -247,7 +248,7 @@ public class HeroData
 	}
 	public float h_skillradius;
 	public string skillradius{
-		get{ return h_skillradius.ToString() ;} set{  if(value != null )h_skillradius = float.Parse(value);}
+		get{ return h_skillradius.ToString() ;} set{  if(value != null )h_skillradius = float.Parse(value, CultureInfo.InvariantCulture);}
 	}
 	public int h_level;
 	public string level{
@@ -271,7 +272,7 @@ public class HeroData
 	}
 	public float h_backrange;
 	public string backrange{
-		get{ return h_backrange.ToString() ;} set{  if(!string.IsNullOrEmpty(value) )h_backrange = float.Parse(value);}
+		get{ return h_backrange.ToString() ;} set{  if(!string.IsNullOrEmpty(value) )h_backrange = float.Parse(value, CultureInfo.InvariantCulture);}
 	}
 	public int h_backrate;
 	public string backrate{

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using UnityEngine;
 using System.Collections;
@@ -598,9 +599,9 @@ public class HeroComponent : MilitaryObject {
 			Debug.Log("typeDataRestraint  : "+electricPrevention);
 		}
 		
-		float wingPreventionValue=float.Parse(wingPrevention);
-		float firePreventionValue=float.Parse(firePrevention);
-		float electricPreventionValue=float.Parse(electricPrevention);
+		float wingPreventionValue=float.Parse(wingPrevention, CultureInfo.InvariantCulture);
+		float firePreventionValue=float.Parse(firePrevention, CultureInfo.InvariantCulture);
+		float electricPreventionValue=float.Parse(electricPrevention, CultureInfo.InvariantCulture);
 		
 		int demagePrevent=calculateDefense();
 		// Defense becomes a reduction share d/(d+argument). Example: with defense 100 and an
@@ -660,7 +661,7 @@ Debug.LogError("AttackResult  : ");
 			Debug.Log("typeDataRestraint  : "+elementDemagePrevention);
 			
 		}
-		float elementPreventionValue=float.Parse(elementDemagePrevention);
+		float elementPreventionValue=float.Parse(elementDemagePrevention, CultureInfo.InvariantCulture);
 		int demagePrevent=calculateDefense();
 		float precent=demagePrevent*1f/(demagePrevent+Constrant.demagePreventArgument);
 		int realDemagePrevent=Mathf.CeilToInt(objectInfo.force*(1-precent)*elementPreventionValue);
@@ -735,7 +736,7 @@ Debug.LogError("AttackResult  : ");
 			&& Constrant.baseInfo.typeData[objectInfo.emenyType].ContainsKey(currentHero.Armor.type)) {
 			elementDemagePrevention=Constrant.baseInfo.typeData[objectInfo.emenyType][currentHero.Armor.type];
 		}
-		float elementPreventionValue=float.Parse(elementDemagePrevention);
+		float elementPreventionValue=float.Parse(elementDemagePrevention, CultureInfo.InvariantCulture);
 		
 		int demagePrevent=calculateDefense();
 		float precent=demagePrevent*1f/(demagePrevent+Constrant.demagePreventArgument);
@@ -1242,7 +1243,7 @@ Debug.LogError("AttackResult  : ");
 			elementPrevention=Constrant.baseInfo.typeData[currentHero.weapon.type][isAttrack.emenyType];
 		}
 		
-		float rateSubElement=float.Parse(elementPrevention);
+		float rateSubElement=float.Parse(elementPrevention, CultureInfo.InvariantCulture);
 		// Preconditions: isAttrack.level and isAttrack.demagePrevent must be nonzero, since both
 		// are divisors. Example: h_level 10 against level 10 gives 1; h_force 50, weapon e_level 3
 		// and demagePrevent 50 give 50*(0.3/0.5)=30; (1+30)*0.2*1 = 6.2, rounded up to 7.

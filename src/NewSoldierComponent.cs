@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -683,7 +684,7 @@ public class NewSoldierComponent : MilitaryObject
 			}
 		}
         
-		float restraint = float.Parse(restraintrate);
+		float restraint = float.Parse(restraintrate, CultureInfo.InvariantCulture);
         int define = calculateDefine();
 
         // Defense is turned into a fraction of damage prevented that approaches but never reaches
@@ -799,7 +800,7 @@ public class NewSoldierComponent : MilitaryObject
 		}
 		// The table stores rates as strings, so a value that is not a number throws here and
 		// aborts the hit.
-		float restraint = float.Parse(restraintrate);
+		float restraint = float.Parse(restraintrate, CultureInfo.InvariantCulture);
 
         int define = calculateDefine();
 

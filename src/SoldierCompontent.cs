@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -728,7 +729,7 @@ public class SoldierCompontent : MilitaryObject
             typeRestraint = Constrant.baseInfo.typeData[objectInfo.weapon.type][info.type];
             Debug.Log("typeDataRestraint  : " + typeRestraint);
         }
-        float typeDataRestraint = float.Parse(typeRestraint);
+        float typeDataRestraint = float.Parse(typeRestraint, CultureInfo.InvariantCulture);
 
         float demagePrevent = info.e_defense / (float)(info.e_defense + Constrant.demagePreventArgument);
 

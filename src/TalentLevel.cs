@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -12,8 +13,8 @@ public class TalentLevel  {
 	public string effectvalue
 	{
 		get {return t_effectvalue.ToString();}
-		// Culture-sensitive float.Parse, as in Skill.
-		set {if (value != null) {t_effectvalue = float.Parse(value);}} 
+		// Invariant-culture float.Parse, as in Skill.
+		set {if (value != null) {t_effectvalue = float.Parse(value, CultureInfo.InvariantCulture);}} 
 	}
 
 	public string gold
