@@ -32,14 +32,13 @@ public class ServerConnecter
 		T result = Activator.CreateInstance<T>();
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		wReq.Timeout = 30000;
-		HttpWebRequest wReq2 = wReq;
 		string stringResult = null;
 		Exception requestError = null;
 		Thread requestThread = new Thread(() =>
 		{
 			try
 			{
-				HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+				HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
 				stringResult = this.getStringFromResponse(wRes);
 				wRes.Close();
 			}
@@ -84,8 +83,7 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 			faildObj.SendMessage(faildMethod, null);
 		}
 		yield break;
@@ -101,10 +99,9 @@ public class ServerConnecter
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		// This overload waits twice as long as the others, 60 seconds against 30.
 		wReq.Timeout = 60000;
-		HttpWebRequest wReq2 = wReq;
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+			HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
 			string stringResult = this.getStringFromResponse(wRes);
 			if (stringResult != null)
 			{
@@ -121,8 +118,7 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 		}
 		return result;
 	}
@@ -135,10 +131,9 @@ public class ServerConnecter
 		bool result = false;
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		wReq.Timeout = 30000;
-		HttpWebRequest wReq2 = wReq;
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+			HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
 			string stringResult = this.getStringFromResponse(wRes);
 			if (stringResult != null)
 			{
@@ -151,8 +146,7 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 		}
 		return result;
 	}
@@ -230,11 +224,10 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
 			Debug.LogError("Status:" + wResp.StatusCode);
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 			// Rethrown so the calling API method logs it and takes its failure path.
-			throw e;
+			throw ex;
 		}
 		return responseString;
 	}
