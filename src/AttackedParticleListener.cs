@@ -23,8 +23,7 @@ public class AttackedParticleListener : MonoBehaviour
 	{
 		if (this.particles != null)
 		{
-			ParticleSystem[] array = this.particles;
-			foreach (ParticleSystem particle in array)
+			foreach (ParticleSystem particle in this.particles)
 			{
 				if (!particle.isPlaying)
 				{

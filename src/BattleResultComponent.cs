@@ -236,7 +236,7 @@ public class BattleResultComponent : MonoBehaviour {
 	}
 	
 	private IEnumerator showLost(){
-		int battleBlood = Mathf.CeilToInt((float)SceneManager.getSceneManager().getLostBlood());
+		int battleBlood = Mathf.CeilToInt(SceneManager.getSceneManager().getLostBlood());
 		
 		LanguagePackageComponent.getLanguageComponent().setText(lostValueText,battleBlood.ToString());
 		

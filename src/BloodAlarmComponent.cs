@@ -34,11 +34,11 @@ public class BloodAlarmComponent : MonoBehaviour {
 	
 	public float Value{
 		set{
-			((MeshRenderer)GetComponent<MeshRenderer>()).sharedMaterial.SetFloat("_alpha",value);
+			GetComponent<MeshRenderer>().sharedMaterial.SetFloat("_alpha",value);
 		}
 		
 		get{
-			return ((MeshRenderer)GetComponent<MeshRenderer>()).sharedMaterial.GetFloat("_alpha");
+			return GetComponent<MeshRenderer>().sharedMaterial.GetFloat("_alpha");
 		}
 	}
 	

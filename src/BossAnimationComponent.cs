@@ -59,7 +59,7 @@ public class BossAnimationComponent : MonoBehaviour
     {
         for (int i = 0; i < AttackAnimationName.Length; i++)
         {
-            if (playerTransform.animation.IsPlaying((string)AttackAnimationName[i]))
+            if (playerTransform.animation.IsPlaying(AttackAnimationName[i]))
             {
                 return true;
             }
@@ -86,7 +86,7 @@ public class BossAnimationComponent : MonoBehaviour
 
         for (int i = 0; i < AttackAnimationName.Length; i++)
         {
-            if (playerTransform.animation.IsPlaying((string)AttackAnimationName[i]))
+            if (playerTransform.animation.IsPlaying(AttackAnimationName[i]))
             {
                 Debug.LogError(" playAttackedAnimation  ::AttackAnimationName :  " + AttackAnimationName[i] + "   normalizedTime   " + playerTransform.animation[AttackAnimationName[i]].normalizedTime);
                 return false;
@@ -114,7 +114,7 @@ public class BossAnimationComponent : MonoBehaviour
 
         for (int i = 0; i < AttackAnimationName.Length; i++)
         {
-            if (playerTransform.animation.IsPlaying((string)AttackAnimationName[i]))
+            if (playerTransform.animation.IsPlaying(AttackAnimationName[i]))
             {
 
                 playerTransform.animation.Stop(AttackAnimationName[i]);

@@ -50,7 +50,7 @@ public class BossBloodComponent : NewSoldierComponent
             // stacks.
             if (tmp == null)
             {
-                LanderlyMagicSkillComponent skillcomponent = (LanderlyMagicSkillComponent)myTransform.GetComponent<LanderlyMagicSkillComponent>();
+                LanderlyMagicSkillComponent skillcomponent = myTransform.GetComponent<LanderlyMagicSkillComponent>();
                 findSoliderSkillBuffer();
 
                 if (skillcomponent != null)

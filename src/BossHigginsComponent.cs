@@ -50,7 +50,7 @@ public class BossHigginsComponent : NewSoldierComponent
         if (rand >= 0 && rand <= 30)
         {
             isWait = false;
-            LanderlyMagicSkillComponent skillcomponent = (LanderlyMagicSkillComponent)myTransform.GetComponent<LanderlyMagicSkillComponent>();
+            LanderlyMagicSkillComponent skillcomponent = myTransform.GetComponent<LanderlyMagicSkillComponent>();
             if (skillcomponent != null)
             {
                 StartCoroutine(skillcomponent.callBackSkill("EnemySkillAddHardening", 0, false));

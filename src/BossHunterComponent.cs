@@ -51,7 +51,7 @@ public class BossHunterComponent : NewSoldierComponent
         if (rand >= 0 && rand <= 30)
         {
             isWait = false;
-            LanderlyMagicSkillComponent skillcomponent = (LanderlyMagicSkillComponent)myTransform.GetComponent<LanderlyMagicSkillComponent>();
+            LanderlyMagicSkillComponent skillcomponent = myTransform.GetComponent<LanderlyMagicSkillComponent>();
             if (skillcomponent != null)
             {
                 //先进行瞬间移动

@@ -18,7 +18,7 @@ public class EnemySkillArrowElectricity : ThrownGoodsSillLogic
 		
 		// The arrow faces the caster-to-target direction, but it is spawned at
 		// weaponBornTransfrom.
-		GameObject bullet = (GameObject)Object.Instantiate(arrowResource) as GameObject;
+		GameObject bullet = (GameObject)Object.Instantiate(arrowResource);
 		bullet.transform.position = weaponBornTransfrom.position;
 		bullet.transform.forward = dir;
 		bullet.name = "Arrow";

@@ -16,7 +16,7 @@ public class EnemySkillArrowFire : ThrownGoodsSillLogic
         Vector3 tem_dir = targetTramform.position - myTransform.position;
         dir = tem_dir.normalized;
 
-        GameObject bullet = (GameObject)Object.Instantiate(arrowResource) as GameObject;
+        GameObject bullet = (GameObject)Object.Instantiate(arrowResource);
         bullet.transform.position = weaponBornTransfrom.position;
         bullet.transform.forward = dir;
         bullet.name = "Arrow";

@@ -20,7 +20,7 @@ public class EnemySkillArrowPhysical : ThrownGoodsSillLogic
 		Vector3 targetPosition = targetTramform.position;
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject bullet = (GameObject)Object.Instantiate(arrowResource) as GameObject;
+			GameObject bullet = (GameObject)Object.Instantiate(arrowResource);
 			bullet.transform.position = weaponBornTransfrom.position;
 			bullet.name = "Fireball";
 			bullet.name += i;

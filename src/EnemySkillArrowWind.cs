@@ -18,7 +18,7 @@ public class EnemySkillArrowWind : ThrownGoodsSillLogic
 		dir	= tem_dir.normalized;
 		
 		
-		GameObject bullet = (GameObject)Object.Instantiate(arrowResource) as GameObject;
+		GameObject bullet = (GameObject)Object.Instantiate(arrowResource);
 		bullet.transform.position = weaponBornTransfrom.position;
 		bullet.transform.forward = dir;
 		bullet.name = "Arrow";

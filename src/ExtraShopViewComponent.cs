@@ -15,7 +15,7 @@ public class ExtraShopViewComponent : MonoBehaviour {
     public ShopItemData targetItem;			// 购买物品
 
     private void Awake() {
-        iapKitManager = gameObject.AddComponent<IAPKitManager>() as IAPKitManager;
+        iapKitManager = gameObject.AddComponent<IAPKitManager>();
     }
 
     // Use this for initialization

@@ -69,7 +69,7 @@ public class FireHellComponent : MonoBehaviour
 							float a = float.Parse(Constrant.baseInfo.typeData[this.skill.type][objectComponent.getTypeName()], CultureInfo.InvariantCulture);
 							intelect = UnityEngine.Mathf.CeilToInt(intelect * (1f - preventDemage / 100f) * a);
 						}
-						int perSecDemage = UnityEngine.Mathf.CeilToInt((float)intelect);
+						int perSecDemage = UnityEngine.Mathf.CeilToInt(intelect);
 						fireClientComponent.init(this.fireLeftTime, perSecDemage);
 					}
 				}

@@ -49,7 +49,7 @@ public class HeroAnimationComponent : MonoBehaviour
             Debug.LogError("The animation with name :" + animationName + " not found!");
             return 0;
         }
-        (playerTransform.animation[animationName] as AnimationState).layer = 0;
+        playerTransform.animation[animationName].layer = 0;
         playerTransform.animation.Play(animationName);
         return playerTransform.animation[animationName].length;
     }
@@ -65,7 +65,7 @@ public class HeroAnimationComponent : MonoBehaviour
             Debug.LogError("The animation with name :" + animationName + " not found!");
             return 0;
         }
-        (playerTransform.animation[animationName] as AnimationState).layer = 0;
+        playerTransform.animation[animationName].layer = 0;
         playerTransform.animation[animationName].wrapMode = mode;
         playerTransform.animation.Play(animationName);
         return playerTransform.animation[animationName].length;
@@ -79,7 +79,7 @@ public class HeroAnimationComponent : MonoBehaviour
         {
             return 0;
         }
-        (playerTransform.animation[StayAnimationName] as AnimationState).layer = 0;
+        playerTransform.animation[StayAnimationName].layer = 0;
         playerTransform.animation[StayAnimationName].wrapMode = WrapMode.Loop;
         playerTransform.animation.Play(StayAnimationName);
         return playerTransform.animation[StayAnimationName].length;
@@ -96,7 +96,7 @@ public class HeroAnimationComponent : MonoBehaviour
         {
             playerTransform.animation.Stop(StayAnimationName);
         }
-        (playerTransform.animation[RunAnimationName] as AnimationState).layer = 0;
+        playerTransform.animation[RunAnimationName].layer = 0;
         playerTransform.animation[RunAnimationName].wrapMode = WrapMode.Loop;
         playerTransform.animation.Play(RunAnimationName);
         return playerTransform.animation[RunAnimationName].length;
@@ -116,7 +116,7 @@ public class HeroAnimationComponent : MonoBehaviour
         }
         // actionIndex must be between 0 and 3; any other value throws IndexOutOfRangeException.
         string attackAnimationName = AttackAnimationName[actionIndex];
-        (playerTransform.animation[attackAnimationName] as AnimationState).layer = 2;
+        playerTransform.animation[attackAnimationName].layer = 2;
         playerTransform.animation[attackAnimationName].wrapMode = WrapMode.Once;
         playerTransform.animation.Play(attackAnimationName);
         return playerTransform.animation[attackAnimationName].length;
@@ -129,7 +129,7 @@ public class HeroAnimationComponent : MonoBehaviour
             return 0;
         }
         string attackedAnimationName = AttackedAnimationName[Random.Range(0, AttackedAnimationName.Length)];
-        (playerTransform.animation[attackedAnimationName] as AnimationState).layer = 0;
+        playerTransform.animation[attackedAnimationName].layer = 0;
         // Stopping every clip, attacks included, lets the hit reaction interrupt an attack.
         playerTransform.animation.Stop();
         playerTransform.animation[attackedAnimationName].wrapMode = WrapMode.Once;
@@ -155,7 +155,7 @@ public class HeroAnimationComponent : MonoBehaviour
         {
             return 0;
         }
-        (playerTransform.animation[VictoryAnimationName] as AnimationState).layer = 4;
+        playerTransform.animation[VictoryAnimationName].layer = 4;
         playerTransform.animation[VictoryAnimationName].wrapMode = WrapMode.Loop;
         playerTransform.animation.Play(VictoryAnimationName);
         return playerTransform.animation[VictoryAnimationName].length;

@@ -151,7 +151,7 @@ public class PlayingViewComponent : MonoBehaviour {
 			}
 			if(skill1 != null){
 				if(skill1Recover > 0){
-					skillProgress1.CountDown = (int)Mathf.FloorToInt(skill1Recover);
+					skillProgress1.CountDown = Mathf.FloorToInt(skill1Recover);
 					skill1Recover -= Time.deltaTime;
 				}else{
 					skillProgress1.CountDown = 0;
@@ -165,7 +165,7 @@ public class PlayingViewComponent : MonoBehaviour {
 			
 			if(skill2 != null){
 				if(skill2Recover > 0){
-					skillProgress2.CountDown = (int)Mathf.FloorToInt(skill2Recover);
+					skillProgress2.CountDown = Mathf.FloorToInt(skill2Recover);
 					skill2Recover -= Time.deltaTime;
 				}else{
 					skillProgress2.CountDown = 0;
@@ -179,7 +179,7 @@ public class PlayingViewComponent : MonoBehaviour {
 			
 			if(skill3 != null){
 				if(skill3Recover > 0){
-					skillProgress3.CountDown = (int)Mathf.FloorToInt(skill3Recover);
+					skillProgress3.CountDown = Mathf.FloorToInt(skill3Recover);
 					skill3Recover -= Time.deltaTime;
 				}else{
 					skillProgress3.CountDown = 0;

@@ -93,7 +93,7 @@ public class SkillViewComponent : MonoBehaviour
                 itemObj.transform.localScale = Vector3.one;
 
                 itemObj.name = keys[i];
-                SkillItemListener listener = itemObj.GetComponent<SkillItemListener>() as SkillItemListener;
+                SkillItemListener listener = itemObj.GetComponent<SkillItemListener>();
                 // Only the first item is created selected, which is what triggers the first
                 // loadSelectedSkill.
                 listener.init(keys[i],i == 0);

@@ -46,7 +46,7 @@ public class TalentItemComponent : MonoBehaviour {
             iconObj.transform.parent = transform;
             iconObj.transform.localPosition = iconPoint.localPosition;
             iconObj.transform.localScale = Vector3.one;
-            UIButton btnControl = iconObj.GetComponent<UIButton>() as UIButton;
+            UIButton btnControl = iconObj.GetComponent<UIButton>();
             btnControl.scriptWithMethodToInvoke = this;
             btnControl.methodToInvoke = "bgButtonOnClick";
 
