@@ -38,10 +38,10 @@ public class SkillItemListener : MonoBehaviour {
 			UIRadioBtn [] radioBtns = FindObjectsOfType(typeof(UIRadioBtn)) as UIRadioBtn[];
 			foreach(UIRadioBtn radioBtn in radioBtns){
 				if(radioBtn.radioGroup == bgButton.radioGroup){
-					radioBtn.SetState(1);
+					radioBtn.SetState((int)AutoStateButton.State.Normal);
 				}
 			}
-			bgButton.SetState(0);
+			bgButton.SetState((int)AutoStateButton.State.HoverOn);
 			SkillViewComponent skillViewComponent = FindObjectOfType(typeof(SkillViewComponent)) as SkillViewComponent;
 			skillViewComponent.loadSelectedSkill(skill);
 		}
@@ -139,10 +139,10 @@ public class SkillItemListener : MonoBehaviour {
 		UIRadioBtn [] radioBtns = FindObjectsOfType(typeof(UIRadioBtn)) as UIRadioBtn[];
 		foreach(UIRadioBtn radioBtn in radioBtns){
 			if(radioBtn.radioGroup == bgButton.radioGroup){
-				radioBtn.SetState(1);
+				radioBtn.SetState((int)AutoStateButton.State.Normal);
 			}
 		}
-		bgButton.SetState(0);
+		bgButton.SetState((int)AutoStateButton.State.HoverOn);
 		
 		Constrant.localData.addNewLock(skill.key);
 		Utility.sendMessageToObject(typeof(HomeViewComponent),"updateHeroInfo");

@@ -852,15 +852,15 @@ public class SoldierCompontent : MilitaryObject
             myTransform.LookAt(lookAtNormalScreen);
         }
 
-        // Knockback applies only above 0.5 units. It casts along the push direction against layer
-        // 16 only, up to 100 units. If an obstacle is nearer than the push distance, the soldier
+        // Knockback applies only above 0.5 units. It casts along the push direction against the
+        // land layer only, up to 100 units. If an obstacle is nearer than the push distance, the soldier
         // stops 2 units short of the hit point.
         if (back > 0.5f)
         {
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hitInfo = new RaycastHit();
-            bool hitLand = Physics.Raycast(ray, out hitInfo, 100f, 1 << 16);
+            bool hitLand = Physics.Raycast(ray, out hitInfo, 100f, 1 << Constrant.LandLayer);
             Vector3 distance = hitInfo.point - myTransform.position;
             if (!hitLand || back < distance.magnitude)
             {

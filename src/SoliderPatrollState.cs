@@ -111,9 +111,7 @@ public class SoliderPatrollState : FSMState {
 
                     pointIndex++;
 
-                    // Wraps at the literal 5, not PatrollPoint. If PatrollPoint is below 5,
-                    // indexing runs past the end of the list.
-                    if (pointIndex >= 5)
+                    if (pointIndex >= PatrollPoint)
                     {
                         pointIndex = 0;              //轮回设置
                     }

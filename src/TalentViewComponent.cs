@@ -99,7 +99,7 @@ public class TalentViewComponent : MonoBehaviour {
 		studyButton.controlIsEnabled = true;
 		//判断是否可以学习
 		if(Constrant.currentInfo.hero.level < tmptalent.t_unlcok){
-			studyButton.SetState(3);
+			studyButton.SetState((int)AutoStateButton.State.Gray);
 			studyButton.controlIsEnabled = false;
 		}
 		
@@ -127,7 +127,7 @@ public class TalentViewComponent : MonoBehaviour {
 			LanguagePackageComponent.getLanguageComponent().setText(priceText,selectedTalent.levels[nextLevel - 1].t_gold.ToString());
 
 		}else if(nextLevel > selectedTalent.levels.Count){
-			studyButton.SetState(3);
+			studyButton.SetState((int)AutoStateButton.State.Gray);
 			studyButton.controlIsEnabled = false;
 			//设置满级
 			LanguagePackageComponent.getLanguageComponent().setText(talentLevel,"Lv:Max");
