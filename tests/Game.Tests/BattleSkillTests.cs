@@ -1,4 +1,4 @@
-// Tests of the battle jobs part 2 (hero skills, enemy kinds and skills, drops and breakables, defeat and revive, pause,
+// More tests of the battle jobs (hero skills, enemy kinds and skills, drops and breakables, defeat and revive, pause,
 // the daily and the guide battles) and the rules they rest on. Enters and fights battles through BattleTests' helpers.
 using System;
 using System.Collections.Generic;
