@@ -1,3 +1,4 @@
+using System.Globalization;
 using System;
 using UnityEngine;
 using System.Collections;
@@ -369,7 +370,7 @@ public class HeroComponent : MilitaryObject {
 	
 	/// <param name="EffectName">立刻释放一个武器特效</param>
 	public void setWeaponEffect(string EffectName){
-		Transform tempTran=myTransform.FindChild("Hero/Bip01/Bip01 Prop2/weapon1");
+		Transform tempTran=playerTransform.FindChild("Bip01/Bip01 Prop2/weapon1");
 		GameObject tempObj=Resources.Load("Effects/"+EffectName) as GameObject;
 		if(tempObj!=null){
 			GameObject go=Instantiate(tempObj) as GameObject;
@@ -598,9 +599,9 @@ public class HeroComponent : MilitaryObject {
 			Debug.Log("typeDataRestraint  : "+electricPrevention);
 		}
 		
-		float wingPreventionValue=float.Parse(wingPrevention);
-		float firePreventionValue=float.Parse(firePrevention);
-		float electricPreventionValue=float.Parse(electricPrevention);
+		float wingPreventionValue=float.Parse(wingPrevention, CultureInfo.InvariantCulture);
+		float firePreventionValue=float.Parse(firePrevention, CultureInfo.InvariantCulture);
+		float electricPreventionValue=float.Parse(electricPrevention, CultureInfo.InvariantCulture);
 		
 		int demagePrevent=calculateDefense();
 		// Defense becomes a reduction share d/(d+argument). Example: with defense 100 and an
@@ -660,7 +661,7 @@ Debug.LogError("AttackResult  : ");
 			Debug.Log("typeDataRestraint  : "+elementDemagePrevention);
 			
 		}
-		float elementPreventionValue=float.Parse(elementDemagePrevention);
+		float elementPreventionValue=float.Parse(elementDemagePrevention, CultureInfo.InvariantCulture);
 		int demagePrevent=calculateDefense();
 		float precent=demagePrevent*1f/(demagePrevent+Constrant.demagePreventArgument);
 		int realDemagePrevent=Mathf.CeilToInt(objectInfo.force*(1-precent)*elementPreventionValue);
@@ -735,7 +736,7 @@ Debug.LogError("AttackResult  : ");
 			&& Constrant.baseInfo.typeData[objectInfo.emenyType].ContainsKey(currentHero.Armor.type)) {
 			elementDemagePrevention=Constrant.baseInfo.typeData[objectInfo.emenyType][currentHero.Armor.type];
 		}
-		float elementPreventionValue=float.Parse(elementDemagePrevention);
+		float elementPreventionValue=float.Parse(elementDemagePrevention, CultureInfo.InvariantCulture);
 		
 		int demagePrevent=calculateDefense();
 		float precent=demagePrevent*1f/(demagePrevent+Constrant.demagePreventArgument);
@@ -812,12 +813,12 @@ Debug.LogError("AttackResult  : ");
 				attrackDirection.Normalize();
 				Ray ray=new Ray(myTransform.position,attrackDirection);
 				RaycastHit hit;
-				Physics.Raycast (ray,out hit,100,1<<Constrant.LandLayer);
+				bool hitLand=Physics.Raycast (ray,out hit,100,1<<Constrant.LandLayer);
 				Vector3 hitPos=hit.point-myTransform.position;
 				// If the knockback is shorter than the distance to the land hit, the hero moves
 				// the full distance. Otherwise it stops 2 units short of the hit point, and y is
 				// flattened to the ground plane.
-				if(back<hitPos.magnitude) {
+				if(!hitLand || back<hitPos.magnitude) {
 					Vector3 tempVecPos=myTransform.position+ray.direction*back;
 			        tempVecPos.y = 0f;
 					iTween.MoveTo(gameObject,iTween.Hash("position",tempVecPos,"time",period));
@@ -1066,6 +1067,7 @@ Debug.LogError("AttackResult  : ");
 							if(!result.ismiss){
 								hasEnemey=true;
 							}
+							continue;
 						} else {
 							continue;
 						}
@@ -1241,7 +1243,7 @@ Debug.LogError("AttackResult  : ");
 			elementPrevention=Constrant.baseInfo.typeData[currentHero.weapon.type][isAttrack.emenyType];
 		}
 		
-		float rateSubElement=float.Parse(elementPrevention);
+		float rateSubElement=float.Parse(elementPrevention, CultureInfo.InvariantCulture);
 		// Preconditions: isAttrack.level and isAttrack.demagePrevent must be nonzero, since both
 		// are divisors. Example: h_level 10 against level 10 gives 1; h_force 50, weapon e_level 3
 		// and demagePrevent 50 give 50*(0.3/0.5)=30; (1+30)*0.2*1 = 6.2, rounded up to 7.

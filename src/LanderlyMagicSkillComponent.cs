@@ -45,7 +45,7 @@ public override void initGrooveSkills(skillGroove theskills,float theperiod,stri
 string[] skillnamevec=theskillnames.Split('|');
 string[] levelvec=theskilllevels.Split('|');
 string[] rateVec=theskillrate.Split('|');
-if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");return;}
+if(levelvec.Length!=skillnamevec.Length){Debug.Log("newEnmeySkillComponent load skill skillnames and skilllevels have no length ");theskills.skillrates=new skillandRate[0];return;}
 theskills.skillrates=new skillandRate[skillnamevec.Length];
 for(int i=0;i<skillnamevec.Length;i++){
 var name=skillnamevec[i];
@@ -64,6 +64,7 @@ thespeedFinalSkillrate.Maxrate=int.Parse(ratevec[1]);
 theskills.skillrates[i]=thespeedFinalSkillrate;
 }
 }
+theskills.skillrates=Array.FindAll(theskills.skillrates,s=>s!=null);
 }
 public override IEnumerator callBackSkill(string theskillname,int level=0,bool isCancelsbeforeeffect=false)
 {
@@ -72,12 +73,15 @@ if(newSoliderComponent!=null && newSoliderComponent.isAttackAble
 Skill[] skills=Constrant.baseInfo.enemyskills[theskillname];
 Skill theSkill=new Skill();
 theSkill=skills[level];
-// Setting this flag also changes the shared Skill entry, so later casts of the same skill and
-// level lose their pre-effect too.
+// Setting this flag changes the shared Skill entry only until the attack coroutine has read it,
+// then the original value is restored.
+var savedBeforeEffect=theSkill.s_isbeforeeffect;
 if(isCancelsbeforeeffect){
 theSkill.s_isbeforeeffect=0;
 }
-yield return StartCoroutine (callAttackSkill(theSkill));
+Coroutine attackRoutine=StartCoroutine (callAttackSkill(theSkill));
+theSkill.s_isbeforeeffect=savedBeforeEffect;
+yield return attackRoutine;
 }
 }
 public IEnumerator callAttackSkill(Skill theSkill){

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System;
 using System.Collections;
@@ -432,7 +433,7 @@ public class NewSoldierComponent : MilitaryObject
             {
                 if (bc == null)
                 {
-                    return;
+                    continue;
                 }
                 tempLength = bc.transform.position - myTransform.position;
 
@@ -659,7 +660,7 @@ public class NewSoldierComponent : MilitaryObject
             return res;
         }
 
-        int dodge = Mathf.CeilToInt(info.e_dodge * 1.0f / (info.e_dodge + objectInfo.hit));
+        int dodge = Mathf.CeilToInt(info.e_dodge * 100.0f / (info.e_dodge + objectInfo.hit));
         int testdodge = UnityEngine.Random.Range(1, 101);
 
         if (testdodge < dodge)
@@ -683,7 +684,7 @@ public class NewSoldierComponent : MilitaryObject
 			}
 		}
         
-		float restraint = float.Parse(restraintrate);
+		float restraint = float.Parse(restraintrate, CultureInfo.InvariantCulture);
         int define = calculateDefine();
 
         // Defense is turned into a fraction of damage prevented that approaches but never reaches
@@ -771,7 +772,7 @@ public class NewSoldierComponent : MilitaryObject
             return res;
         }
 
-        int dodge = Mathf.CeilToInt(info.e_dodge * 1.0f / (info.e_dodge + objectInfo.hit));
+        int dodge = Mathf.CeilToInt(info.e_dodge * 100.0f / (info.e_dodge + objectInfo.hit));
         int testdodge = UnityEngine.Random.Range(1, 101);
 
         if (testdodge < dodge)
@@ -799,7 +800,7 @@ public class NewSoldierComponent : MilitaryObject
 		}
 		// The table stores rates as strings, so a value that is not a number throws here and
 		// aborts the hit.
-		float restraint = float.Parse(restraintrate);
+		float restraint = float.Parse(restraintrate, CultureInfo.InvariantCulture);
 
         int define = calculateDefine();
 
@@ -919,12 +920,12 @@ public class NewSoldierComponent : MilitaryObject
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
             // The raycast only hits the land layer within 100 units. When it finds nothing,
-            // hit.point is zero, and the distance is measured to the origin.
-            Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
+            // no land is in the way, and the full slide is used.
+            bool hitLand = Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
             Vector3 hitPos = hit.point - myTransform.position;
             // The slide is capped so the soldier stops 2 units short of the land hit instead of
             // being pushed through it.
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 // The slide lasts as long as the hit animation. When there is no stun, period is
                 // 0, and the move is instant.
@@ -967,9 +968,9 @@ public class NewSoldierComponent : MilitaryObject
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hit;
-            Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
+            bool hitLand = Physics.Raycast(ray, out hit, 100.0f, 1 << Constrant.LandLayer);
             Vector3 hitPos = hit.point - myTransform.position;
-            if (back < hitPos.magnitude)
+            if (!hitLand || back < hitPos.magnitude)
             {
                 iTween.MoveTo(gameObject, iTween.Hash("position", myTransform.position + ray.direction * back, "time", 1.0f));
             }
@@ -1427,9 +1428,7 @@ public class NewSoldierComponent : MilitaryObject
     public override int getBaseAttrack(AttackInfo isAttrack)
     {
         int baseAttack = 0;
-        // Integer division applies to both terms here, so only the whole-number quotients
-        // contribute.
-        baseAttack = Mathf.CeilToInt(info.e_level / isAttrack.level + (info.e_force * (2 / isAttrack.demagePrevent)) * 0.2f);
+        baseAttack = Mathf.CeilToInt((float)info.e_level / isAttrack.level + (info.e_force * (2f / isAttrack.demagePrevent)) * 0.2f);
         return baseAttack;
 		
     }

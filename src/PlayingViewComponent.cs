@@ -32,7 +32,7 @@ public class PlayingViewComponent : MonoBehaviour {
 
 	private void loadWaveMarks()
 	{
-		if(Constrant.CurrentMap.waves.Length > 0)
+		if(Constrant.CurrentMap != null && Constrant.CurrentMap.waves.Length > 0)
 		{
 			Object item = Resources.Load("UI/PlayingScene/Wave");
 			int i =0;
@@ -143,7 +143,7 @@ public class PlayingViewComponent : MonoBehaviour {
 				magicProgress.Value = 0;
 			}
 			if(skill0 != null){
-				if(skill0.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill0.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress0.Active = false;
 				}else{
 					skillProgress0.Active = true;
@@ -151,12 +151,12 @@ public class PlayingViewComponent : MonoBehaviour {
 			}
 			if(skill1 != null){
 				if(skill1Recover > 0){
-					skillProgress1.CountDown = (int)Mathf.FloorToInt(skill1Recover);
+					skillProgress1.CountDown = Mathf.FloorToInt(skill1Recover);
 					skill1Recover -= Time.deltaTime;
 				}else{
 					skillProgress1.CountDown = 0;
 				}
-				if(skill1Recover > 0 || skill1.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill1Recover > 0 || skill1.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress1.Active = false;
 				}else{
 					skillProgress1.Active = true;
@@ -165,12 +165,12 @@ public class PlayingViewComponent : MonoBehaviour {
 			
 			if(skill2 != null){
 				if(skill2Recover > 0){
-					skillProgress2.CountDown = (int)Mathf.FloorToInt(skill2Recover);
+					skillProgress2.CountDown = Mathf.FloorToInt(skill2Recover);
 					skill2Recover -= Time.deltaTime;
 				}else{
 					skillProgress2.CountDown = 0;
 				}
-				if(skill2Recover > 0 || skill2.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill2Recover > 0 || skill2.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress2.Active = false;
 				}else{
 					skillProgress2.Active = true;
@@ -179,18 +179,18 @@ public class PlayingViewComponent : MonoBehaviour {
 			
 			if(skill3 != null){
 				if(skill3Recover > 0){
-					skillProgress3.CountDown = (int)Mathf.FloorToInt(skill3Recover);
+					skillProgress3.CountDown = Mathf.FloorToInt(skill3Recover);
 					skill3Recover -= Time.deltaTime;
 				}else{
 					skillProgress3.CountDown = 0;
 				}
-				if(skill3Recover > 0 || skill3.s_magiccost > magic || controlComponent.isHeroSkillLock()){
+				if(skill3Recover > 0 || skill3.s_magiccost > magic || controlComponent == null || controlComponent.isHeroSkillLock()){
 					skillProgress3.Active = false;
 				}else{
 					skillProgress3.Active = true;
 				}
 			}
-			if(controlComponent.isHeroAllLock()){
+			if(controlComponent == null || controlComponent.isHeroAllLock()){
 				attackButton.controlIsEnabled = false;
 			}else{
 				attackButton.controlIsEnabled = true;
@@ -460,7 +460,7 @@ public class PlayingViewComponent : MonoBehaviour {
 
 	private void skillButton0OnClick()
 	{
-		if(magic < skill0.s_magiccost || controlComponent.isHeroSkillLock()){
+		if(magic < skill0.s_magiccost || controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		callSkill(skill0);
@@ -475,7 +475,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill1.s_magiccost || skill1Recover > 0 || controlComponent.isHeroSkillLock()){
+		if(magic < skill1.s_magiccost || skill1Recover > 0 || controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		callSkill(skill1);
@@ -487,7 +487,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill2.s_magiccost || skill2Recover > 0|| controlComponent.isHeroSkillLock()){
+		if(magic < skill2.s_magiccost || skill2Recover > 0|| controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);
@@ -499,7 +499,7 @@ public class PlayingViewComponent : MonoBehaviour {
 		if(SceneManager.getSceneManager().getGameState() != SceneManager.GameState.PLAYING){
 			return ;
 		}
-		if(magic < skill3.s_magiccost || skill3Recover > 0|| controlComponent.isHeroSkillLock()){
+		if(magic < skill3.s_magiccost || skill3Recover > 0|| controlComponent == null || controlComponent.isHeroSkillLock()){
 			return ;
 		} 
 		AudioManager.getAudioManager().playSoundEffect(AudioManager.ButtonClickAudio);

@@ -27,16 +27,37 @@ public class ServerConnecter
 	public IEnumerator asynchronousAPI<T>(Dictionary<string, string> parameters, GameObject successObj, string successMethod, GameObject faildObj, string faildMethod)
 	{
 		// Yields one frame before the request, so the caller's frame runs on before GetResponse
-		// blocks the main thread for up to 30 seconds.
+		// starts on a worker thread, waited on for up to 30 seconds without blocking the main thread.
 		yield return 1;
 		T result = Activator.CreateInstance<T>();
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		wReq.Timeout = 30000;
-		HttpWebRequest wReq2 = wReq;
+		string stringResult = null;
+		Exception requestError = null;
+		Thread requestThread = new Thread(() =>
+		{
+			try
+			{
+				HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
+				stringResult = this.getStringFromResponse(wRes);
+				wRes.Close();
+			}
+			catch (Exception threadEx)
+			{
+				requestError = threadEx;
+			}
+		});
+		requestThread.Start();
+		while (requestThread.IsAlive)
+		{
+			yield return null;
+		}
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
-			string stringResult = this.getStringFromResponse(wRes);
+			if (requestError != null)
+			{
+				throw requestError;
+			}
 			if (stringResult != null)
 			{
 				Debug.Log("json result: " + stringResult);
@@ -59,12 +80,10 @@ public class ServerConnecter
 			{
 				faildObj.SendMessage(faildMethod, null);
 			}
-			wRes.Close();
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 			faildObj.SendMessage(faildMethod, null);
 		}
 		yield break;
@@ -80,10 +99,9 @@ public class ServerConnecter
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		// This overload waits twice as long as the others, 60 seconds against 30.
 		wReq.Timeout = 60000;
-		HttpWebRequest wReq2 = wReq;
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+			HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
 			string stringResult = this.getStringFromResponse(wRes);
 			if (stringResult != null)
 			{
@@ -100,8 +118,7 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 		}
 		return result;
 	}
@@ -114,10 +131,9 @@ public class ServerConnecter
 		bool result = false;
 		HttpWebRequest wReq = WebRequest.Create(this.getUrl(parameters)) as HttpWebRequest;
 		wReq.Timeout = 30000;
-		HttpWebRequest wReq2 = wReq;
 		try
 		{
-			HttpWebResponse wRes = wReq2.GetResponse() as HttpWebResponse;
+			HttpWebResponse wRes = wReq.GetResponse() as HttpWebResponse;
 			string stringResult = this.getStringFromResponse(wRes);
 			if (stringResult != null)
 			{
@@ -130,8 +146,7 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 		}
 		return result;
 	}
@@ -209,11 +224,10 @@ public class ServerConnecter
 		}
 		catch (Exception ex)
 		{
-			Exception e = ex;
 			Debug.LogError("Status:" + wResp.StatusCode);
-			Debug.LogError(e.ToString());
+			Debug.LogError(ex.ToString());
 			// Rethrown so the calling API method logs it and takes its failure path.
-			throw e;
+			throw ex;
 		}
 		return responseString;
 	}

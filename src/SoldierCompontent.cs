@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
@@ -721,16 +722,16 @@ public class SoldierCompontent : MilitaryObject
             return result;
         }
 
-        string typeRestraint = string.Empty;
+        string typeRestraint = "1";
         Debug.Log("objectInfo.weapon.type  :  "+objectInfo.weapon.type);
         if (Constrant.baseInfo.typeData.ContainsKey(objectInfo.weapon.type) && Constrant.baseInfo.typeData[objectInfo.weapon.type].ContainsKey(info.type))//检索反比例矩阵
         {
             typeRestraint = Constrant.baseInfo.typeData[objectInfo.weapon.type][info.type];
             Debug.Log("typeDataRestraint  : " + typeRestraint);
         }
-        float typeDataRestraint = float.Parse(typeRestraint);
+        float typeDataRestraint = float.Parse(typeRestraint, CultureInfo.InvariantCulture);
 
-        int demagePrevent = Mathf.CeilToInt(info.e_defense / (info.e_defense + Constrant.demagePreventArgument));
+        float demagePrevent = info.e_defense / (float)(info.e_defense + Constrant.demagePreventArgument);
 
         int force = Mathf.CeilToInt(objectInfo.force * (1 - demagePrevent) * typeDataRestraint);
 
@@ -851,17 +852,17 @@ public class SoldierCompontent : MilitaryObject
             myTransform.LookAt(lookAtNormalScreen);
         }
 
-        // Knockback applies only above 0.5 units. It casts along the push direction against layer
-        // 16 only, up to 100 units. If an obstacle is nearer than the push distance, the soldier
+        // Knockback applies only above 0.5 units. It casts along the push direction against the
+        // land layer only, up to 100 units. If an obstacle is nearer than the push distance, the soldier
         // stops 2 units short of the hit point.
         if (back > 0.5f)
         {
             attrackDirection.Normalize();
             Ray ray = new Ray(myTransform.position, attrackDirection);
             RaycastHit hitInfo = new RaycastHit();
-            Physics.Raycast(ray, out hitInfo, 100f, 1 << 16);
+            bool hitLand = Physics.Raycast(ray, out hitInfo, 100f, 1 << Constrant.LandLayer);
             Vector3 distance = hitInfo.point - myTransform.position;
-            if (back < distance.magnitude)
+            if (!hitLand || back < distance.magnitude)
             {
                 iTween.MoveTo(gameObject, iTween.Hash("position", myTransform.position + ray.direction * back, "time", period));
             }
@@ -1078,7 +1079,7 @@ public class SoldierCompontent : MilitaryObject
     public override int getBaseAttrack(AttackInfo isAttrack)
     {
         int attack = 0;
-        attack = Mathf.CeilToInt(info.e_level / isAttrack.level + info.e_force * (2 / isAttrack.demagePrevent) * 0.2f);
+        attack = Mathf.CeilToInt((float)info.e_level / isAttrack.level + info.e_force * (2f / isAttrack.demagePrevent) * 0.2f);
         return attack;
     }
 

@@ -1,4 +1,4 @@
-// Tests of the battle jobs part 2 (hero skills, enemy kinds and skills, drops and breakables, defeat and revive, pause,
+// More tests of the battle jobs (hero skills, enemy kinds and skills, drops and breakables, defeat and revive, pause,
 // the daily and the guide battles) and the rules they rest on. Enters and fights battles through BattleTests' helpers.
 using System;
 using System.Collections.Generic;
@@ -126,7 +126,9 @@ public class BattleSkillTests
 			Equip("godmode", "flame", "armorup");
 			EnterMap01(run);
 			Assert.Equal(Cost("godmode"), Cast(run, 1, "godmode"));
-			run.Do("wait 1");
+			run.Do("wait 0.3");
+			Assert.False(Events.isHeroSkillLock()); // the lock held while the model loads is released
+			run.Do("wait 0.7");
 			Assert.True(GameObject.Find("HeroObj/Hero").activeSelf);
 			Assert.Null(GameObject.Find("HeroObj/body"));
 			run.Do("wait 10");
