@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Unity adds TapjoyPlugin when this is attached, so the plugin is present before Awake subscribes.
+/// Unity adds TapjoyPlugin when this is attached, so the plugin is present before OnEnable subscribes.
 /// </summary>
 [RequireComponent(typeof(TapjoyPlugin))]
 public class TapJoyComponent : MonoBehaviour
 {
 
-    private void Awake()
+    private void OnEnable()
     {
         // Output this to the log. It will be visible from within Xcode.
         if (!Constrant.showTapJoy) return;
@@ -31,22 +31,13 @@ public class TapJoyComponent : MonoBehaviour
         TapjoyPlugin.showOffersFailed += HandleShowOffersFailed;
     }
 
-    private bool wasDisabled;
-
     private bool canQuitBeforeOffers = true;
-
-    void OnEnable()
-    {
-        // Awake adds the handlers on first enable; re-add them after each OnDisable removed them.
-        if (wasDisabled) Awake();
-    }
 
     void OnDisable()
     {
         // Output this to the log. It will be visible from within Xcode.
         if (!Constrant.showTapJoy) return;
         Debug.Log("C#: Disabling and removing Tapjoy Events");
-        wasDisabled = true;
 
         TapjoyPlugin.connectCallSucceeded -= HandleTapjoyConnectSuccess;
         TapjoyPlugin.connectCallFailed -= HandleTapjoyConnectFailed;
