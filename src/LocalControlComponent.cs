@@ -13,8 +13,7 @@ public class LocalControlComponent : MonoBehaviour
 	private float attackLeftTime;
 
 	/// <summary>
-	/// -1 means no finger is steering. Only finishMove resets it, and only while the hero is
-	/// controllable.
+	/// -1 means no finger is steering. Only finishMove resets it.
 	/// </summary>
 	private int fingerId = -1;	//the fingerId of the user's finger which drags the moveBar
 	private Vector2 firstTouchPoint = Vector2.zero;	//the user's first touch point
@@ -167,12 +166,12 @@ public class LocalControlComponent : MonoBehaviour
 
 	public void finishMove ()
 	{
+		// The finger is let go even when the hero is not controllable, so a later touch with the
+		// same fingerId starts a new drag from where it lands.
+		fingerId = -1;
+		firstTouchPoint = Vector2.zero;
 		//只有在允许英雄移动的状态下才会真正调用英雄事件处理接口
 		if (isHeroControlAble ()) {
-			// When the hero is not controllable this does not run, so fingerId keeps the finger
-			// and later frames still track it.
-			fingerId = -1;
-			firstTouchPoint = Vector2.zero;
 			eventManager.dealPlayerStayEvent (Vector3.zero);
 			if (playingComponent == null) {
 				playingComponent = FindObjectOfType (typeof(PlayingViewComponent)) as PlayingViewComponent;

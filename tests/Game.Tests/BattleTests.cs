@@ -146,6 +146,15 @@ public class BattleTests
 			Assert.Equal(start.z, moved.z, 2);
 			Assert.Equal(moved, Hero.transform.position);
 			Assert.Equal(HeroComponent.HeroState.STAY, Hero.state);
+
+			// A finger lifted while the hero can't be steered is let go: the next drag steers from where it lands.
+			Hero.isControlAble = false;
+			run.Do("touch 200 200 300 200 0.5");
+			Hero.isControlAble = true;
+			start = Hero.transform.position;
+			run.Do("touch 400 200 400 300 1");
+			Assert.InRange(Vector3.Distance(start, Hero.transform.position), 4f, 6f);
+			Assert.InRange(Hero.transform.position.x - start.x, -0.5f, 0.5f); // up the screen, not to the right
 		}
 	}
 
