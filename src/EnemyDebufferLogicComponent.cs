@@ -57,9 +57,8 @@ public class EnemyDebufferLogicComponent : MonoBehaviour
                         int tmpInt = -1 * mskill.s_effectvalue;
                         
                         tmpProperty.init(mskill.s_period, 0, 0, tmpInt, 0, 0, mDebufferName);
-                        // Each new debuffed target sets off damage on every target in range, so
-                        // targets already debuffed are hit again.
-                        SkillFirstDemage();
+                        // Only the newly debuffed target is hit, so each target takes this damage once.
+                        SkillFirstDemage(enemyObject);
                     }
                 }
             }
@@ -87,9 +86,9 @@ public class EnemyDebufferLogicComponent : MonoBehaviour
         mcurrentTime = 0;
     }
     /// <summary>
-    /// Uses the caster's raw e_force with no bonus from s_effectvalue.
+    /// Hits the given target with the caster's raw e_force, with no bonus from s_effectvalue.
     /// </summary>
-    public void SkillFirstDemage()
+    public void SkillFirstDemage(MilitaryObject enemyObject)
     {
         AttackInfo attackinfo = new AttackInfo();
         attackinfo.force = enemyInfo.e_force;
@@ -103,15 +102,7 @@ public class EnemyDebufferLogicComponent : MonoBehaviour
         attackinfo.emenyType = mskill.type;
         attackinfo.objectTranform = myTransform;
 
-        List<GameObject> enemyList = Utility.foundAttackEnemies(myTransform.position, mskill.s_radius, Constrant.LocalCamp);
-        foreach (GameObject enemy in enemyList)
-        {
-            MilitaryObject enemyObject = enemy.GetComponent<MilitaryObject>();
-            if (enemyObject != null)
-            {
-                enemyObject.magicAttacked(attackinfo);
-            }
-        }
+        enemyObject.magicAttacked(attackinfo);
     }
 
 }
