@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Area blow: for each enemy found within s_radius, the hero gets a magic hit and, unless already
-/// locked, a Swim stun lock.
+/// Area blow: each target found within s_radius gets a magic hit; the hero, when among them, also
+/// gets a Swim stun lock unless already locked.
 /// </summary>
 public class TimeControlBlowAOE : MonoBehaviour
 {
@@ -50,8 +50,6 @@ public class TimeControlBlowAOE : MonoBehaviour
             return;
         }
 
-        // The hit always lands on the hero, once per MilitaryObject found, so several targets in
-        // range mean several hits on the hero.
         List<GameObject> enemys = Utility.foundAttackEnemies(myTransform.position, mskill.s_radius, Constrant.LocalCamp);
         foreach (GameObject enemy in enemys)
         {
@@ -70,12 +68,11 @@ public class TimeControlBlowAOE : MonoBehaviour
                 attackinfo.emenyType = mskill.type;
 
                 attackinfo.objectTranform = myTransform;
-                AttackResult ar = herocomponent.magicAttacked(attackinfo);
-                if (ar.ismiss)
+                AttackResult ar = milObject.magicAttacked(attackinfo);
+                // A miss skips only this target; only the hero goes on to the stun below.
+                if (ar.ismiss || milObject != herocomponent)
                 {
-                    // The first miss ends the whole loop, so the remaining targets in range are
-                    // not processed.
-                    return;
+                    continue;
                 }
                 herocomponent.getHeroSkillComponent().showHeroSkilled(mskill);
 
