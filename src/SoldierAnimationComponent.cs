@@ -218,7 +218,8 @@ public class SoldierAnimationComponent : MonoBehaviour {
 				string animationName = actionName;
 				
 				playerTransform.animation[animationName].wrapMode = mode;
-				playerTransform.animation[animationName].speed = playerTransform.animation[animationName].length; 
+				// Normal speed, so the clip lasts the length that is returned.
+				playerTransform.animation[animationName].speed = 1f;
 				playerTransform.animation.Play(animationName);
 			}
 		}
