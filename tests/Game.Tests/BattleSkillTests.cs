@@ -502,6 +502,50 @@ public class BattleSkillTests
 		}
 	}
 
+	static int BaseBlood(BuildComponent unit) { return (int)typeof(BuildComponent).GetField("blood", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(unit); }
+
+	// A caster of an enemy's area skill, standing at that point.
+	static GameObject Caster(Vector3 at)
+	{
+		GameObject caster = new GameObject("Caster");
+		caster.transform.position = at;
+		return caster;
+	}
+
+	[Fact]
+	public void EnemyAreaSkillsHitEachUnitInRangeOnceAndSkillClipsLastTheirLength()
+	{
+		using (var run = new GameRun())
+		{
+			EnterMap01(run);
+			BuildComponent home = GameObject.Find("Map/Base1/body").GetComponent<BuildComponent>();
+			EnemyData data = new EnemyData { e_force = 10, e_level = 1 };
+
+			// A soldier's clip played by name lasts the length it reports (Die: 1.2 s).
+			NewSoldierComponent soldier = Enemies().First();
+			soldier.GetComponent<StateControlComponent>().enabled = false; // its state machine held still
+			Assert.Equal(1.2f, soldier.GetComponent<SoldierAnimationComponent>().playAnimationByName("Die", WrapMode.Once), 3);
+			run.Do("wait 1.1");
+			Assert.True(soldier.transform.Find("body").animation.IsPlaying("Die"));
+
+			// The tornado debuffs the hero and the base beside it in one frame: the base loses the force once.
+			Hero.transform.position = home.transform.position + new Vector3(2, 0, 0);
+			int blood = BaseBlood(home);
+			Caster(home.transform.position + new Vector3(1, 0, 0)).AddComponent<EnemyDebufferLogicComponent>()
+				.init(Constrant.baseInfo.enemyskills["EnemySkillTornado"][0], data, Constrant.EnemySkillTornado, SimpleRTS.Camp.CampB);
+			run.Do("wait 0.5");
+			Assert.Equal(blood - 10, BaseBlood(home));
+
+			// The area blow at the base stuns no hero out of its reach; at the hero's side, it does.
+			Skill blow = Constrant.baseInfo.enemyskills["EnemySkillBlowAOE"][0];
+			Hero.transform.position = home.transform.position + new Vector3(blow.s_radius + 4, 0, 0);
+			Caster(home.transform.position).AddComponent<TimeControlBlowAOE>().init(blow, data, Constrant.EnemyFireDebuffer, SimpleRTS.Camp.CampB);
+			Assert.False(Hero.GetComponent<HeroLockComponent>().isAllLock());
+			Caster(Hero.transform.position).AddComponent<TimeControlBlowAOE>().init(blow, data, Constrant.EnemyFireDebuffer, SimpleRTS.Camp.CampB);
+			Assert.True(Hero.GetComponent<HeroLockComponent>().isAllLock());
+		}
+	}
+
 	[Fact]
 	public void DropsFallByTheirRates()
 	{
