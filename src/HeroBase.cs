@@ -74,7 +74,7 @@ public class HeroBase
         return 0;
     }
     /// <summary>
-    /// A missing ornament reads as level 1, the same value its first upgrade stores.
+    /// A missing ornament reads as level 1, and its first upgrade stores 2.
     /// </summary>
     public int getCurrentDecorationLevel()
     {
@@ -83,7 +83,7 @@ public class HeroBase
         return 1;
     }
     /// <summary>
-    /// A missing armour reads as level 1, the same value its first upgrade stores.
+    /// A missing armour reads as level 1, and its first upgrade stores 2.
     /// </summary>
     public int getCurrentArmorLevel()
     {
@@ -92,7 +92,8 @@ public class HeroBase
         return 1;
     }
     /// <summary>
-    /// The first upgrade of a key stores 1, and each later one adds 1.
+    /// Each upgrade adds 1. A missing key counts as level 1, as getCurrentArmorLevel reads it, so
+    /// its first upgrade stores 2.
     /// </summary>
     public void upgradeArmor(string key)
     {
@@ -101,7 +102,7 @@ public class HeroBase
             armorsLevel[key] ++;
         }
         else {
-            armorsLevel.Add(key ,1);
+            armorsLevel.Add(key ,2);
         }
     }
     public void upgradeWeapon(string key)
@@ -123,7 +124,7 @@ public class HeroBase
         }
         else
         {
-            decorationsLevel.Add(key, 1);
+            decorationsLevel.Add(key, 2);
         }
     }
 	/// <summary>
